@@ -1,0 +1,9 @@
+namespace Telerik.WinControls.UI
+{
+    /// <summary>
+    /// Header text shown above or beside the legend items.
+    /// </summary>
+    public class LegendTitleElement:LightVisualElement
+    {
+    }
+}
