@@ -989,5 +989,17 @@ DataReceivedEventHandler(OutputHandler);
             }
             statuslab.Text = getTrans(statusin);
         }
+
+        /// <summary>
+        /// Shows progress on the five-step panel: a done step is ticked, and the step in progress is
+        /// unticked with its label in bold.
+        /// </summary>
+        private void updateStep(int step, bool done)
+        {
+            var check = new[] { step1Check, step2Check, step3Check, step4Check, step5Check }[step - 1];
+            var label = new[] { step1Label, step2Label, step3Label, step4Label, step5Label }[step - 1];
+            check.Checked = done;
+            label.Font = new Font(label.Font, done ? FontStyle.Regular : FontStyle.Bold);
+        }
     }
 }

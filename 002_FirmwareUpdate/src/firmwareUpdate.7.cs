@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Data.OleDb;
 using System.IO;
 using System.Net.Mail;
-using CdrvLib;
+using WCSC.Commdrv;
 using System.Data;
 using System.Globalization;
 using System.Net.NetworkInformation;
@@ -17,7 +17,7 @@ using System.Diagnostics;
 using System.Linq;
 using Telerik.WinControls.UI;
 using ICSharpCode.SharpZipLib.Zip;
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 
 namespace FirmwareUpdate
 {
