@@ -55,6 +55,14 @@ namespace Telerik.WinControls.UI
             this.Invalidate();
         }
 
+        protected override void OnClick(EventArgs e)
+        {
+            // A click may open a modal dialog before the mouse-up arrives: the button is drawn released first.
+            this.pressed = false;
+            this.Invalidate();
+            base.OnClick(e);
+        }
+
         protected override void OnEnabledChanged(EventArgs e)
         {
             base.OnEnabledChanged(e);
