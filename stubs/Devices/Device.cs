@@ -57,6 +57,7 @@ namespace Devices
                 state[arg.Substring(0, arg.IndexOf('='))] = arg.Substring(arg.IndexOf('=') + 1);
             }
             slave = Port.OpenPseudoTerminal();
+            File.Delete(name);
             Save(name, state);
             Console.WriteLine(name + ": " + state["variant"] + " " + state["fw"] + " on " + slave);
             StringBuilder line = new StringBuilder();
