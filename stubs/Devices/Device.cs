@@ -65,11 +65,19 @@ namespace Devices
             {
                 if (state["mode"] != "serial")
                 {
-                    // Off its COM port (boot or DFU mode): the tools change the state until the device is back on it.
+                    // Off its COM port (boot or DFU mode): the tools change the state until the device is back on it. After a
+                    // reset it is away for a while, then starts its boot loader if it has a new configuration to load.
                     Link(false);
                     Thread.Sleep(200);
                     Port.DiscardInput();
                     state = Load(name + ".dev");
+                    if (state["mode"] == "restart")
+                    {
+                        Thread.Sleep(3000);
+                        state["mode"] = state["flashed"] == "config" ? "boot" : "serial";
+                        state["flashed"] = "";
+                        Save(name, state);
+                    }
                     continue;
                 }
                 Link(true);

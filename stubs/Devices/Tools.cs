@@ -34,9 +34,7 @@ namespace Devices
             }
             if (args[2] == "reset")
             {
-                // A device that has just loaded a new configuration returns to its boot loader by itself.
-                device["mode"] = device["flashed"] == "config" ? "boot" : "serial";
-                device["flashed"] = "";
+                device["mode"] = "restart";
             }
             else if (args[2] == "flash-image")
             {
@@ -117,7 +115,7 @@ namespace Devices
             {
                 device["fw"] = firmware.Groups[1].Value;
             }
-            device["mode"] = "serial";
+            device["mode"] = "restart";
             Device.Save(device["port"], device);
             Console.WriteLine("Upgrade successful !");
             return 0;
