@@ -10,7 +10,7 @@ namespace FirmwareUpdate.Tests
         [Fact]
         public void DevicesShowTheirTypeAndVersionsTwoOrNoneLeaveTheFileGroupOffAndUnpluggingClearsTheRow()
         {
-            using (firmwareUpdate form = ToolHost.Start())
+            using (firmwareUpdate form = DeviceHost.Start())
             {
                 RadGroupBox fileGroup = ToolHost.Get<RadGroupBox>(form, "radGroupBox3");
                 using (Emulator nobreath = new Emulator("COM7", "FeNObreath", "fw=V3.02", "res=640"))
@@ -46,7 +46,7 @@ namespace FirmwareUpdate.Tests
             File.Delete(log);
             try
             {
-                using (firmwareUpdate form = ToolHost.Start())
+                using (firmwareUpdate form = DeviceHost.Start())
                 using (new Emulator("COM7", "EZbreath"))
                 {
                     DeviceHost.WaitForType(form, "EZbreath");

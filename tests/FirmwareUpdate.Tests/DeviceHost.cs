@@ -52,6 +52,13 @@ namespace FirmwareUpdate.Tests
 
     internal static class DeviceHost
     {
+        /// <summary>Starts the form with the tool's static fields as a new process has them (the form keeps its state there).</summary>
+        public static firmwareUpdate Start()
+        {
+            typeof(firmwareUpdate).TypeInitializer.Invoke(null, null);
+            return ToolHost.Start();
+        }
+
         public static string Text(firmwareUpdate form, string label)
         {
             return ToolHost.Get<Control>(form, label).Text;
@@ -114,13 +121,12 @@ namespace FirmwareUpdate.Tests
             string message = null;
             using (ToolHost.OnForm(f => f.Text == "Locate Firmware File", f =>
             {
-                All(f).OfType<ComboBox>().First().Text = file;
+                All(f).OfType<ComboBox>().First(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = file;
                 Press(f, "Open");
             }))
             using (ToolHost.OnForm(f => f != form && f.Text != "Locate Firmware File", f => { message = f.Text; f.Close(); }))
             {
                 ToolHost.Get<RadButton>(form, "browsebut").PerformClick();
-                ToolHost.PumpUntil(() => false, 300);
             }
             return message;
         }
