@@ -50,7 +50,7 @@ namespace Devices
                 { "variant", args[1] }, { "model", "3" }, { "mode", "serial" }, { "fw", nobreath ? "V3.01" : "V1.23" }, { "res", nobreath ? "650" : "512" },
                 { "gd", "0" }, { "sn", prefix + "100001" }, { "pin", "4321" }, { "span", "1000" }, { "gas", "200" }, { "sensor", "1" }, { "fail", "" },
                 { "rg", "29" }, { "cmd", "2021/02/03 10:00" }, { "smd", "2023/05/17 10:30" }, { "cmv", "2023/11/17 10:30" }, { "scc", "2022/11/01 09:00" },
-                { "cct", "45" }, { "cca", "1.00" }, { "ccc", "1.00" }, { "sm", "C" }, { "flashed", "" },
+                { "cct", "45" }, { "cca", "1.00" }, { "ccc", "1.00" }, { "sm", "C" }, { "bluetooth", "off" }, { "flashed", "" },
             };
             foreach (string arg in args.Skip(2))
             {
@@ -139,7 +139,9 @@ namespace Devices
                     return "ack";
                 case "cct": return state["cct"];
                 case "cca": case "ccc": return KFactor(state[parts[0]]);
-                case "+BTLE": return "done\n\r";
+                case "+BTLE":
+                    state["bluetooth"] = "on";
+                    return "done\n\r";
                 default: return "nak";
             }
         }

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Windows.Forms;
 using Telerik.WinControls.UI;
@@ -40,7 +41,7 @@ namespace FirmwareUpdate.Tests
         [Fact]
         public void WithDebugTxtTheConnectionLogIsKeptAndLanguageDoubleClickWritesIt()
         {
-            string debug = Path.Combine(Application.StartupPath, "debug.txt"), log = Path.Combine(ToolHost.Home, "Desktop", "FWUpdateConnectionLog.txt");
+            string debug = Path.Combine(Application.StartupPath, "debug.txt"), log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "FWUpdateConnectionLog.txt");
             File.WriteAllText(debug, "");
             Directory.CreateDirectory(Path.GetDirectoryName(log));
             File.Delete(log);
