@@ -1,4 +1,4 @@
-// Stand-in for the outside control framework (Telerik.WinControls): text box, drop-down list, group box and page-view page.
+// Stand-in for the outside control framework (Telerik.WinControls): text box, drop-down list and group box.
 using System;
 using System.Collections.ObjectModel;
 using System.Drawing;
@@ -163,6 +163,8 @@ namespace Telerik.WinControls.UI
             content.Children.Add(new BorderPrimitive());
             this.Children.Add(new RadElement());
             this.Children.Add(content);
+            // The group box paints its frame itself, from the border's colours.
+            content.Visibility = ElementVisibility.Hidden;
         }
 
         public BorderPrimitive Border
@@ -221,9 +223,5 @@ namespace Telerik.WinControls.UI
             }
             TextRenderer.DrawText(e.Graphics, this.Text, this.Font, headerBox, this.ForeColor, TextFormatFlags.HorizontalCenter);
         }
-    }
-
-    public class RadPageViewPage : Panel
-    {
     }
 }
