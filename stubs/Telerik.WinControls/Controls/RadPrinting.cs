@@ -126,7 +126,7 @@ namespace Telerik.WinControls.UI
         {
             base.OnPrintPage(e);
             int page = this.pages.Dequeue();
-            Rectangle bounds = e.PageSettings.Bounds;
+            Rectangle bounds = e.PageBounds;
             Margins margins = e.PageSettings.Margins;
             RectangleF header = new RectangleF(margins.Left, margins.Top, bounds.Width - margins.Left - margins.Right, this.HeaderHeight);
             RectangleF footer = new RectangleF(margins.Left, bounds.Height - margins.Bottom - this.FooterHeight, header.Width, this.FooterHeight);
@@ -298,7 +298,7 @@ namespace Telerik.WinControls.UI
                 this.document.LeftFooter, this.document.MiddleFooter, this.document.RightFooter };
             for (int i = 0; i < names.Length; i++)
             {
-                page.Controls.Add(new RadLabel { Text = names[i], Location = new Point(10, 14 + i * 32) });
+                page.Controls.Add(new RadLabel { Text = System.Text.RegularExpressions.Regex.Replace(names[i], "([a-z])([A-Z])", "$1 $2"), Location = new Point(10, 14 + i * 32) });
                 TextBox box = new TextBox { Text = values[i], Location = new Point(120, 10 + i * 32), Width = 260 };
                 this.texts[names[i]] = box;
                 page.Controls.Add(box);

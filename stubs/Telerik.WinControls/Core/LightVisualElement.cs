@@ -262,6 +262,11 @@ namespace Telerik.WinControls.UI
         SizeF IBoxElement.BorderSize { get { IBoxElement b = this; return new SizeF(b.HorizontalWidth, b.VerticalWidth); } }
     }
 
+    /// <summary>The size grip of the property grid, whose theme settings other grips take.</summary>
+    public class PropertyGridSizeGripElement : LightVisualElement
+    {
+    }
+
     /// <summary>Places its children one after another, horizontally or vertically, with a spacing between them.</summary>
     public class StackLayoutElement : LightVisualElement
     {
@@ -395,6 +400,7 @@ namespace Telerik.WinControls.UI
         {
             base.InitializeFields();
             this.DrawText = false;
+            this.ClipDrawing = true;
         }
 
         public RadScrollBarElement VScrollBar
@@ -418,12 +424,16 @@ namespace Telerik.WinControls.UI
         {
             Padding inner = this.GetInnerPadding();
             this.viewElement.Measure(new SizeF(float.PositiveInfinity, float.PositiveInfinity));
+            SizeF content = this.viewElement.DesiredSize;
+            SizeF room = new SizeF(availableSize.Width - inner.Horizontal, availableSize.Height - inner.Vertical);
+            // A scroll bar shows only while the view is larger than the room there is for it.
+            this.vScrollBar.Visibility = content.Height > room.Height ? ElementVisibility.Visible : ElementVisibility.Collapsed;
+            this.hScrollBar.Visibility = content.Width > room.Width ? ElementVisibility.Visible : ElementVisibility.Collapsed;
             this.vScrollBar.Measure(availableSize);
             this.hScrollBar.Measure(availableSize);
-            SizeF content = this.viewElement.DesiredSize;
             if (this.AutoSizeMode != RadAutoSizeMode.WrapAroundChildren)
             {
-                content = new SizeF(Math.Min(content.Width, availableSize.Width - inner.Horizontal), Math.Min(content.Height, availableSize.Height - inner.Vertical));
+                content = new SizeF(Math.Min(content.Width, room.Width), Math.Min(content.Height, room.Height));
             }
             return new SizeF(content.Width + inner.Horizontal, content.Height + inner.Vertical);
         }
@@ -437,6 +447,8 @@ namespace Telerik.WinControls.UI
             SizeF content = this.viewElement.DesiredSize;
             this.vScrollBar.Maximum = (int)Math.Max(0, content.Height - view.Height);
             this.hScrollBar.Maximum = (int)Math.Max(0, content.Width - view.Width);
+            this.vScrollBar.LargeChange = (int)view.Height;
+            this.hScrollBar.LargeChange = (int)view.Width;
             this.vScrollBar.Value = Math.Min(this.vScrollBar.Value, this.vScrollBar.Maximum);
             this.hScrollBar.Value = Math.Min(this.hScrollBar.Value, this.hScrollBar.Maximum);
             this.viewElement.Arrange(new RectangleF(view.X - this.hScrollBar.Value, view.Y - this.vScrollBar.Value,
@@ -444,6 +456,14 @@ namespace Telerik.WinControls.UI
             this.vScrollBar.Arrange(new RectangleF(view.Right, client.Y, barWidth, view.Height));
             this.hScrollBar.Arrange(new RectangleF(client.X, view.Bottom, view.Width, barHeight));
             return finalSize;
+        }
+
+        /// <summary>The wheel scrolls the view up and down.</summary>
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            this.vScrollBar.Value = Math.Max(0, Math.Min(this.vScrollBar.Maximum, this.vScrollBar.Value - e.Delta / 120 * 16));
+            this.InvalidateArrange();
         }
     }
 

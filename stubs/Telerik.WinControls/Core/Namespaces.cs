@@ -76,3 +76,10 @@ namespace Telerik.WinControls.UI.Chart
     {
     }
 }
+
+namespace Telerik.Windows.Pdf.Print
+{
+    internal static class PrintNamespaceMarker
+    {
+    }
+}

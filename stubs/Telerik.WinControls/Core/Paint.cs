@@ -101,12 +101,12 @@ namespace Telerik.WinControls.Paint
             this.graphics = graphics;
         }
 
-        public Graphics Graphics
+        public Graphics UnderlayGraphics
         {
             get { return this.graphics; }
         }
 
-        public object UnderlayGraphics
+        object IGraphics.UnderlayGraphics
         {
             get { return this.graphics; }
         }
@@ -550,10 +550,14 @@ namespace Telerik.WinControls.Primitives
                 size = new SizeF(size.Width * scale, size.Height * scale);
             }
             RectangleF target = new RectangleF(Align(rect, size, layout == ImageLayout.None ? alignment : ContentAlignment.MiddleCenter), size);
-            PointF[] corners = flipHorizontally
-                ? new[] { new PointF(target.Right, target.Y), new PointF(target.X, target.Y), new PointF(target.Right, target.Bottom) }
-                : new[] { target.Location, new PointF(target.Right, target.Y), new PointF(target.X, target.Bottom) };
-            g.DrawImage(image, corners, new RectangleF(PointF.Empty, image.Size), GraphicsUnit.Pixel, attributes);
+            GraphicsState state = g.Save();
+            if (flipHorizontally)
+            {
+                g.TranslateTransform(2 * target.X + target.Width, 0);
+                g.ScaleTransform(-1, 1);
+            }
+            g.DrawImage(image, Rectangle.Round(target), 0, 0, image.Width, image.Height, GraphicsUnit.Pixel, attributes);
+            g.Restore(state);
         }
 
         internal static PointF Align(RectangleF rect, SizeF size, ContentAlignment alignment)

@@ -169,6 +169,12 @@ namespace Telerik.WinControls
             get { return (bool)this.GetValue(IsMouseDownProperty); }
         }
 
+        /// <summary>True while the pointer is over the element or one of its children.</summary>
+        public bool ContainsMouse
+        {
+            get { return this.IsMouseOver || this.children.Any(c => c.ContainsMouse); }
+        }
+
         public virtual Font Font
         {
             get { return (Font)this.GetValue(FontProperty); }
@@ -261,6 +267,9 @@ namespace Telerik.WinControls
         public string Class { get; set; }
 
         public string ToolTipText { get; set; }
+
+        /// <summary>When set, the element's children are painted only inside its bounds.</summary>
+        public bool ClipDrawing { get; set; }
 
         /// <summary>When false the element is passed over by the mouse: its parent takes the input.</summary>
         public bool ShouldHandleMouseInput { get; set; }
@@ -566,6 +575,10 @@ namespace Telerik.WinControls
                 graphics.TranslateTransform(this.layoutRect.Width / 2, this.layoutRect.Height / 2);
                 graphics.RotateTransform(rotation);
                 graphics.TranslateTransform(-this.layoutRect.Width / 2, -this.layoutRect.Height / 2);
+            }
+            if (this.ClipDrawing)
+            {
+                ((Graphics)graphics.UnderlayGraphics).SetClip(new RectangleF(PointF.Empty, this.layoutRect.Size), System.Drawing.Drawing2D.CombineMode.Intersect);
             }
             this.PaintElement(graphics, angle + rotation, scale);
             foreach (RadElement child in this.children.OrderBy(c => c.ZIndex))
