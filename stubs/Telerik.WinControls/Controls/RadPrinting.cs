@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using Telerik.WinControls.Enumerations;
 
 namespace Telerik.WinControls.UI
 {
@@ -223,6 +222,21 @@ namespace Telerik.WinControls.UI
             return button;
         }
 
+        /// <summary>Adds OK (which first runs onOk) and Cancel buttons that close the dialog.</summary>
+        internal static void AddOkCancel(Form form, Point location, EventHandler onOk)
+        {
+            RadButton ok = Button("OK", onOk);
+            ok.Location = location;
+            ok.DialogResult = DialogResult.OK;
+            RadButton cancel = Button("Cancel", null);
+            cancel.Location = new Point(location.X + 88, location.Y);
+            cancel.DialogResult = DialogResult.Cancel;
+            form.AcceptButton = ok;
+            form.CancelButton = cancel;
+            form.Controls.Add(ok);
+            form.Controls.Add(cancel);
+        }
+
         private void PrintDocument()
         {
             using (PrintDialog dialog = new PrintDialog { Document = this.document, UseEXDialog = true })
@@ -269,15 +283,8 @@ namespace Telerik.WinControls.UI
             this.radPageView1 = new RadPageView { Location = new Point(8, 8), Size = new Size(404, 276) };
             this.radPageView1.Pages.Add(this.CreateFormatPage());
             this.radPageView1.Pages.Add(this.CreatePageSetupPage());
-            RadButton ok = RadPrintPreviewDialog.Button("OK", delegate { this.ApplySettings(); });
-            ok.Location = new Point(244, 294);
-            ok.DialogResult = DialogResult.OK;
-            RadButton cancel = RadPrintPreviewDialog.Button("Cancel", null);
-            cancel.Location = new Point(332, 294);
-            cancel.DialogResult = DialogResult.Cancel;
-            this.AcceptButton = ok;
-            this.CancelButton = cancel;
-            this.Controls.AddRange(new Control[] { this.radPageView1, ok, cancel });
+            this.Controls.Add(this.radPageView1);
+            RadPrintPreviewDialog.AddOkCancel(this, new Point(244, 294), delegate { this.ApplySettings(); });
         }
 
         public RadPageView PageView
@@ -351,15 +358,8 @@ namespace Telerik.WinControls.UI
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.StartPosition = FormStartPosition.CenterParent;
             TextBox text = new TextBox { Text = document.WatermarkText, Location = new Point(10, 12), Width = 280 };
-            RadButton ok = RadPrintPreviewDialog.Button("OK", delegate { document.WatermarkText = text.Text; });
-            ok.Location = new Point(122, 52);
-            ok.DialogResult = DialogResult.OK;
-            RadButton cancel = RadPrintPreviewDialog.Button("Cancel", null);
-            cancel.Location = new Point(210, 52);
-            cancel.DialogResult = DialogResult.Cancel;
-            this.AcceptButton = ok;
-            this.CancelButton = cancel;
-            this.Controls.AddRange(new Control[] { text, ok, cancel });
+            this.Controls.Add(text);
+            RadPrintPreviewDialog.AddOkCancel(this, new Point(122, 52), delegate { document.WatermarkText = text.Text; });
         }
     }
 }

@@ -330,7 +330,16 @@ namespace Telerik.WinControls
             this.mouseDownElement = null;
             if (pressed != null && pressed == this.ElementAt(e.Location) && e.Button == MouseButtons.Left)
             {
-                pressed.CallClick(EventArgs.Empty);
+                pressed.CallClick(e);
+            }
+        }
+
+        protected override void OnMouseHover(EventArgs e)
+        {
+            base.OnMouseHover(e);
+            if (this.mouseOverElement != null)
+            {
+                this.mouseOverElement.CallMouseHover(e);
             }
         }
 

@@ -315,7 +315,9 @@ namespace Telerik.WinControls
                 {
                     if (child.GetValueSource(e.Property) <= ValueSource.Inherited)
                     {
-                        child.OnPropertyChanged(new RadPropertyChangedEventArgs(e.Property, e.Metadata, e.OldValue, e.NewValue));
+                        RadPropertyChangedEventArgs inherited = new RadPropertyChangedEventArgs(e.Property, e.Metadata, e.OldValue, e.NewValue);
+                        inherited.OldValueSource = inherited.NewValueSource = ValueSource.Inherited;
+                        child.OnPropertyChanged(inherited);
                     }
                 }
             }
@@ -686,6 +688,8 @@ namespace Telerik.WinControls
 
         internal void CallClick(EventArgs e) { this.OnClick(e); }
 
+        internal void CallMouseHover(EventArgs e) { this.OnMouseHover(e); }
+
         internal void CallDoubleClick(EventArgs e) { this.OnDoubleClick(e); }
 
         internal void CallKeyDown(KeyEventArgs e) { this.OnKeyDown(e); }
@@ -729,6 +733,11 @@ namespace Telerik.WinControls
             if (this.MouseLeave != null) this.MouseLeave(this, e);
         }
 
+        protected virtual void OnMouseHover(EventArgs e)
+        {
+        }
+
+        /// <summary>Raised with the MouseEventArgs of the button release when the control routes the click.</summary>
         protected virtual void OnClick(EventArgs e)
         {
             if (this.Click != null) this.Click(this, e);
