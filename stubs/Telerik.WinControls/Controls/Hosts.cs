@@ -15,7 +15,6 @@ namespace Telerik.WinControls.UI
     /// <summary>The spin editor a grid cell is edited with.</summary>
     public class GridSpinEditorElement : LightVisualElement
     {
-        public decimal Value { get; set; }
     }
 
     /// <summary>The accessible object of a grid cell: its name, and its bounds on screen.</summary>

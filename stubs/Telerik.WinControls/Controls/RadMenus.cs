@@ -46,23 +46,7 @@ namespace Telerik.WinControls.UI
             get { return this.items; }
         }
 
-        /// <summary>True while the menu is shown.</summary>
-        public bool IsOpen
-        {
-            get { return this.strip != null && this.strip.Visible; }
-        }
-
         public void Show(Control control, Point location)
-        {
-            this.Show(control, location, false);
-        }
-
-        public void Show(Point screenLocation)
-        {
-            this.Show(null, screenLocation, true);
-        }
-
-        private void Show(Control control, Point location, bool screen)
         {
             CancelEventArgs args = new CancelEventArgs();
             this.OnDropDownOpening(args);
@@ -91,14 +75,7 @@ namespace Telerik.WinControls.UI
                 entry.Click += delegate { item.PerformClick(); };
                 this.strip.Items.Add(entry);
             }
-            if (screen)
-            {
-                this.strip.Show(location);
-            }
-            else
-            {
-                this.strip.Show(control, location);
-            }
+            this.strip.Show(control, location);
         }
 
         protected virtual void OnDropDownOpening(CancelEventArgs args)

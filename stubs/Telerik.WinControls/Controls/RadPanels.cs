@@ -61,10 +61,7 @@ namespace Telerik.WinControls.UI
         public RadTrackBar()
         {
             this.TickStyle = TickStyles.Both;
-            this.SmallTickFrequency = 1;
         }
-
-        public event EventHandler ValueChanged;
 
         public float Minimum
         {
@@ -88,17 +85,11 @@ namespace Telerik.WinControls.UI
                 {
                     this.value = clamped;
                     this.Invalidate();
-                    if (this.ValueChanged != null)
-                    {
-                        this.ValueChanged(this, EventArgs.Empty);
-                    }
                 }
             }
         }
 
         public TickStyles TickStyle { get; set; }
-
-        public int SmallTickFrequency { get; set; }
 
         private RectangleF Track
         {
@@ -140,13 +131,10 @@ namespace Telerik.WinControls.UI
             RectangleF track = this.Track;
             e.Graphics.FillRectangle(SystemBrushes.ControlDark, track);
             float range = this.maximum - this.minimum;
-            if (this.TickStyle != TickStyles.None && range > 0 && this.SmallTickFrequency > 0 && range / this.SmallTickFrequency <= track.Width / 2)
+            for (int tick = 0; this.TickStyle != TickStyles.None && tick <= 10; tick++)
             {
-                for (float tick = this.minimum; tick <= this.maximum; tick += this.SmallTickFrequency)
-                {
-                    float x = track.X + track.Width * (tick - this.minimum) / range;
-                    e.Graphics.DrawLine(SystemPens.ControlDark, x, track.Bottom + 4, x, track.Bottom + 7);
-                }
+                float x = track.X + track.Width * tick / 10;
+                e.Graphics.DrawLine(SystemPens.ControlDark, x, track.Bottom + 4, x, track.Bottom + 7);
             }
             float thumb = range > 0 ? track.X + track.Width * (this.value - this.minimum) / range : track.X;
             RectangleF thumbRect = new RectangleF(thumb - 4, track.Y - 6, 8, 16);
@@ -221,8 +209,6 @@ namespace Telerik.WinControls.UI
             this.pages = new RadPageViewPageCollection(this);
         }
 
-        public event EventHandler SelectedPageChanged;
-
         protected override void CreateChildItems(RadElement parent)
         {
             base.CreateChildItems(parent);
@@ -249,10 +235,6 @@ namespace Telerik.WinControls.UI
                 {
                     page.Visible = page == value;
                     page.Item.BackColor = page == value ? SystemColors.Window : SystemColors.Control;
-                }
-                if (this.SelectedPageChanged != null)
-                {
-                    this.SelectedPageChanged(this, EventArgs.Empty);
                 }
             }
         }

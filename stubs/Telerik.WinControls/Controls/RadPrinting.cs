@@ -53,9 +53,6 @@ namespace Telerik.WinControls.UI
         /// <summary>The number of pages of the Selection range.</summary>
         public int SelectionLength { get; set; }
 
-        /// <summary>The number of pages the printed object reported when printing last began.</summary>
-        public int PageCount { get; private set; }
-
         public bool Landscape
         {
             get { return this.DefaultPageSettings.Landscape; }
@@ -98,8 +95,8 @@ namespace Telerik.WinControls.UI
         {
             base.OnBeginPrint(e);
             this.pages.Clear();
-            this.PageCount = this.AssociatedObject == null ? 0 : this.AssociatedObject.BeginPrint(this, e);
-            int first = 1, last = this.PageCount;
+            int pageCount = this.AssociatedObject == null ? 0 : this.AssociatedObject.BeginPrint(this, e);
+            int first = 1, last = pageCount;
             switch (this.PrinterSettings.PrintRange)
             {
                 case PrintRange.CurrentPage:
@@ -114,7 +111,7 @@ namespace Telerik.WinControls.UI
                     last = this.PrinterSettings.ToPage;
                     break;
             }
-            for (int page = Math.Max(1, first); page <= Math.Min(last, this.PageCount); page++)
+            for (int page = Math.Max(1, first); page <= Math.Min(last, pageCount); page++)
             {
                 this.pages.Enqueue(page);
             }
@@ -210,11 +207,6 @@ namespace Telerik.WinControls.UI
             this.Controls.Add(bar);
         }
 
-        public RadPrintDocument Document
-        {
-            get { return this.document; }
-        }
-
         internal static RadButton Button(string text, EventHandler click)
         {
             RadButton button = new RadButton { Text = text, Size = new Size(80, 26) };
@@ -290,11 +282,6 @@ namespace Telerik.WinControls.UI
         public RadPageView PageView
         {
             get { return this.radPageView1; }
-        }
-
-        public RadPrintDocument PrintDocument
-        {
-            get { return this.document; }
         }
 
         private RadPageViewPage CreateFormatPage()

@@ -12,7 +12,6 @@ namespace Telerik.WinControls
         public const string AppearanceCategory = "Appearance";
         public const string BehaviorCategory = "Behavior";
         public const string LayoutCategory = "Layout";
-        public const string DataCategory = "Data";
     }
 
     /// <summary>Names the RadProperty whose default value a CLR property shows in the designer.</summary>
@@ -58,11 +57,7 @@ namespace Telerik.WinControls
     {
         Add,
         Remove,
-        Replace,
-        Move,
-        Reset,
-        Batch,
-        ItemChanged
+        Reset
     }
 
     public delegate void NotifyCollectionChangedEventHandler(object sender, NotifyCollectionChangedEventArgs e);
@@ -102,19 +97,10 @@ namespace Telerik.WinControls.Localization
     {
         private static T currentProvider;
 
-        public static event EventHandler CurrentProviderChanged;
-
         public static T CurrentProvider
         {
             get { return currentProvider ?? (currentProvider = new T()); }
-            set
-            {
-                currentProvider = value;
-                if (CurrentProviderChanged != null)
-                {
-                    CurrentProviderChanged(null, EventArgs.Empty);
-                }
-            }
+            set { currentProvider = value; }
         }
 
         /// <summary>The text of the string id; the base knows none.</summary>

@@ -16,7 +16,6 @@ namespace Telerik.WinControls
 {
     public enum RadAutoSizeMode
     {
-        Auto,
         FitToAvailableSize,
         WrapAroundChildren
     }
@@ -493,8 +492,6 @@ namespace Telerik.WinControls.UI
     {
         private readonly List<IVirtualizedElement<T>> cache = new List<IVirtualizedElement<T>>();
 
-        public SizeF DefaultElementSize { get; set; }
-
         public virtual IVirtualizedElement<T> CreateElement(T data, object context)
         {
             return null;
@@ -502,7 +499,7 @@ namespace Telerik.WinControls.UI
 
         public virtual SizeF GetElementSize(T item)
         {
-            return this.DefaultElementSize;
+            return SizeF.Empty;
         }
 
         public virtual IVirtualizedElement<T> GetElement(T data, object context)
@@ -544,8 +541,6 @@ namespace Telerik.WinControls.UI
 
         public IEnumerable<T> DataProvider { get; set; }
 
-        public int ItemSpacing { get; set; }
-
         /// <summary>The height of all the items together.</summary>
         public float ExtentHeight { get; private set; }
 
@@ -579,8 +574,8 @@ namespace Telerik.WinControls.UI
                             this.slots[element] = new RectangleF(0, y, size.Width, size.Height);
                         }
                     }
-                    y += size.Height + this.ItemSpacing;
-                    top += size.Height + this.ItemSpacing;
+                    y += size.Height;
+                    top += size.Height;
                 }
             }
             foreach (RadElement unused in current.Values)
@@ -588,7 +583,7 @@ namespace Telerik.WinControls.UI
                 this.Children.Remove(unused);
                 this.ElementProvider.CacheElement((IVirtualizedElement<T>)unused);
             }
-            this.ExtentHeight = Math.Max(0, top - this.ItemSpacing);
+            this.ExtentHeight = top;
             return new SizeF(float.IsInfinity(availableSize.Width) ? width : availableSize.Width,
                 float.IsInfinity(availableSize.Height) ? this.ExtentHeight : availableSize.Height);
         }

@@ -16,12 +16,7 @@ namespace Telerik.WinControls
     {
         Solid,
         Linear,
-        Radial,
-        Glass,
-        OfficeGlass,
-        OfficeGlassRect,
-        Vista,
-        Gel
+        Radial
     }
 
     public enum BorderBoxStyle
@@ -166,28 +161,12 @@ namespace Telerik.WinControls.Paint
             }
         }
 
-        public void DrawRectangle(RectangleF rectangle, Color color)
-        {
-            using (Pen pen = new Pen(color))
-            {
-                this.graphics.DrawRectangle(pen, rectangle.X, rectangle.Y, rectangle.Width, rectangle.Height);
-            }
-        }
-
         public void DrawPath(GraphicsPath path, Color color, PenAlignment penAlignment, float penWidth)
         {
             using (Pen pen = new Pen(color, penWidth))
             {
                 pen.Alignment = penAlignment;
                 this.graphics.DrawPath(pen, path);
-            }
-        }
-
-        public void FillPath(Color color, GraphicsPath path)
-        {
-            using (Brush brush = new SolidBrush(color))
-            {
-                this.graphics.FillPath(brush, path);
             }
         }
 

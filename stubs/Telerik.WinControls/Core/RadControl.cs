@@ -23,8 +23,6 @@ namespace Telerik.WinControls
 
     public class GestureEventArgs : EventArgs
     {
-        public GestureType GestureType { get; set; }
-
         public Point Location { get; set; }
 
         public bool IsBegin { get; set; }
@@ -37,8 +35,6 @@ namespace Telerik.WinControls
     public class ZoomGestureEventArgs : GestureEventArgs
     {
         public double ZoomFactor { get; set; }
-
-        public Point Center { get; set; }
     }
 
     public class RotateGestureEventArgs : GestureEventArgs
@@ -50,13 +46,10 @@ namespace Telerik.WinControls
     public class PanGestureEventArgs : GestureEventArgs
     {
         public Size Offset { get; set; }
-
-        public Size Velocity { get; set; }
     }
 
     public class PressAndTapGestureEventArgs : GestureEventArgs
     {
-        public Size Delta { get; set; }
     }
 
     /// <summary>How a control treats input: the element that captures the mouse, and the tool tips of elements.</summary>
@@ -162,11 +155,6 @@ namespace Telerik.WinControls
         public void EnableGesture(GestureType gestureType)
         {
             this.EnabledGestures |= gestureType;
-        }
-
-        public void DisableGesture(GestureType gestureType)
-        {
-            this.EnabledGestures &= ~gestureType;
         }
 
         public RadElement GetChildAt(int index)

@@ -101,11 +101,6 @@ namespace Telerik.WinControls
         }
 
         [Browsable(false)]
-        public bool IsInValidState(bool checkElementTree)
-        {
-            return !this.IsDisposed && (!checkElementTree || this.ElementTree != null);
-        }
-
         public RadElement GetChildAt(int index)
         {
             return this.children[index];
@@ -259,10 +254,6 @@ namespace Telerik.WinControls
         }
 
         public bool AutoSize { get; set; }
-
-        public string Name { get; set; }
-
-        public object Tag { get; set; }
 
         public string Class { get; set; }
 
@@ -611,26 +602,6 @@ namespace Telerik.WinControls
         public event KeyEventHandler KeyUp;
         public event KeyPressEventHandler KeyPress;
 
-        [Browsable(false)]
-        public bool IsFocused
-        {
-            get { return this.ElementTree != null && this.ElementTree.FocusedElement == this; }
-        }
-
-        /// <summary>While set, the control sends all mouse input to this element.</summary>
-        [Browsable(false)]
-        public bool Capture
-        {
-            get { return this.ElementTree != null && this.ElementTree.ItemCapture == this; }
-            set
-            {
-                if (this.ElementTree != null)
-                {
-                    this.ElementTree.ItemCapture = value ? this : (this.Capture ? null : this.ElementTree.ItemCapture);
-                }
-            }
-        }
-
         /// <summary>Makes the element the one the control sends keyboard input to.</summary>
         public bool Focus()
         {
@@ -846,11 +817,6 @@ namespace Telerik.WinControls
         public RadElementCollection(RadElement owner)
         {
             this.owner = owner;
-        }
-
-        public RadElement Owner
-        {
-            get { return this.owner; }
         }
 
         protected override void InsertItem(int index, RadElement item)

@@ -19,8 +19,7 @@ namespace Telerik.WinControls
         Inherited,
         DefaultValueOverride,
         Style,
-        Local,
-        PropertyBinding
+        Local
     }
 
     [Flags]
@@ -37,8 +36,7 @@ namespace Telerik.WinControls
     {
         NotUpdated,
         Updated,
-        UpdatedNotChanged,
-        Canceled
+        UpdatedNotChanged
     }
 
     [Flags]
@@ -49,8 +47,7 @@ namespace Telerik.WinControls
         AffectsArrange = 2,
         AffectsDisplay = 4,
         AffectsParentMeasure = 8,
-        AffectsParentArrange = 16,
-        CanInheritValue = 32,
+        CanInheritValue = 16,
         AffectsLayout = AffectsMeasure | AffectsArrange
     }
 
@@ -223,11 +220,6 @@ namespace Telerik.WinControls
         public object CurrentValue
         {
             get { return this.GetCurrentValue(true); }
-        }
-
-        public object LocalValue
-        {
-            get { return this.localValue == Unset ? null : this.localValue; }
         }
 
         public object GetCurrentValue(bool composeIfNeeded)

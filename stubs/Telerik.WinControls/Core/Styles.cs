@@ -74,8 +74,6 @@ namespace Telerik.WinControls
 
         public string ItemType { get; set; }
 
-        public string Key { get; set; }
-
         public List<PropertySetting> Settings
         {
             get { return this.settings; }
@@ -279,11 +277,6 @@ namespace Telerik.WinControls.Styles
         {
         }
 
-        public IList<StateNodeBase> States
-        {
-            get { return this.states; }
-        }
-
         public void AddState(StateNodeBase state)
         {
             this.states.Add(state);
@@ -317,11 +310,6 @@ namespace Telerik.WinControls.Styles
     public abstract class ItemStateManagerBase
     {
         private readonly List<string> defaultVisibleStates = new List<string>();
-
-        public IList<string> DefaultVisibleStates
-        {
-            get { return this.defaultVisibleStates; }
-        }
 
         public void AddDefaultVisibleState(string state)
         {
