@@ -255,9 +255,18 @@ namespace Telerik.WinControls
             return this.RootElement.ElementFromPoint(point);
         }
 
+        /// <summary>The element under the pointer when it is the capturing element or inside it, else the capturing element.</summary>
         private RadElement MouseTarget(Point point)
         {
-            return this.elementTree.ItemCapture ?? this.ElementAt(point);
+            RadElement hit = this.ElementAt(point), capture = this.elementTree.ItemCapture;
+            for (RadElement e = hit; e != null && capture != null; e = e.Parent)
+            {
+                if (e == capture)
+                {
+                    return hit;
+                }
+            }
+            return capture ?? hit;
         }
 
         private void SetMouseOver(RadElement element)
