@@ -81,7 +81,7 @@ namespace Telerik.Charting
             if (point.numericalPlot.SnapTickIndex >= 0 && point.numericalPlot.SnapTickIndex < point.numericalPlot.Axis.ticks.Count)
             {
                 AxisTickModel tick = point.numericalPlot.Axis.ticks[point.numericalPlot.SnapTickIndex];
-                if (RadMath.AreClose(point.numericalPlot.NormalizedHigh, tick.normalizedValue))
+                if (RadMath.AreClose(point.numericalPlot.NormalizedHigh, (double)tick.normalizedValue))
                 {
                     if (this.PlotDirection == AxisPlotDirection.Vertical)
                     {
@@ -97,7 +97,7 @@ namespace Telerik.Charting
             if (point.numericalPlot.SnapBaseTickIndex >= 0 && point.numericalPlot.SnapBaseTickIndex < point.numericalPlot.Axis.ticks.Count)
             {
                 AxisTickModel tick = point.numericalPlot.Axis.ticks[point.numericalPlot.SnapBaseTickIndex];
-                if (RadMath.AreClose(point.numericalPlot.NormalizedLow, tick.normalizedValue))
+                if (RadMath.AreClose(point.numericalPlot.NormalizedLow, (double)tick.normalizedValue))
                 {
                     if (this.PlotDirection == AxisPlotDirection.Vertical)
                     {
