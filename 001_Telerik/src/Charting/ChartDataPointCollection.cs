@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Telerik.WinControls.Data;
+using Telerik.WinControls;
 using Telerik.WinControls.UI;
 
 namespace Telerik.Charting

@@ -312,9 +312,9 @@ namespace Telerik.Charting
             this.Value = value;
         }
 
-        public CategoricalDataPoint(double value, object category)
-            : this(value)
+        public CategoricalDataPoint(double? value, object category)
         {
+            this.Value = value;
             this.Category = category;
         }
 
