@@ -361,6 +361,18 @@ namespace Telerik.Charting
             return this.layoutStrategy.GetDesiredThickness();
         }
 
+        /// <summary>
+        /// The axis' presenter measures the title with the axis model as its owner.
+        /// </summary>
+        internal RadSize MeasureTitle()
+        {
+            IChartElementPresenter axisPresenter = this.Presenter;
+            object content = this.title.Content;
+            bool hasContent = content != null && !string.Empty.Equals(content);
+            this.title.desiredSize = axisPresenter != null && hasContent ? axisPresenter.MeasureContent(this, content) : RadSize.Empty;
+            return this.title.desiredSize;
+        }
+
         internal override RadRect ArrangeOverride(RadRect rect)
         {
             this.layoutStrategy.Arrange(rect);
@@ -426,7 +438,7 @@ namespace Telerik.Charting
         internal virtual double GetDesiredThickness()
         {
             RadSize labelSize = this.MeasureLabels();
-            RadSize titleSize = this.owner.title.Measure();
+            RadSize titleSize = this.owner.MeasureTitle();
             if (this.owner.type == AxisType.First)
             {
                 return this.owner.MajorTickLength + labelSize.Height + titleSize.Height;

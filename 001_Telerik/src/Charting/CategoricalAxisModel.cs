@@ -194,11 +194,6 @@ namespace Telerik.Charting
     /// </summary>
     public class CategoricalRadialAxisModel : CategoricalAxisModel
     {
-        public CategoricalRadialAxisModel()
-        {
-            this.type = AxisType.First;
-        }
-
         public bool IsLargeArc { get; set; }
 
         internal override AxisModelLayoutStrategy CreateLayoutStrategy()

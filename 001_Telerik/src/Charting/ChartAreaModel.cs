@@ -797,19 +797,41 @@ namespace Telerik.Charting
             }
         }
 
+        /// <summary>
+        /// The axis of angles: the one laid out around the circle.
+        /// </summary>
         internal AxisModel RadialAxis
         {
             get
             {
-                return this.FirstAxes.Count > 0 ? this.FirstAxes[0] : null;
+                foreach (AxisModel axis in this.Axes)
+                {
+                    if (axis.layoutStrategy is RadialAxisLayoutStrategy)
+                    {
+                        return axis;
+                    }
+                }
+
+                return null;
             }
         }
 
+        /// <summary>
+        /// The axis of distances from the centre.
+        /// </summary>
         internal AxisModel PolarAxis
         {
             get
             {
-                return this.SecondAxes.Count > 0 ? this.SecondAxes[0] : null;
+                foreach (AxisModel axis in this.Axes)
+                {
+                    if (axis is PolarAxisModel)
+                    {
+                        return axis;
+                    }
+                }
+
+                return null;
             }
         }
 

@@ -891,7 +891,7 @@ namespace Telerik.Charting
                     continue;
                 }
 
-                RadialAxisLayoutStrategy radial = this.firstAxis != null ? this.firstAxis.layoutStrategy as RadialAxisLayoutStrategy : null;
+                RadialAxisLayoutStrategy radial = area != null && area.RadialAxis != null ? area.RadialAxis.layoutStrategy as RadialAxisLayoutStrategy : null;
                 double screenAngle = radial != null ? radial.GetAngle(angle.Value) : 360 - angle.Value * 360;
                 RadPoint location = RadMath.GetArcPoint(screenAngle, plot.Center, distance.Value * radius);
                 point.Arrange(new RadRect(location.X, location.Y, 0, 0), false);

@@ -664,11 +664,6 @@ namespace Telerik.Charting
     /// </summary>
     public class NumericRadialAxisModel : LinearAxisModel
     {
-        public NumericRadialAxisModel()
-        {
-            this.type = AxisType.First;
-        }
-
         public bool IsLargeArc { get; set; }
 
         internal override int DefaultTickCount
