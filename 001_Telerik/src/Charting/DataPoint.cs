@@ -280,6 +280,41 @@ namespace Telerik.Charting
             return displayCategory;
         }
 
+        /// <summary>
+        /// A numerical axis gives the point its value's plot, any other axis its category's.
+        /// </summary>
+        internal override void SetValueFromAxis(AxisModel axis, object value)
+        {
+            if (axis is NumericalAxisModel)
+            {
+                this.SetNumericalPlot(value);
+                this.isInNumericalRange = true;
+            }
+            else
+            {
+                this.categoricalPlot = value as CategoricalAxisPlotInfo;
+                this.isInCategoricalRange = true;
+            }
+        }
+
+        internal override void SetNotInRange(AxisModel axis)
+        {
+            if (axis is NumericalAxisModel)
+            {
+                this.isInNumericalRange = false;
+                this.SetNumericalPlot(null);
+            }
+            else
+            {
+                this.isInCategoricalRange = false;
+                this.categoricalPlot = null;
+            }
+        }
+
+        internal virtual void SetNumericalPlot(object plot)
+        {
+        }
+
         internal override void OnPropertyChanged(RadPropertyEventArgs e)
         {
             if (e.Key == CategoricalDataPointBase.CategoryPropertyKey)
@@ -369,33 +404,10 @@ namespace Telerik.Charting
             return this.Category;
         }
 
-        internal override void SetValueFromAxis(AxisModel axis, object value)
+        internal override void SetNumericalPlot(object plot)
         {
-            if (axis is NumericalAxisModel)
-            {
-                this.numericalPlot = value as NumericalAxisPlotInfo;
-                this.isInNumericalRange = true;
-                this.isPositive = this.numericalPlot == null || this.numericalPlot.NormalizedValue >= this.numericalPlot.NormalizedOrigin;
-            }
-            else
-            {
-                this.categoricalPlot = value as CategoricalAxisPlotInfo;
-                this.isInCategoricalRange = true;
-            }
-        }
-
-        internal override void SetNotInRange(AxisModel axis)
-        {
-            if (axis is NumericalAxisModel)
-            {
-                this.isInNumericalRange = false;
-                this.numericalPlot = null;
-            }
-            else
-            {
-                this.isInCategoricalRange = false;
-                this.categoricalPlot = null;
-            }
+            this.numericalPlot = plot as NumericalAxisPlotInfo;
+            this.isPositive = this.numericalPlot == null || this.numericalPlot.NormalizedValue >= this.numericalPlot.NormalizedOrigin;
         }
 
         internal override bool CheckIsEmpty()
@@ -488,32 +500,9 @@ namespace Telerik.Charting
             return string.Format("High: {0}{3}Low: {1}{3}Category: {2}", this.High, this.Low, this.GetDisplayCategoryForTooltip(), Environment.NewLine);
         }
 
-        internal override void SetValueFromAxis(AxisModel axis, object value)
+        internal override void SetNumericalPlot(object plot)
         {
-            if (axis is NumericalAxisModel)
-            {
-                this.numericalPlot = value as NumericalAxisRangePlotInfo;
-                this.isInNumericalRange = true;
-            }
-            else
-            {
-                this.categoricalPlot = value as CategoricalAxisPlotInfo;
-                this.isInCategoricalRange = true;
-            }
-        }
-
-        internal override void SetNotInRange(AxisModel axis)
-        {
-            if (axis is NumericalAxisModel)
-            {
-                this.isInNumericalRange = false;
-                this.numericalPlot = null;
-            }
-            else
-            {
-                this.isInCategoricalRange = false;
-                this.categoricalPlot = null;
-            }
+            this.numericalPlot = plot as NumericalAxisRangePlotInfo;
         }
 
         internal override bool CheckIsEmpty()
