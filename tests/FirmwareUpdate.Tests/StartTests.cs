@@ -56,8 +56,8 @@ namespace FirmwareUpdate.Tests
             Thread main = new Thread(() => typeof(firmwareUpdate).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "/data/pack.nbf", "recoverytool.exe" } }));
             main.SetApartmentState(ApartmentState.STA);
             main.Start();
-            Assert.True(SpinWait.SpinUntil(() => Application.OpenForms.Count > 0 && ToolHost.Get<System.Windows.Forms.Timer>(Application.OpenForms[0], "conTimer").Enabled, 10000));
-            Form form = Application.OpenForms[0];
+            Form form = null;
+            Assert.True(SpinWait.SpinUntil(() => (form = Application.OpenForms.OfType<firmwareUpdate>().FirstOrDefault()) != null && ToolHost.Get<System.Windows.Forms.Timer>(form, "conTimer").Enabled, 10000));
             form.Invoke((MethodInvoker)delegate
             {
                 Assert.Equal("/data/pack.nbf", ToolHost.Get<RadTextBoxControl>(form, "fwfile").Text);

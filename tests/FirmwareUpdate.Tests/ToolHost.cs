@@ -25,6 +25,10 @@ namespace FirmwareUpdate.Tests
         /// <summary>Starts the form as Program.Main does, without the update checks; a fresh start writes the seed database again.</summary>
         public static firmwareUpdate Start(bool fresh = true, string firmwareFile = "", string frameworkExe = "")
         {
+            if (globalClass.dbConn != null)
+            {
+                globalClass.dbConn.Close();
+            }
             if (fresh)
             {
                 File.Delete(Database);
