@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Drawing.Design;
 using Telerik.WinControls.Primitives;
 using Telerik.WinControls.Design;
+using Telerik.Charting;
 
 namespace Telerik.WinControls.UI
 {

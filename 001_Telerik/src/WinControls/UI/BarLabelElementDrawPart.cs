@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using System.Drawing;
-using Telerik.WinControls.UI.Charting;
 using Telerik.Charting;
 
 namespace Telerik.WinControls.UI

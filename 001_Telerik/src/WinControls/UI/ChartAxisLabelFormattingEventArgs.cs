@@ -1,7 +1,5 @@
 using Telerik.Charting;
 using Telerik.WinControls.Data;
-using Telerik.WinControls.UI.Charting.Presenters;
-using Telerik.WinControls.UI.Charting.Analytics;
 
 namespace Telerik.WinControls.UI
 {

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Telerik.Charting;
 using Telerik.WinControls.Primitives;
 using Telerik.WinControls.Styles;
-using ChartArea = Telerik.Charting.ChartArea;
 using Padding = System.Windows.Forms.Padding;
 
 namespace Telerik.WinControls.UI

@@ -1,4 +1,3 @@
-using Telerik.WinControls.UI.Charting;
 using Telerik.WinControls.Paint;
 using System.Drawing.Drawing2D;
 using Telerik.Charting;

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Drawing;
-using Telerik.WinControls.UI.Charting;
 using Telerik.Charting;
 using Telerik.WinControls.Paint;
 using Telerik.WinControls.Primitives;

@@ -1,5 +1,4 @@
 using System.Drawing;
-using Telerik.WinControls.UI.Charting;
 using Telerik.Charting;
 
 namespace Telerik.WinControls.UI

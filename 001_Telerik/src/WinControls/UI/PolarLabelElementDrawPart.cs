@@ -1,4 +1,3 @@
-using Telerik.WinControls.UI.Charting;
 
 namespace Telerik.WinControls.UI
 {

@@ -1,7 +1,6 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using Telerik.WinControls;
-using Telerik.WinControls.UI.Charting;
 using Telerik.Charting;
 using Telerik.WinControls.Primitives;
 using Telerik.WinControls.Paint;

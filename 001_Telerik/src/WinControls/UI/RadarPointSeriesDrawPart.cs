@@ -3,7 +3,6 @@ using Telerik.WinControls;
 using Telerik.Charting;
 using Telerik.WinControls.Primitives;
 using Telerik.WinControls.Paint;
-using Telerik.WinControls.UI.Charting;
 
 namespace Telerik.WinControls.UI
 {

@@ -31,7 +31,7 @@ namespace Telerik.WinControls.UI
                 // drawn edges line up with the slot.
                 barBounds.Y += 1;
                 
-                bool isVertical = this.Element.area.Orientation == Orientation.Vertical;
+                bool isVertical = ((CartesianSeries)this.Element).area.Orientation == Orientation.Vertical;
                 if (isVertical)
                 {
                     barBounds.X -= 1;

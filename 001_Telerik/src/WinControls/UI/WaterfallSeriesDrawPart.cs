@@ -36,7 +36,7 @@ namespace Telerik.WinControls.UI
                 // These are the same one-pixel shifts as in the range bar drawing.
                 barBounds.Y += 1;
 
-                bool isVertical = this.Element.area.Orientation == Orientation.Vertical;
+                bool isVertical = ((CartesianSeries)this.Element).area.Orientation == Orientation.Vertical;
                 if (isVertical)
                 {
                     barBounds.X -= 1;
