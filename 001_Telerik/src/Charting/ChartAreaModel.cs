@@ -235,8 +235,11 @@ namespace Telerik.Charting
 
         internal override RadRect ArrangeOverride(RadRect rect)
         {
-            this.plotArea.Arrange(rect, false);
-            this.ArrangeSeries(rect);
+            // The area keeps the viewport as its slot; what is in it is laid out from the
+            // viewport's corner, as the draw parts add the viewport's offset.
+            RadRect local = new RadRect(0, 0, rect.Width, rect.Height);
+            this.plotArea.Arrange(local, false);
+            this.ArrangeSeries(local);
             this.invalidateFlags = ChartAreaInvalidateFlags.None;
             return rect;
         }
@@ -386,7 +389,7 @@ namespace Telerik.Charting
                 this.UpdateAxesAndPlots();
             }
 
-            RadRect plot = this.ArrangeAxes(rect);
+            RadRect plot = this.ArrangeAxes(new RadRect(0, 0, rect.Width, rect.Height));
             if (this.grid != null)
             {
                 this.grid.Arrange(plot, false);

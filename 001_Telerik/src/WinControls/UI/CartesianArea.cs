@@ -239,7 +239,7 @@ namespace Telerik.WinControls.UI
             {
                 if (axis.AxisType == AxisType.First)
                 {
-                    if (axis.Model.VerticalLocation == AxisVerticalLocation.Top)
+                    if (axis.Model.VerticalLocation == AxisVerticalLocation.Bottom)
                     {
                         bottom = Math.Min(bottom, (float)axis.Model.layoutSlot.Y);
                     }
