@@ -23,8 +23,6 @@ namespace Telerik.WinControls
 
     public class GestureEventArgs : EventArgs
     {
-        public GestureType GestureType { get; set; }
-
         public Point Location { get; set; }
 
         public bool IsBegin { get; set; }
@@ -37,8 +35,6 @@ namespace Telerik.WinControls
     public class ZoomGestureEventArgs : GestureEventArgs
     {
         public double ZoomFactor { get; set; }
-
-        public Point Center { get; set; }
     }
 
     public class RotateGestureEventArgs : GestureEventArgs
@@ -50,13 +46,10 @@ namespace Telerik.WinControls
     public class PanGestureEventArgs : GestureEventArgs
     {
         public Size Offset { get; set; }
-
-        public Size Velocity { get; set; }
     }
 
     public class PressAndTapGestureEventArgs : GestureEventArgs
     {
-        public Size Delta { get; set; }
     }
 
     /// <summary>How a control treats input: the element that captures the mouse, and the tool tips of elements.</summary>
@@ -164,11 +157,6 @@ namespace Telerik.WinControls
             this.EnabledGestures |= gestureType;
         }
 
-        public void DisableGesture(GestureType gestureType)
-        {
-            this.EnabledGestures &= ~gestureType;
-        }
-
         public RadElement GetChildAt(int index)
         {
             return this.RootElement.GetChildAt(index);
@@ -267,9 +255,18 @@ namespace Telerik.WinControls
             return this.RootElement.ElementFromPoint(point);
         }
 
+        /// <summary>The element under the pointer when it is the capturing element or inside it, else the capturing element.</summary>
         private RadElement MouseTarget(Point point)
         {
-            return this.elementTree.ItemCapture ?? this.ElementAt(point);
+            RadElement hit = this.ElementAt(point), capture = this.elementTree.ItemCapture;
+            for (RadElement e = hit; e != null && capture != null; e = e.Parent)
+            {
+                if (e == capture)
+                {
+                    return hit;
+                }
+            }
+            return capture ?? hit;
         }
 
         private void SetMouseOver(RadElement element)
@@ -330,7 +327,16 @@ namespace Telerik.WinControls
             this.mouseDownElement = null;
             if (pressed != null && pressed == this.ElementAt(e.Location) && e.Button == MouseButtons.Left)
             {
-                pressed.CallClick(EventArgs.Empty);
+                pressed.CallClick(e);
+            }
+        }
+
+        protected override void OnMouseHover(EventArgs e)
+        {
+            base.OnMouseHover(e);
+            if (this.mouseOverElement != null)
+            {
+                this.mouseOverElement.CallMouseHover(e);
             }
         }
 

@@ -101,11 +101,6 @@ namespace Telerik.WinControls
         }
 
         [Browsable(false)]
-        public bool IsInValidState(bool checkElementTree)
-        {
-            return !this.IsDisposed && (!checkElementTree || this.ElementTree != null);
-        }
-
         public RadElement GetChildAt(int index)
         {
             return this.children[index];
@@ -260,10 +255,6 @@ namespace Telerik.WinControls
 
         public bool AutoSize { get; set; }
 
-        public string Name { get; set; }
-
-        public object Tag { get; set; }
-
         public string Class { get; set; }
 
         public string ToolTipText { get; set; }
@@ -315,7 +306,9 @@ namespace Telerik.WinControls
                 {
                     if (child.GetValueSource(e.Property) <= ValueSource.Inherited)
                     {
-                        child.OnPropertyChanged(new RadPropertyChangedEventArgs(e.Property, e.Metadata, e.OldValue, e.NewValue));
+                        RadPropertyChangedEventArgs inherited = new RadPropertyChangedEventArgs(e.Property, e.Metadata, e.OldValue, e.NewValue);
+                        inherited.OldValueSource = inherited.NewValueSource = ValueSource.Inherited;
+                        child.OnPropertyChanged(inherited);
                     }
                 }
             }
@@ -609,26 +602,6 @@ namespace Telerik.WinControls
         public event KeyEventHandler KeyUp;
         public event KeyPressEventHandler KeyPress;
 
-        [Browsable(false)]
-        public bool IsFocused
-        {
-            get { return this.ElementTree != null && this.ElementTree.FocusedElement == this; }
-        }
-
-        /// <summary>While set, the control sends all mouse input to this element.</summary>
-        [Browsable(false)]
-        public bool Capture
-        {
-            get { return this.ElementTree != null && this.ElementTree.ItemCapture == this; }
-            set
-            {
-                if (this.ElementTree != null)
-                {
-                    this.ElementTree.ItemCapture = value ? this : (this.Capture ? null : this.ElementTree.ItemCapture);
-                }
-            }
-        }
-
         /// <summary>Makes the element the one the control sends keyboard input to.</summary>
         public bool Focus()
         {
@@ -686,6 +659,8 @@ namespace Telerik.WinControls
 
         internal void CallClick(EventArgs e) { this.OnClick(e); }
 
+        internal void CallMouseHover(EventArgs e) { this.OnMouseHover(e); }
+
         internal void CallDoubleClick(EventArgs e) { this.OnDoubleClick(e); }
 
         internal void CallKeyDown(KeyEventArgs e) { this.OnKeyDown(e); }
@@ -729,6 +704,11 @@ namespace Telerik.WinControls
             if (this.MouseLeave != null) this.MouseLeave(this, e);
         }
 
+        protected virtual void OnMouseHover(EventArgs e)
+        {
+        }
+
+        /// <summary>Raised with the MouseEventArgs of the button release when the control routes the click.</summary>
         protected virtual void OnClick(EventArgs e)
         {
             if (this.Click != null) this.Click(this, e);
@@ -837,11 +817,6 @@ namespace Telerik.WinControls
         public RadElementCollection(RadElement owner)
         {
             this.owner = owner;
-        }
-
-        public RadElement Owner
-        {
-            get { return this.owner; }
         }
 
         protected override void InsertItem(int index, RadElement item)
