@@ -235,11 +235,8 @@ namespace Telerik.Charting
 
         internal override RadRect ArrangeOverride(RadRect rect)
         {
-            // The area keeps the viewport as its slot; what is in it is laid out from the
-            // viewport's corner, as the draw parts add the viewport's offset.
-            RadRect local = new RadRect(0, 0, rect.Width, rect.Height);
-            this.plotArea.Arrange(local, false);
-            this.ArrangeSeries(local);
+            this.plotArea.Arrange(rect, false);
+            this.ArrangeSeries(rect);
             this.invalidateFlags = ChartAreaInvalidateFlags.None;
             return rect;
         }
@@ -389,7 +386,7 @@ namespace Telerik.Charting
                 this.UpdateAxesAndPlots();
             }
 
-            RadRect plot = this.ArrangeAxes(new RadRect(0, 0, rect.Width, rect.Height));
+            RadRect plot = this.ArrangeAxes(rect);
             if (this.grid != null)
             {
                 this.grid.Arrange(plot, false);
@@ -714,6 +711,9 @@ namespace Telerik.Charting
     {
         internal override RadRect ArrangeAxes(RadRect rect)
         {
+            // The area keeps the viewport as its slot; axes, grid, series and annotations are laid
+            // out from the viewport's corner, as the cartesian draw parts add its offset.
+            rect = new RadRect(0, 0, rect.Width, rect.Height);
             Dictionary<AxisModel, double> thickness = new Dictionary<AxisModel, double>();
             double left = 0, right = 0, top = 0, bottom = 0;
             foreach (AxisModel axis in this.Axes)
