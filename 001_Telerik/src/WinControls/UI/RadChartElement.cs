@@ -285,6 +285,7 @@ namespace Telerik.WinControls.UI
             public LayoutElement(RadChartElement owner)
             {
                 this.owner = owner;
+                this.ShouldHandleMouseInput = false;
             }
 
             protected override SizeF MeasureOverride(SizeF availableSize)
