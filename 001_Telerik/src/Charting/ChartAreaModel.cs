@@ -711,6 +711,9 @@ namespace Telerik.Charting
     {
         internal override RadRect ArrangeAxes(RadRect rect)
         {
+            // The area keeps the viewport as its slot; axes, grid, series and annotations are laid
+            // out from the viewport's corner, as the cartesian draw parts add its offset.
+            rect = new RadRect(0, 0, rect.Width, rect.Height);
             Dictionary<AxisModel, double> thickness = new Dictionary<AxisModel, double>();
             double left = 0, right = 0, top = 0, bottom = 0;
             foreach (AxisModel axis in this.Axes)
