@@ -1,0 +1,3 @@
+namespace Telerik.Fixed.Legacy.Linq {
+    public delegate void Action();
+}
