@@ -28,8 +28,8 @@ namespace Telerik.Windows.Pdf.Documents.Fixed.FormatProviders.Old.Pdf.DocumentMo
         {
             Guard.ThrowExceptionIfNull(components, "components");
 
-            row *= this.xScaling;
-            column *= this.yScaling;
+            row *= this.yScaling;
+            column *= this.xScaling;
             int alpha = this.pixels[row * this.xImage.Width.Value + column];
 
             if (alpha == 1)
