@@ -138,6 +138,8 @@ namespace Telerik.WinControls.UI
 
         public event StateChangedEventHandler ToggleStateChanged;
 
+        public event EventHandler CheckStateChanged;
+
         public ToggleState ToggleState
         {
             get { return this.toggleState; }
@@ -170,6 +172,10 @@ namespace Telerik.WinControls.UI
             if (this.ToggleStateChanged != null)
             {
                 this.ToggleStateChanged(this, args);
+            }
+            if (this.CheckStateChanged != null)
+            {
+                this.CheckStateChanged(this, EventArgs.Empty);
             }
         }
 

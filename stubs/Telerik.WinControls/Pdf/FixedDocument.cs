@@ -356,3 +356,11 @@ namespace Telerik.Windows.Pdf.Documents.Fixed.Model.Internal
         public ContentCollection Children { get; private set; }
     }
 }
+
+namespace Telerik.Windows.Pdf.Print
+{
+    /// <summary>The document model's printing namespace, which the print preview imports and takes nothing from.</summary>
+    internal static class NamespaceMarker
+    {
+    }
+}
