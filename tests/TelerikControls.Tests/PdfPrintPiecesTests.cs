@@ -1,5 +1,6 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using Telerik.WinControls;
 using Telerik.WinControls.UI;
 using Xunit;
 
