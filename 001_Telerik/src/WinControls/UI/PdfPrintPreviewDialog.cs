@@ -165,14 +165,15 @@ namespace Telerik.WinControls.UI
 
         /// <summary>
         /// The current page is rendered by running a real print job through a
-        /// PreviewPrintController. PrintRange is set to CurrentPage with a selection length of 1,
-        /// so only one preview page is produced and index 0 is that page.
+        /// PreviewPrintController. PrintRange is set to Selection from CurrentPage with a selection
+        /// length of 1 (Mono's PrinterSettings refuses the CurrentPage range), so only one preview
+        /// page is produced and index 0 is that page.
         /// </summary>
         protected virtual void UpdatePagePreview()
         {
             this.printDocument.CurrentPage = this.currentPage;
             this.printDocument.SelectionLength = 1;
-            this.printDocument.PrinterSettings.PrintRange = PrintRange.CurrentPage;
+            this.printDocument.PrinterSettings.PrintRange = PrintRange.Selection;
             PreviewPrintController previewController = new PreviewPrintController();
             this.printDocument.PrintController = previewController;
             this.printDocument.Print();
@@ -189,10 +190,10 @@ namespace Telerik.WinControls.UI
                 // The border is drawn one pixel inside the bitmap so the right and bottom edges
                 // stay visible.
                 gr.DrawRectangle(Pens.DarkGray, new Rectangle(Point.Empty, new Size(pageWithBorder.Size.Width - 1, pageWithBorder.Size.Height - 1)));
-                // The transform also corrects for the difference between the preview image's DPI
-                // and the bitmap's DPI, so DrawImage at the origin fills the scaled bitmap.
-                gr.ScaleTransform(scale * pageImage.HorizontalResolution / pageWithBorder.HorizontalResolution, scale * pageImage.VerticalResolution / pageWithBorder.HorizontalResolution);
-                gr.DrawImage(pageImage, Point.Empty);
+                // The image is drawn into a rectangle of its own pixel size, so the two images' DPI
+                // (which Mono reports as 0) play no part and the scaled image fills the bitmap.
+                gr.ScaleTransform(scale, scale);
+                gr.DrawImage(pageImage, new Rectangle(Point.Empty, pageImage.Size));
             }
 
             // The previous preview bitmap is disposed before it is replaced, so repeated page
