@@ -5,6 +5,9 @@ using Telerik.Windows.Pdf.Documents.Fixed.Model.ColorSpaces;
 using Telerik.Windows.Pdf.Documents.Fixed.Model.Internal;
 using Telerik.Windows.Pdf.Documents.Fixed.Model.Internal.Classes;
 
+// The viewer, menu and dialog tests drive Windows Forms, which runs them one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace TelerikControls.Tests
 {
     /// <summary>Two Letter pages built in code: a framed blue box, a clipped red disc, a gradient image and text.</summary>
@@ -53,6 +56,25 @@ namespace TelerikControls.Tests
             }
             page.Content.Add(line);
             return page;
+        }
+
+        /// <summary>Runs the action on the first shown form that matches, while a modal loop pumps messages.</summary>
+        public static void WhenShown(System.Func<System.Windows.Forms.Form, bool> match, System.Action<System.Windows.Forms.Form> action)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                {
+                    if (form.Visible && match(form))
+                    {
+                        timer.Dispose();
+                        action(form);
+                        return;
+                    }
+                }
+            };
+            timer.Start();
         }
 
         static PathGeometry Box(double x, double y, double width, double height)
