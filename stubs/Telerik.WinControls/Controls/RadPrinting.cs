@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Printing;
 using System.Windows.Forms;
-using Telerik.WinControls.Enumerations;
 
 namespace Telerik.WinControls.UI
 {
@@ -54,9 +53,6 @@ namespace Telerik.WinControls.UI
         /// <summary>The number of pages of the Selection range.</summary>
         public int SelectionLength { get; set; }
 
-        /// <summary>The number of pages the printed object reported when printing last began.</summary>
-        public int PageCount { get; private set; }
-
         public bool Landscape
         {
             get { return this.DefaultPageSettings.Landscape; }
@@ -99,8 +95,8 @@ namespace Telerik.WinControls.UI
         {
             base.OnBeginPrint(e);
             this.pages.Clear();
-            this.PageCount = this.AssociatedObject == null ? 0 : this.AssociatedObject.BeginPrint(this, e);
-            int first = 1, last = this.PageCount;
+            int pageCount = this.AssociatedObject == null ? 0 : this.AssociatedObject.BeginPrint(this, e);
+            int first = 1, last = pageCount;
             switch (this.PrinterSettings.PrintRange)
             {
                 case PrintRange.CurrentPage:
@@ -115,7 +111,7 @@ namespace Telerik.WinControls.UI
                     last = this.PrinterSettings.ToPage;
                     break;
             }
-            for (int page = Math.Max(1, first); page <= Math.Min(last, this.PageCount); page++)
+            for (int page = Math.Max(1, first); page <= Math.Min(last, pageCount); page++)
             {
                 this.pages.Enqueue(page);
             }
@@ -126,7 +122,7 @@ namespace Telerik.WinControls.UI
         {
             base.OnPrintPage(e);
             int page = this.pages.Dequeue();
-            Rectangle bounds = e.PageSettings.Bounds;
+            Rectangle bounds = e.PageBounds;
             Margins margins = e.PageSettings.Margins;
             RectangleF header = new RectangleF(margins.Left, margins.Top, bounds.Width - margins.Left - margins.Right, this.HeaderHeight);
             RectangleF footer = new RectangleF(margins.Left, bounds.Height - margins.Bottom - this.FooterHeight, header.Width, this.FooterHeight);
@@ -211,16 +207,26 @@ namespace Telerik.WinControls.UI
             this.Controls.Add(bar);
         }
 
-        public RadPrintDocument Document
-        {
-            get { return this.document; }
-        }
-
         internal static RadButton Button(string text, EventHandler click)
         {
             RadButton button = new RadButton { Text = text, Size = new Size(80, 26) };
             button.Click += click;
             return button;
+        }
+
+        /// <summary>Adds OK (which first runs onOk) and Cancel buttons that close the dialog.</summary>
+        internal static void AddOkCancel(Form form, Point location, EventHandler onOk)
+        {
+            RadButton ok = Button("OK", onOk);
+            ok.Location = location;
+            ok.DialogResult = DialogResult.OK;
+            RadButton cancel = Button("Cancel", null);
+            cancel.Location = new Point(location.X + 88, location.Y);
+            cancel.DialogResult = DialogResult.Cancel;
+            form.AcceptButton = ok;
+            form.CancelButton = cancel;
+            form.Controls.Add(ok);
+            form.Controls.Add(cancel);
         }
 
         private void PrintDocument()
@@ -269,25 +275,13 @@ namespace Telerik.WinControls.UI
             this.radPageView1 = new RadPageView { Location = new Point(8, 8), Size = new Size(404, 276) };
             this.radPageView1.Pages.Add(this.CreateFormatPage());
             this.radPageView1.Pages.Add(this.CreatePageSetupPage());
-            RadButton ok = RadPrintPreviewDialog.Button("OK", delegate { this.ApplySettings(); });
-            ok.Location = new Point(244, 294);
-            ok.DialogResult = DialogResult.OK;
-            RadButton cancel = RadPrintPreviewDialog.Button("Cancel", null);
-            cancel.Location = new Point(332, 294);
-            cancel.DialogResult = DialogResult.Cancel;
-            this.AcceptButton = ok;
-            this.CancelButton = cancel;
-            this.Controls.AddRange(new Control[] { this.radPageView1, ok, cancel });
+            this.Controls.Add(this.radPageView1);
+            RadPrintPreviewDialog.AddOkCancel(this, new Point(244, 294), delegate { this.ApplySettings(); });
         }
 
         public RadPageView PageView
         {
             get { return this.radPageView1; }
-        }
-
-        public RadPrintDocument PrintDocument
-        {
-            get { return this.document; }
         }
 
         private RadPageViewPage CreateFormatPage()
@@ -298,7 +292,7 @@ namespace Telerik.WinControls.UI
                 this.document.LeftFooter, this.document.MiddleFooter, this.document.RightFooter };
             for (int i = 0; i < names.Length; i++)
             {
-                page.Controls.Add(new RadLabel { Text = names[i], Location = new Point(10, 14 + i * 32) });
+                page.Controls.Add(new RadLabel { Text = System.Text.RegularExpressions.Regex.Replace(names[i], "([a-z])([A-Z])", "$1 $2"), Location = new Point(10, 14 + i * 32) });
                 TextBox box = new TextBox { Text = values[i], Location = new Point(120, 10 + i * 32), Width = 260 };
                 this.texts[names[i]] = box;
                 page.Controls.Add(box);
@@ -351,15 +345,8 @@ namespace Telerik.WinControls.UI
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.StartPosition = FormStartPosition.CenterParent;
             TextBox text = new TextBox { Text = document.WatermarkText, Location = new Point(10, 12), Width = 280 };
-            RadButton ok = RadPrintPreviewDialog.Button("OK", delegate { document.WatermarkText = text.Text; });
-            ok.Location = new Point(122, 52);
-            ok.DialogResult = DialogResult.OK;
-            RadButton cancel = RadPrintPreviewDialog.Button("Cancel", null);
-            cancel.Location = new Point(210, 52);
-            cancel.DialogResult = DialogResult.Cancel;
-            this.AcceptButton = ok;
-            this.CancelButton = cancel;
-            this.Controls.AddRange(new Control[] { text, ok, cancel });
+            this.Controls.Add(text);
+            RadPrintPreviewDialog.AddOkCancel(this, new Point(122, 52), delegate { document.WatermarkText = text.Text; });
         }
     }
 }

@@ -16,7 +16,6 @@ namespace Telerik.WinControls
 {
     public enum RadAutoSizeMode
     {
-        Auto,
         FitToAvailableSize,
         WrapAroundChildren
     }
@@ -262,6 +261,11 @@ namespace Telerik.WinControls.UI
         SizeF IBoxElement.BorderSize { get { IBoxElement b = this; return new SizeF(b.HorizontalWidth, b.VerticalWidth); } }
     }
 
+    /// <summary>The size grip of the property grid, whose theme settings other grips take.</summary>
+    public class PropertyGridSizeGripElement : LightVisualElement
+    {
+    }
+
     /// <summary>Places its children one after another, horizontally or vertically, with a spacing between them.</summary>
     public class StackLayoutElement : LightVisualElement
     {
@@ -395,6 +399,7 @@ namespace Telerik.WinControls.UI
         {
             base.InitializeFields();
             this.DrawText = false;
+            this.ClipDrawing = true;
         }
 
         public RadScrollBarElement VScrollBar
@@ -418,12 +423,16 @@ namespace Telerik.WinControls.UI
         {
             Padding inner = this.GetInnerPadding();
             this.viewElement.Measure(new SizeF(float.PositiveInfinity, float.PositiveInfinity));
+            SizeF content = this.viewElement.DesiredSize;
+            SizeF room = new SizeF(availableSize.Width - inner.Horizontal, availableSize.Height - inner.Vertical);
+            // A scroll bar shows only while the view is larger than the room there is for it.
+            this.vScrollBar.Visibility = content.Height > room.Height ? ElementVisibility.Visible : ElementVisibility.Collapsed;
+            this.hScrollBar.Visibility = content.Width > room.Width ? ElementVisibility.Visible : ElementVisibility.Collapsed;
             this.vScrollBar.Measure(availableSize);
             this.hScrollBar.Measure(availableSize);
-            SizeF content = this.viewElement.DesiredSize;
             if (this.AutoSizeMode != RadAutoSizeMode.WrapAroundChildren)
             {
-                content = new SizeF(Math.Min(content.Width, availableSize.Width - inner.Horizontal), Math.Min(content.Height, availableSize.Height - inner.Vertical));
+                content = new SizeF(Math.Min(content.Width, room.Width), Math.Min(content.Height, room.Height));
             }
             return new SizeF(content.Width + inner.Horizontal, content.Height + inner.Vertical);
         }
@@ -437,6 +446,8 @@ namespace Telerik.WinControls.UI
             SizeF content = this.viewElement.DesiredSize;
             this.vScrollBar.Maximum = (int)Math.Max(0, content.Height - view.Height);
             this.hScrollBar.Maximum = (int)Math.Max(0, content.Width - view.Width);
+            this.vScrollBar.LargeChange = (int)view.Height;
+            this.hScrollBar.LargeChange = (int)view.Width;
             this.vScrollBar.Value = Math.Min(this.vScrollBar.Value, this.vScrollBar.Maximum);
             this.hScrollBar.Value = Math.Min(this.hScrollBar.Value, this.hScrollBar.Maximum);
             this.viewElement.Arrange(new RectangleF(view.X - this.hScrollBar.Value, view.Y - this.vScrollBar.Value,
@@ -444,6 +455,14 @@ namespace Telerik.WinControls.UI
             this.vScrollBar.Arrange(new RectangleF(view.Right, client.Y, barWidth, view.Height));
             this.hScrollBar.Arrange(new RectangleF(client.X, view.Bottom, view.Width, barHeight));
             return finalSize;
+        }
+
+        /// <summary>The wheel scrolls the view up and down.</summary>
+        protected override void OnMouseWheel(MouseEventArgs e)
+        {
+            base.OnMouseWheel(e);
+            this.vScrollBar.Value = Math.Max(0, Math.Min(this.vScrollBar.Maximum, this.vScrollBar.Value - e.Delta / 120 * 16));
+            this.InvalidateArrange();
         }
     }
 
@@ -473,8 +492,6 @@ namespace Telerik.WinControls.UI
     {
         private readonly List<IVirtualizedElement<T>> cache = new List<IVirtualizedElement<T>>();
 
-        public SizeF DefaultElementSize { get; set; }
-
         public virtual IVirtualizedElement<T> CreateElement(T data, object context)
         {
             return null;
@@ -482,7 +499,7 @@ namespace Telerik.WinControls.UI
 
         public virtual SizeF GetElementSize(T item)
         {
-            return this.DefaultElementSize;
+            return SizeF.Empty;
         }
 
         public virtual IVirtualizedElement<T> GetElement(T data, object context)
@@ -524,8 +541,6 @@ namespace Telerik.WinControls.UI
 
         public IEnumerable<T> DataProvider { get; set; }
 
-        public int ItemSpacing { get; set; }
-
         /// <summary>The height of all the items together.</summary>
         public float ExtentHeight { get; private set; }
 
@@ -559,8 +574,8 @@ namespace Telerik.WinControls.UI
                             this.slots[element] = new RectangleF(0, y, size.Width, size.Height);
                         }
                     }
-                    y += size.Height + this.ItemSpacing;
-                    top += size.Height + this.ItemSpacing;
+                    y += size.Height;
+                    top += size.Height;
                 }
             }
             foreach (RadElement unused in current.Values)
@@ -568,7 +583,7 @@ namespace Telerik.WinControls.UI
                 this.Children.Remove(unused);
                 this.ElementProvider.CacheElement((IVirtualizedElement<T>)unused);
             }
-            this.ExtentHeight = Math.Max(0, top - this.ItemSpacing);
+            this.ExtentHeight = top;
             return new SizeF(float.IsInfinity(availableSize.Width) ? width : availableSize.Width,
                 float.IsInfinity(availableSize.Height) ? this.ExtentHeight : availableSize.Height);
         }

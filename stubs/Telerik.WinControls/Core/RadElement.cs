@@ -101,11 +101,6 @@ namespace Telerik.WinControls
         }
 
         [Browsable(false)]
-        public bool IsInValidState(bool checkElementTree)
-        {
-            return !this.IsDisposed && (!checkElementTree || this.ElementTree != null);
-        }
-
         public RadElement GetChildAt(int index)
         {
             return this.children[index];
@@ -167,6 +162,12 @@ namespace Telerik.WinControls
         public bool IsMouseDown
         {
             get { return (bool)this.GetValue(IsMouseDownProperty); }
+        }
+
+        /// <summary>True while the pointer is over the element or one of its children.</summary>
+        public bool ContainsMouse
+        {
+            get { return this.IsMouseOver || this.children.Any(c => c.ContainsMouse); }
         }
 
         public virtual Font Font
@@ -254,13 +255,12 @@ namespace Telerik.WinControls
 
         public bool AutoSize { get; set; }
 
-        public string Name { get; set; }
-
-        public object Tag { get; set; }
-
         public string Class { get; set; }
 
         public string ToolTipText { get; set; }
+
+        /// <summary>When set, the element's children are painted only inside its bounds.</summary>
+        public bool ClipDrawing { get; set; }
 
         /// <summary>When false the element is passed over by the mouse: its parent takes the input.</summary>
         public bool ShouldHandleMouseInput { get; set; }
@@ -306,7 +306,9 @@ namespace Telerik.WinControls
                 {
                     if (child.GetValueSource(e.Property) <= ValueSource.Inherited)
                     {
-                        child.OnPropertyChanged(new RadPropertyChangedEventArgs(e.Property, e.Metadata, e.OldValue, e.NewValue));
+                        RadPropertyChangedEventArgs inherited = new RadPropertyChangedEventArgs(e.Property, e.Metadata, e.OldValue, e.NewValue);
+                        inherited.OldValueSource = inherited.NewValueSource = ValueSource.Inherited;
+                        child.OnPropertyChanged(inherited);
                     }
                 }
             }
@@ -567,6 +569,10 @@ namespace Telerik.WinControls
                 graphics.RotateTransform(rotation);
                 graphics.TranslateTransform(-this.layoutRect.Width / 2, -this.layoutRect.Height / 2);
             }
+            if (this.ClipDrawing)
+            {
+                ((Graphics)graphics.UnderlayGraphics).SetClip(new RectangleF(PointF.Empty, this.layoutRect.Size), System.Drawing.Drawing2D.CombineMode.Intersect);
+            }
             this.PaintElement(graphics, angle + rotation, scale);
             foreach (RadElement child in this.children.OrderBy(c => c.ZIndex))
             {
@@ -595,26 +601,6 @@ namespace Telerik.WinControls
         public event KeyEventHandler KeyDown;
         public event KeyEventHandler KeyUp;
         public event KeyPressEventHandler KeyPress;
-
-        [Browsable(false)]
-        public bool IsFocused
-        {
-            get { return this.ElementTree != null && this.ElementTree.FocusedElement == this; }
-        }
-
-        /// <summary>While set, the control sends all mouse input to this element.</summary>
-        [Browsable(false)]
-        public bool Capture
-        {
-            get { return this.ElementTree != null && this.ElementTree.ItemCapture == this; }
-            set
-            {
-                if (this.ElementTree != null)
-                {
-                    this.ElementTree.ItemCapture = value ? this : (this.Capture ? null : this.ElementTree.ItemCapture);
-                }
-            }
-        }
 
         /// <summary>Makes the element the one the control sends keyboard input to.</summary>
         public bool Focus()
@@ -673,6 +659,8 @@ namespace Telerik.WinControls
 
         internal void CallClick(EventArgs e) { this.OnClick(e); }
 
+        internal void CallMouseHover(EventArgs e) { this.OnMouseHover(e); }
+
         internal void CallDoubleClick(EventArgs e) { this.OnDoubleClick(e); }
 
         internal void CallKeyDown(KeyEventArgs e) { this.OnKeyDown(e); }
@@ -716,6 +704,11 @@ namespace Telerik.WinControls
             if (this.MouseLeave != null) this.MouseLeave(this, e);
         }
 
+        protected virtual void OnMouseHover(EventArgs e)
+        {
+        }
+
+        /// <summary>Raised with the MouseEventArgs of the button release when the control routes the click.</summary>
         protected virtual void OnClick(EventArgs e)
         {
             if (this.Click != null) this.Click(this, e);
@@ -824,11 +817,6 @@ namespace Telerik.WinControls
         public RadElementCollection(RadElement owner)
         {
             this.owner = owner;
-        }
-
-        public RadElement Owner
-        {
-            get { return this.owner; }
         }
 
         protected override void InsertItem(int index, RadElement item)
