@@ -29,7 +29,6 @@ namespace Telerik.WinControls
     public class RadPdfViewerElement : LightVisualElement, IPrintable
     {
         private const int CacheCapacity = 5;
-        private const int PageSpacing = 10;
         private readonly PdfViewerStackContainer viewElement = new PdfViewerStackContainer();
         private readonly RadScrollBarElement vScrollBar = new RadScrollBarElement(Orientation.Vertical);
         private readonly RadScrollBarElement hScrollBar = new RadScrollBarElement(Orientation.Horizontal);
@@ -42,7 +41,6 @@ namespace Telerik.WinControls
             this.ElementsRenderer = new PdfElementsRenderer();
             this.FixedPagePreRenderer = new FixedPagePreRenderer(this);
             this.viewElement.ElementProvider = new FixedPageElementProvider(this);
-            this.viewElement.ItemSpacing = PageSpacing;
             this.Children.Add(this.viewElement);
             this.Children.Add(this.vScrollBar);
             this.Children.Add(this.hScrollBar);
@@ -121,7 +119,7 @@ namespace Telerik.WinControls
                 float top = 0;
                 foreach (RadFixedPage page in this.document.Pages)
                 {
-                    top += (float)page.ActualHeight * this.scaleFactor + PageSpacing;
+                    top += (float)page.ActualHeight * this.scaleFactor;
                     if (top > this.vScrollBar.Value)
                     {
                         return page.PageNo;
@@ -256,7 +254,7 @@ namespace Telerik.WinControls
                 return;
             }
             pageNo = Math.Max(1, Math.Min(this.document.Pages.Count, pageNo));
-            this.vScrollBar.Value = (int)this.document.Pages.Take(pageNo - 1).Sum(p => (float)p.ActualHeight * this.scaleFactor + PageSpacing);
+            this.vScrollBar.Value = (int)this.document.Pages.Take(pageNo - 1).Sum(p => (float)p.ActualHeight * this.scaleFactor);
             this.Scroll();
         }
 
