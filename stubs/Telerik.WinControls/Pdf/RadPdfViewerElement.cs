@@ -156,7 +156,7 @@ namespace Telerik.WinControls
             return this.cache.ContainsKey(page);
         }
 
-        /// <summary>Keeps the page's bitmap; past the capacity, the page farthest from the current one is dropped.</summary>
+        /// <summary>Keeps the page's bitmap, and drops those of pages more than the capacity away from the pages in view.</summary>
         public void CachePage(RadFixedPage page, Image image)
         {
             Image old;
@@ -165,12 +165,11 @@ namespace Telerik.WinControls
                 old.Dispose();
             }
             this.cache[page] = image;
-            int current = this.CurrentPageNumber;
-            while (this.cache.Count > CacheCapacity)
+            int[] shown = this.viewElement.Children.OfType<RadFixedPageElement>().Where(e => e.Page != null).Select(e => e.Page.PageNo).DefaultIfEmpty(page.PageNo).ToArray();
+            foreach (RadFixedPage far in this.cache.Keys.Where(p => p.PageNo < shown.Min() - CacheCapacity || p.PageNo > shown.Max() + CacheCapacity).ToList())
             {
-                RadFixedPage farthest = this.cache.Keys.OrderByDescending(p => Math.Abs(p.PageNo - current)).First();
-                this.cache[farthest].Dispose();
-                this.cache.Remove(farthest);
+                this.cache[far].Dispose();
+                this.cache.Remove(far);
             }
         }
 

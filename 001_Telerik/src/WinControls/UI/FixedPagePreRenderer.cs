@@ -202,20 +202,20 @@ namespace Telerik.WinControls.UI
             int needed = this.owner.GetCacheCapacity() - this.owner.ViewElement.Children.Count;
 
             // Alternates forwards and backwards from the visible range, so the nearest pages come
-            // first; i only advances when a page exists in that direction.
-            for (int i = 0; i < needed; )
+            // first; step moves one page outwards each round, and i counts the pages looked at.
+            for (int i = 0, step = 0; i < needed; step++)
             {
                 RadFixedPage desiredPage = null;
                 bool outOfScope = false;
 
-                // Pages is zero based and PageNo looks one based, so lastPageNo + i is the page
-                // right after the last visible one.
-                if (this.owner.Document.Pages.Count > lastPageNo + i)
+                // Pages is zero based and PageNo looks one based, so lastPageNo is the index of
+                // the page right after the last visible one.
+                if (this.owner.Document.Pages.Count > lastPageNo + step)
                 {
-                    if (!this.preRenderedPages.ContainsKey(this.owner.Document.Pages[lastPageNo + i]) &&
-                        !this.owner.IsPageCached(this.owner.Document.Pages[lastPageNo + i]))
+                    if (!this.preRenderedPages.ContainsKey(this.owner.Document.Pages[lastPageNo + step]) &&
+                        !this.owner.IsPageCached(this.owner.Document.Pages[lastPageNo + step]))
                     {
-                        desiredPage = this.owner.Document.Pages[lastPageNo + i];
+                        desiredPage = this.owner.Document.Pages[lastPageNo + step];
                     }
                     i++;
                     outOfScope = true;
@@ -226,12 +226,12 @@ namespace Telerik.WinControls.UI
                 }
 
                 // firsPageNo - 2 is the index of the page just before the first visible one.
-                if (firsPageNo - 2 - i >= 0)
+                if (firsPageNo - 2 - step >= 0)
                 {
-                    if (!this.preRenderedPages.ContainsKey(this.owner.Document.Pages[firsPageNo - 2 - i]) &&
-                        !this.owner.IsPageCached(this.owner.Document.Pages[firsPageNo - 2 - i]))
+                    if (!this.preRenderedPages.ContainsKey(this.owner.Document.Pages[firsPageNo - 2 - step]) &&
+                        !this.owner.IsPageCached(this.owner.Document.Pages[firsPageNo - 2 - step]))
                     {
-                        desiredPage = this.owner.Document.Pages[firsPageNo - 2 - i];
+                        desiredPage = this.owner.Document.Pages[firsPageNo - 2 - step];
                     }
                     i++;
                     outOfScope = true;
