@@ -1,7 +1,10 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Windows.Forms;
 using Telerik.WinControls;
+using Telerik.WinControls.Localization;
 using Telerik.WinControls.UI;
+using Telerik.WinControls.UI.Code.Accessiblity;
 using Xunit;
 
 namespace TelerikControls.Tests
@@ -61,6 +64,42 @@ namespace TelerikControls.Tests
             }
 
             Assert.IsType<SolidBrush>(GdiGraphics.GetGradientBrush(new RectangleF(0, 0, 0, 10), Color.Red, Color.Blue, ChartGradientStyle.LeftRight));
+        }
+
+        [Fact]
+        public void PrintDialogTextsAndSizeGrip()
+        {
+            var texts = LocalizationProvider<PrintDialogsLocalizationProvider>.CurrentProvider;
+            Assert.Equal("Print Preview", texts.GetLocalizedString("PreviewDialogTitle"));
+            Assert.Equal("Timeline visible on every page", texts.GetLocalizedString("GanttSettingsTimelineVisibleOnEveryPage"));
+            Assert.Equal("", texts.GetLocalizedString("previewDialogTitle"));
+            Assert.Equal("", texts.GetLocalizedString(null));
+
+            var grip = new PdfSizeGripElement();
+            Assert.Equal("PropertyGridSizeGripElement", grip.ThemeRole);
+            Assert.NotNull(ItemStateManagerFactoryRegistry.GetStateManagerFactory(typeof(PropertyGridSizeGripElement), false));
+            grip.Measure(new SizeF(100, 100));
+            grip.Arrange(new RectangleF(0, 0, 100, 100));
+            Assert.Equal(new Size(10, 4), grip.Size);
+            Assert.Equal(270, grip.AngleTransform);
+        }
+
+        [Fact]
+        public void SpinEditorAccessibleObjectSitsInItsCell()
+        {
+            using (var form = new Form())
+            {
+                var grid = new RadGridView { Location = new Point(20, 30), Size = new Size(200, 100) };
+                form.Controls.Add(grid);
+                form.Show();
+                var cell = new CellAccessibleObject(grid, "Quantity cell", new Rectangle(0, 0, 60, 20));
+                var editor = new RadGridSpinEditorElementAccessibleObject(grid, new GridSpinEditorElement(), cell, new Size(40, 18), new Point(5, 6), "Quantity");
+                Assert.Equal("Quantity", editor.Name);
+                Assert.Equal(AccessibleRole.Text, editor.Role);
+                Assert.Equal(new Rectangle(grid.PointToScreen(new Point(5, 6)), new Size(40, 18)), editor.Bounds);
+                Assert.Same(cell, editor.Parent);
+                Assert.Equal(AccessibleStates.Selectable, editor.State);
+            }
         }
     }
 }
