@@ -66,6 +66,8 @@ namespace TelerikControls.Tests
                 open();
                 Assert.Equal(ElementVisibility.Visible, menu.CopyItem.Visibility);
                 Assert.Equal(ElementVisibility.Visible, menu.FindItem.Visibility);
+                menu.CopyItem.PerformClick();
+                Assert.Equal("Hello PDF\nPage two", Clipboard.GetText());
                 menu.DeselectAllItem.PerformClick();
                 Assert.True(element.Document.Selection.IsEmpty);
 
