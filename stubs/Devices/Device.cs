@@ -212,7 +212,7 @@ namespace Devices
                     block[got++] = (byte)b;
                 }
                 byte[] data = block.Skip(2).Take(128).ToArray();
-                bool good = got == 132 && block[0] + block[1] == 255 && Crc16(data) == (block[130] << 8 | block[131]);
+                bool good = got == 132 && block[0] + block[1] == 255 && TtyPort.Crc16(data) == (block[130] << 8 | block[131]);
                 if (good && block[0] == (byte)(file.Count / 128 + 1))
                 {
                     file.AddRange(data);
@@ -233,20 +233,6 @@ namespace Devices
             Thread.Sleep(1000);
             state["mode"] = "dfu";
             Save(name, state);
-        }
-
-        private static int Crc16(byte[] data)
-        {
-            int crc = 0;
-            foreach (byte d in data)
-            {
-                crc ^= d << 8;
-                for (int i = 0; i < 8; i++)
-                {
-                    crc = (crc & 0x8000) != 0 ? (crc << 1) ^ 0x1021 : crc << 1;
-                }
-            }
-            return crc & 0xFFFF;
         }
 
         private static void Link(bool present)

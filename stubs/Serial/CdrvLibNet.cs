@@ -161,7 +161,7 @@ namespace WCSC.Commdrv
                 Array.Copy(data, 0, packet, 3, 128);
                 if (useCrc)
                 {
-                    ushort crc = Crc16(data);
+                    ushort crc = TtyPort.Crc16(data);
                     packet[131] = (byte)(crc >> 8);
                     packet[132] = (byte)crc;
                 }
@@ -198,20 +198,6 @@ namespace WCSC.Commdrv
                 }
             }
             return false;
-        }
-
-        private static ushort Crc16(byte[] data)
-        {
-            int crc = 0;
-            foreach (byte d in data)
-            {
-                crc ^= d << 8;
-                for (int i = 0; i < 8; i++)
-                {
-                    crc = (crc & 0x8000) != 0 ? (crc << 1) ^ 0x1021 : crc << 1;
-                }
-            }
-            return (ushort)crc;
         }
     }
 }
