@@ -381,7 +381,7 @@ namespace Telerik.Charting
             return this.GetEnumerator();
         }
 
-        protected virtual void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        protected internal virtual void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
             NotifyCollectionChangedEventHandler handler = this.CollectionChanged;
             if (handler != null)
@@ -563,6 +563,7 @@ namespace Telerik.Charting
             if (e.ListChangedType == ListChangedType.ItemChanged)
             {
                 this.owner.Series.Model.OnDataPointsModified();
+                this.owner.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, this.owner[e.NewIndex], e.NewIndex));
                 return;
             }
 

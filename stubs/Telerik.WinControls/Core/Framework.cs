@@ -57,6 +57,7 @@ namespace Telerik.WinControls
     {
         Add,
         Remove,
+        Replace,
         Reset
     }
 

@@ -109,13 +109,18 @@ namespace Telerik.WinControls.UI
             }
         }
 
+        /// <summary>
+        /// A period change works out the values again before the change is handed on to a
+        /// child indicator, which reads them.
+        /// </summary>
         protected override void OnPropertyChanged(RadPropertyChangedEventArgs e)
         {
-            base.OnPropertyChanged(e);
             if (e.Property.Name.EndsWith("Period"))
             {
                 this.Recalculate(0);
             }
+
+            base.OnPropertyChanged(e);
         }
     }
 
