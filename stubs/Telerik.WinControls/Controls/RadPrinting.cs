@@ -118,6 +118,18 @@ namespace Telerik.WinControls.UI
             e.Cancel = this.pages.Count == 0;
         }
 
+        /// <summary>Mono's preview draws each page at the paper's upright size: a landscape page is previewed on the paper turned.</summary>
+        protected override void OnQueryPageSettings(QueryPageSettingsEventArgs e)
+        {
+            base.OnQueryPageSettings(e);
+            if (e.PageSettings.Landscape && this.PrintController.IsPreview)
+            {
+                PaperSize paper = e.PageSettings.PaperSize;
+                e.PageSettings.PaperSize = new PaperSize(paper.PaperName, paper.Height, paper.Width);
+                e.PageSettings.Landscape = false;
+            }
+        }
+
         protected override void OnPrintPage(PrintPageEventArgs e)
         {
             base.OnPrintPage(e);
@@ -235,7 +247,11 @@ namespace Telerik.WinControls.UI
             {
                 if (dialog.ShowDialog(this) == DialogResult.OK)
                 {
+                    // The preview leaves its own controller on the document, which would print to the preview.
+                    PrintController previewController = this.document.PrintController;
+                    this.document.PrintController = new StandardPrintController();
                     this.document.Print();
+                    this.document.PrintController = previewController;
                 }
             }
         }
