@@ -354,11 +354,13 @@ namespace Telerik.Charting
         #region Layout
 
         /// <summary>
-        /// The thickness of the axis across its direction: ticks, the widest label and the title.
+        /// The thickness of the axis across its direction: ticks, the widest label and the title;
+        /// a hidden axis takes none.
         /// </summary>
         internal virtual double Measure()
         {
-            return this.layoutStrategy.GetDesiredThickness();
+            IChartElementPresenter axisPresenter = this.Presenter;
+            return axisPresenter != null && !axisPresenter.IsVisible ? 0 : this.layoutStrategy.GetDesiredThickness();
         }
 
         /// <summary>
