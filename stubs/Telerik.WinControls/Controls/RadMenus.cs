@@ -1,5 +1,6 @@
 // Stand-in for the outside control framework (Telerik.WinControls): context menus. Before it opens, a RadContextMenu
-// raises OnDropDownOpening (which may cancel); it then shows its visible items, and a chosen item raises Click.
+// raises OnDropDownOpening (which may cancel); it then shows its visible items and their submenus, and a chosen item
+// raises Click.
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -24,6 +25,9 @@ namespace Telerik.WinControls.UI
         }
 
         public bool IsChecked { get; set; }
+
+        /// <summary>The items of the item's submenu.</summary>
+        public RadItemOwnerCollection Items { get; } = new RadItemOwnerCollection();
     }
 
     public class RadMenuSeparatorItem : RadMenuItemBase
@@ -59,7 +63,13 @@ namespace Telerik.WinControls.UI
                 this.strip.Dispose();
             }
             this.strip = new ContextMenuStrip();
-            foreach (RadMenuItemBase item in this.items)
+            AddEntries(this.strip.Items, this.items);
+            this.strip.Show(control, location);
+        }
+
+        private static void AddEntries(ToolStripItemCollection entries, RadItemOwnerCollection items)
+        {
+            foreach (RadMenuItemBase item in items)
             {
                 if (item.Visibility != ElementVisibility.Visible)
                 {
@@ -67,15 +77,18 @@ namespace Telerik.WinControls.UI
                 }
                 if (item is RadMenuSeparatorItem)
                 {
-                    this.strip.Items.Add(new ToolStripSeparator());
+                    entries.Add(new ToolStripSeparator());
                     continue;
                 }
                 RadMenuItem menuItem = item as RadMenuItem;
                 ToolStripMenuItem entry = new ToolStripMenuItem(item.Text) { Enabled = item.Enabled, Checked = menuItem != null && menuItem.IsChecked };
                 entry.Click += delegate { item.PerformClick(); };
-                this.strip.Items.Add(entry);
+                entries.Add(entry);
+                if (menuItem != null)
+                {
+                    AddEntries(entry.DropDownItems, menuItem.Items);
+                }
             }
-            this.strip.Show(control, location);
         }
 
         protected virtual void OnDropDownOpening(CancelEventArgs args)

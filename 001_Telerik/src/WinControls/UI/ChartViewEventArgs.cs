@@ -139,8 +139,17 @@ namespace Telerik.WinControls.UI
         public bool Cancel { get; set; }
     }
 
+    /// <summary>
+    /// Raised before the chart's context menu opens; a handler may change the menu, or cancel it.
+    /// </summary>
     public class ChartViewContextMenuOpeningEventArgs : CancelEventArgs
     {
+        public ChartViewContextMenuOpeningEventArgs(RadContextMenu contextMenu)
+        {
+            this.ContextMenu = contextMenu;
+        }
+
+        public RadContextMenu ContextMenu { get; private set; }
     }
 
     /// <summary>

@@ -508,6 +508,36 @@ namespace Telerik.WinControls.UI
             // Mouse-down state is cleared after the chain runs, even when a controller stopped it.
             this.View.SetValue(IsMouseDownProperty, false);
             this.View.BuildVisualState();
+            if (e.Button == System.Windows.Forms.MouseButtons.Right && this.ElementTree != null)
+            {
+                this.ShowContextMenu(e.Location);
+            }
+        }
+
+        /// <summary>
+        /// The chart's context menu: the known palettes, named by the chart's localization
+        /// provider; the one chosen paints the view.
+        /// </summary>
+        protected virtual void ShowContextMenu(Point location)
+        {
+            RadChartLocalizationProvider provider = RadChartLocalizationProvider.CurrentProvider;
+            RadMenuItem palettes = new RadMenuItem(provider.GetLocalizedString(RadChartStringId.Palette));
+            foreach (System.Reflection.FieldInfo field in typeof(KnownPalette).GetFields())
+            {
+                string name = (string)field.GetValue(null);
+                RadMenuItem item = new RadMenuItem(provider.GetLocalizedString(RadChartStringId.Palette + name));
+                item.Click += delegate { this.View.Palette = KnownPalette.LoadPalette(name); };
+                palettes.Items.Add(item);
+            }
+
+            RadContextMenu menu = new RadContextMenu();
+            menu.Items.Add(palettes);
+            ChartViewContextMenuOpeningEventArgs args = new ChartViewContextMenuOpeningEventArgs(menu);
+            this.OnContextMenuOpening(args);
+            if (!args.Cancel)
+            {
+                menu.Show(this.ElementTree.Control, location);
+            }
         }
 
         protected internal void WrapperCallOnMouseWheel(System.Windows.Forms.MouseEventArgs e)
