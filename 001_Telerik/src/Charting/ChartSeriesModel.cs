@@ -355,14 +355,14 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// Hands the axis the values of the visible points.
+        /// Hands the axis the values of the visible points; an empty point keeps its category.
         /// </summary>
         internal virtual void CollectValues(AxisModel axis)
         {
             IList<DataPoint> points = this.DataPointsInternal;
             for (int i = 0; i < points.Count; i++)
             {
-                if (!points[i].isEmpty)
+                if (!points[i].isEmpty || axis is CategoricalAxisModel)
                 {
                     axis.AddValue(this.GetAxisValue(points[i], axis, i));
                 }
@@ -888,6 +888,8 @@ namespace Telerik.Charting
 
                 if (distance == null)
                 {
+                    // An empty point lies at the centre, so the lines through it stay in the plot.
+                    point.Arrange(new RadRect(plot.Center.X, plot.Center.Y, 0, 0), false);
                     continue;
                 }
 

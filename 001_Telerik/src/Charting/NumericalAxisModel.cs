@@ -692,5 +692,25 @@ namespace Telerik.Charting
         {
             return Math.Max(360, valueRange.maximum);
         }
+
+        /// <summary>
+        /// The turn is split into DesiredTickCount equal steps (8 give 45 degrees), as the last
+        /// tick is the first one again.
+        /// </summary>
+        internal override double GetAutoStep(double step)
+        {
+            return Math.Round(step * Math.Max(1, this.DesiredTickCount - 1) / this.DesiredTickCount, 6);
+        }
+
+        internal override IEnumerable<AxisTickModel> GenerateTicksNormal(ValueRange<decimal> visibleRange)
+        {
+            foreach (AxisTickModel tick in base.GenerateTicksNormal(visibleRange))
+            {
+                if (this.isInverse ? tick.normalizedValue > 0 : tick.normalizedValue < 1)
+                {
+                    yield return tick;
+                }
+            }
+        }
     }
 }

@@ -62,12 +62,12 @@ namespace Telerik.Charting.Primitives.Axes
 
         /// <summary>
         /// The screen angle of a normalized value: values grow counter-clockwise from the start
-        /// angle, clockwise on an inverse axis.
+        /// angle (clockwise on an inverse axis, whose normalized values already run backwards).
         /// </summary>
         internal double GetAngle(double normalizedValue)
         {
             PolarChartAreaModel area = this.owner.chartArea as PolarChartAreaModel;
-            double angle = 360 * normalizedValue * (this.owner.isInverse ? -1 : 1) + (area != null ? area.StartAngle : 0);
+            double angle = 360 * normalizedValue + (area != null ? area.StartAngle : 0);
             return ((360 - angle) % 360 + 360) % 360;
         }
 
