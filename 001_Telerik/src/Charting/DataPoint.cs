@@ -77,7 +77,8 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// The label set on the point, else the bound display member, else the default label.
+        /// The label set on the point, else the bound display member, else the default label
+        /// (none for an empty point).
         /// </summary>
         public object Label
         {
@@ -94,7 +95,7 @@ namespace Telerik.Charting
                     return this.GetBoundValue<object>(ChartDataPointBindingSource.DisplayIndex);
                 }
 
-                return this.GetDefaultLabel();
+                return this.isEmpty ? null : this.GetDefaultLabel();
             }
             set
             {

@@ -92,7 +92,7 @@ namespace Telerik.WinControls.UI
             base.OnAttached(parent);
 
             PieSeries series = parent as PieSeries;
-            if (series != null)
+            if (series != null && series.View != null)
             {
                 // The legend item is created once and reused on later attaches. The Contains check
                 // stops duplicate entries.
