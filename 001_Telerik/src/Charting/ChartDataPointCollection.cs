@@ -47,6 +47,16 @@ namespace Telerik.Charting
             {
                 item.Parent = this.owner;
             }
+
+            // The points of a series that joins an area attach again, now that they find its
+            // view: slices and segments take their palette colours and legend entries.
+            if (item is ChartSeries && this.owner is ChartArea)
+            {
+                foreach (UIChartElement point in item.Children)
+                {
+                    point.Attach(item);
+                }
+            }
         }
 
         protected override void RemoveItem(int index)

@@ -115,12 +115,6 @@ namespace Telerik.WinControls.UI
                 throw new InvalidOperationException("PieSeries can be attached to a pie area only");
             }
             base.OnAttached(parent);
-
-            // The slices join the legend as they attach, now that the series is in a view.
-            foreach (UIChartElement element in this.Children)
-            {
-                element.Attach(this);
-            }
         }
     }
 

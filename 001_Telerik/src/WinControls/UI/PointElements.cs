@@ -67,7 +67,8 @@ namespace Telerik.WinControls.UI
     }
 
     /// <summary>
-    /// A segment of a funnel; while attached it has an entry in its area's legend.
+    /// A segment of a funnel; while attached it has an entry in its area's legend and the
+    /// palette colours of its index.
     /// </summary>
     public class FunnelPointElement : DataPointElement
     {
@@ -107,6 +108,14 @@ namespace Telerik.WinControls.UI
                 if (!legendInfos.Contains(this.legendItem))
                 {
                     legendInfos.Add(this.legendItem);
+                }
+
+                FunnelSeries series = (FunnelSeries)parent;
+                PaletteEntry entry = series.GetFunnelSegmentColors(series.DataPoints.IndexOf(this.DataPoint));
+                if (entry != null && this.GetValueSource(BackColorProperty) < series.GetValueSource(BackColorProperty))
+                {
+                    this.BackColor = entry.Fill;
+                    this.BorderColor = entry.Stroke;
                 }
             }
         }
