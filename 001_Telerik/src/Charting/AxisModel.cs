@@ -637,17 +637,11 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// The angle of the slot's centre on a radial axis, from the area's start angle.
+        /// The screen angle of the slot's centre on a radial axis, from the area's start angle.
         /// </summary>
         public double ConvertToAngle(PolarChartAreaModel chartArea)
         {
-            double angle = 360 * (this.Position + this.Length / 2);
-            if (this.Axis != null && this.Axis.isInverse)
-            {
-                angle = 360 - angle;
-            }
-
-            return (angle + (chartArea != null ? chartArea.StartAngle : 0)) % 360;
+            return ((Primitives.Axes.RadialAxisLayoutStrategy)this.Axis.layoutStrategy).GetAngle(this.Position + this.Length / 2);
         }
     }
 

@@ -31,8 +31,9 @@ namespace Telerik.Charting
 
         public double ConvertToAngle()
         {
-            // The full normalized axis maps to one full turn: 0.5 gives 180 degrees.
-            return 360 * this.NormalizedValue;
+            // The full normalized axis maps to one full turn from the area's start angle, as the
+            // radial axis lays it out on the screen.
+            return ((Primitives.Axes.RadialAxisLayoutStrategy)this.Axis.layoutStrategy).GetAngle(this.NormalizedValue);
         }
 	}
 }
