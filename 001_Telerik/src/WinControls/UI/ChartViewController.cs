@@ -276,9 +276,11 @@ namespace Telerik.WinControls.UI
                 {
                     continue;
                 }
+                // Only a cartesian area lays its labels out from the viewport's corner.
                 IChartView view = s.View;
-                int offsetX = (int)(s.View.Viewport.X + view.PlotOriginX);
-                int offsetY = (int)(s.View.Viewport.Y + view.PlotOriginY);
+                bool cartesian = s.Parent is CartesianArea;
+                int offsetX = cartesian ? (int)(view.Viewport.X + view.PlotOriginX) : 0;
+                int offsetY = cartesian ? (int)(view.Viewport.Y + view.PlotOriginY) : 0;
                 foreach (UIChartElement child in s.Children)
                 {
                     DataPointElement point = child as DataPointElement;

@@ -84,6 +84,29 @@ namespace Telerik.WinControls.UI
             return entry ?? this.Palette;
         }
 
+        /// <summary>
+        /// Each slice takes the palette entry of its index, also when the palette comes after the
+        /// slices.
+        /// </summary>
+        protected override void OnApplyPalette()
+        {
+            base.OnApplyPalette();
+            foreach (DataPointElement element in this.Children)
+            {
+                PaletteEntry entry = this.Palette == null ? null : this.GetPieSegmentColors(this.DataPoints.IndexOf(element.DataPoint));
+                if (entry != null)
+                {
+                    element.SetValue(BackColorProperty, entry.Fill);
+                    element.SetValue(BorderColorProperty, entry.Stroke);
+                }
+                else
+                {
+                    element.ResetValue(BackColorProperty, ValueResetFlags.Local);
+                    element.ResetValue(BorderColorProperty, ValueResetFlags.Local);
+                }
+            }
+        }
+
         protected override ChartDataPointCollection CreateModel()
         {
             this.model = new PieSeriesModel();
