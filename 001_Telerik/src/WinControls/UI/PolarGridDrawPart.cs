@@ -58,7 +58,9 @@ namespace Telerik.WinControls.UI
                     {
                         using (Brush alternatingBgBrush2 = new SolidBrush(this.Element.AlternatingBackColor2))
                         {
-                            float currentAngle = 0f;
+                            // The sectors start at the first polar line, where the area's
+                            // start angle puts it.
+                            float currentAngle = model.polarLines.Count > 0 ? (float)model.polarLines[0].Angle : 0f;
                             // Each sector of the polar fill spans an equal share of the circle; 8
                             // polar lines give 45 degrees each.
                             float sweepAngle = 360.0f / (float)model.polarLines.Count;
