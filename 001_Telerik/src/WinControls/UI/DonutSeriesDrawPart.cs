@@ -41,6 +41,11 @@ namespace Telerik.WinControls.UI
 
             // draw ring
             GraphicsPath gp = new GraphicsPath();
+            // A slice with no sweep (a zero or empty point) has no ring to trace.
+            if (point.SweepAngle == 0)
+            {
+                return gp;
+            }
 
             RectangleF pieSectionRect = this.GetPieSectionRect(point, modelLayoutSlot, diameter);
 
