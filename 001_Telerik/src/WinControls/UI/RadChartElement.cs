@@ -300,7 +300,7 @@ namespace Telerik.WinControls.UI
                 RadChartElement chart = this.owner;
                 if (chart.ShowTitle)
                 {
-                    rest = Dock(chart.titleElement, rest, (int)chart.titlePosition);
+                    rest = Dock(chart.titleElement, rest, (int)chart.titlePosition, true);
                 }
                 if (chart.ShowDrillNavigation)
                 {
@@ -333,12 +333,15 @@ namespace Telerik.WinControls.UI
 
             /// <summary>
             /// Places an element at its desired size along a side of the rectangle (0 top,
-            /// 1 bottom, 2 left, 3 right), centred along that side, and returns what is left.
+            /// 1 bottom, 2 left, 3 right), centred along that side or stretched along it (the
+            /// title, which aligns its text in the band as the export does), and returns what is
+            /// left.
             /// </summary>
-            private static RectangleF Dock(RadElement element, RectangleF rect, int side)
+            private static RectangleF Dock(RadElement element, RectangleF rect, int side, bool stretch = false)
             {
                 SizeF size = element.DesiredSize;
-                float width = Math.Min(size.Width, rect.Width), height = Math.Min(size.Height, rect.Height);
+                float width = stretch && side < 2 ? rect.Width : Math.Min(size.Width, rect.Width);
+                float height = stretch && side >= 2 ? rect.Height : Math.Min(size.Height, rect.Height);
                 RectangleF slot;
                 if (side < 2)
                 {
