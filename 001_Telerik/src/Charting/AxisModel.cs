@@ -435,16 +435,44 @@ namespace Telerik.Charting
             return this.owner.type == AxisType.First ? view.ZoomWidth : view.ZoomHeight;
         }
 
+        internal int labelRows = 1;
+
         internal virtual double GetDesiredThickness()
         {
             RadSize labelSize = this.MeasureLabels();
             RadSize titleSize = this.owner.MeasureTitle();
             if (this.owner.type == AxisType.First)
             {
-                return this.owner.MajorTickLength + labelSize.Height + titleSize.Height;
+                this.labelRows = this.GetLabelRows();
+                return this.owner.MajorTickLength + labelSize.Height * this.labelRows + titleSize.Height;
             }
 
             return this.owner.MajorTickLength + labelSize.Width + titleSize.Height;
+        }
+
+        /// <summary>
+        /// MultiLine puts every other label of a horizontal axis on a second row when two
+        /// neighbours would overlap along the width of the view.
+        /// </summary>
+        private int GetLabelRows()
+        {
+            IChartView view = this.owner.chartArea == null ? null : this.owner.chartArea.view;
+            if (this.owner.LabelFitMode != AxisLabelFitMode.MultiLine || view == null)
+            {
+                return 1;
+            }
+
+            IList<AxisLabelModel> labels = this.owner.labels;
+            for (int i = 1; i < labels.Count; i++)
+            {
+                double distance = Math.Abs((double)(labels[i].normalizedPosition - labels[i - 1].normalizedPosition)) * view.ViewportWidth * this.GetZoom();
+                if (distance < (labels[i].desiredSize.Width + labels[i - 1].desiredSize.Width) / 2)
+                {
+                    return 2;
+                }
+            }
+
+            return 1;
         }
 
         internal RadSize MeasureLabels()
@@ -487,15 +515,17 @@ namespace Telerik.Charting
                 }
             }
 
-            double labelsExtent = 0;
-            foreach (AxisLabelModel label in axis.labels)
+            double labelsExtent = 0, rowHeight = this.MeasureLabels().Height;
+            for (int i = 0; i < axis.labels.Count; i++)
             {
+                AxisLabelModel label = axis.labels[i];
                 RadSize size = label.desiredSize;
                 double position = this.GetPosition(rect, label.normalizedPosition, zoom);
                 if (horizontal)
                 {
-                    labelsExtent = Math.Max(labelsExtent, size.Height);
-                    label.layoutSlot = new RadRect(position - size.Width / 2, nearEdge ? rect.Y + tickLength : rect.Bottom - tickLength - size.Height, size.Width, size.Height);
+                    double row = this.labelRows > 1 ? (i % 2) * rowHeight : 0;
+                    labelsExtent = Math.Max(labelsExtent, size.Height + row);
+                    label.layoutSlot = new RadRect(position - size.Width / 2, nearEdge ? rect.Y + tickLength + row : rect.Bottom - tickLength - size.Height - row, size.Width, size.Height);
                 }
                 else
                 {

@@ -382,8 +382,11 @@ namespace Telerik.Charting
                 ValueRange<double>? range = this.GetAxisValue(point, axis, i) as ValueRange<double>?;
                 if (info is NumericalAxisRangePlotInfo && point is WaterfallDataPoint && range != null)
                 {
+                    // A summary bar runs back from its total to 0, so that the next bar goes on from its total.
                     NumericalAxisRangePlotInfo rangeInfo = (NumericalAxisRangePlotInfo)info;
-                    info = NumericalAxisWaterfallPlotInfo.Create(axis, rangeInfo.PlotOriginOffset, ((NumericalAxisModel)axis).NormalizeRaw(range.Value.minimum).Value, ((NumericalAxisModel)axis).NormalizeRaw(range.Value.maximum).Value, axis.isInverse);
+                    double from = ((NumericalAxisModel)axis).NormalizeRaw(range.Value.minimum).Value, to = ((NumericalAxisModel)axis).NormalizeRaw(range.Value.maximum).Value;
+                    bool summary = ((WaterfallDataPoint)point).IsSummary;
+                    info = NumericalAxisWaterfallPlotInfo.Create(axis, rangeInfo.PlotOriginOffset, summary ? to : from, summary ? from : to, axis.isInverse);
                 }
 
                 if (info != null)

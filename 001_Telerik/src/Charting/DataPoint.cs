@@ -495,6 +495,11 @@ namespace Telerik.Charting
             return this.Category;
         }
 
+        internal override object GetDefaultLabel()
+        {
+            return this.Low + " - " + this.High;
+        }
+
         internal override object GetTooltipValue()
         {
             return string.Format("High: {0}{3}Low: {1}{3}Category: {2}", this.High, this.Low, this.GetDisplayCategoryForTooltip(), Environment.NewLine);

@@ -205,6 +205,11 @@ namespace Telerik.Charting
             return this.Category;
         }
 
+        internal override object GetDefaultLabel()
+        {
+            return this.Close;
+        }
+
         internal override object GetTooltipValue()
         {
             // For example, High 10, Low 8, Close 9 and category "Mon" produce four lines: "High:

@@ -412,7 +412,15 @@ namespace Telerik.Charting
                 segment.ValueRange = range;
                 segment.FractionFromAxis = (range.maximum - range.minimum) / total;
                 segment.NormalizedStart = normalizedStart;
-                segment.Step = Math.Min(this.majorStep, this.NormalizeStep((range.maximum - range.minimum) / 2));
+                // The step of a segment is the largest nice step up to the axis step that
+                // divides the segment into two or more whole steps, so ticks meet both its ends.
+                double span = range.maximum - range.minimum, step = this.majorStep;
+                for (int i = 0; i < 20 && (step > span / 2 * (1 + RadMath.Epsilon) || !RadMath.AreClose(Math.Round(span / step), span / step)); i++)
+                {
+                    step = this.NormalizeStep(step / 2.5);
+                }
+
+                segment.Step = step;
                 normalizedStart += segment.FractionFromAxis;
                 this.segments.Add(segment);
             }

@@ -34,7 +34,7 @@ namespace Telerik.WinControls.UI
         }
     }
 
-    public class RangePointElement : DataPointElement
+    public class RangePointElement : CategoricalPointElement
     {
         public RangePointElement(DataPoint dataPoint)
             : base(dataPoint)
