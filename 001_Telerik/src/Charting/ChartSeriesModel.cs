@@ -355,14 +355,15 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// Hands the axis the values of the visible points.
+        /// Hands the axis the values of the visible points; an empty point keeps its category,
+        /// where its series shows a gap.
         /// </summary>
         internal virtual void CollectValues(AxisModel axis)
         {
             IList<DataPoint> points = this.DataPointsInternal;
             for (int i = 0; i < points.Count; i++)
             {
-                if (!points[i].isEmpty)
+                if (!points[i].isEmpty || axis is CategoricalAxisModel)
                 {
                     axis.AddValue(this.GetAxisValue(points[i], axis, i));
                 }
@@ -518,6 +519,14 @@ namespace Telerik.Charting
             bool horizontal = this.GetTypedValue<AxisPlotDirection>(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical) == AxisPlotDirection.Horizontal;
             foreach (CategoricalDataPoint point in this.DataPoints)
             {
+                // An empty point keeps the place of its category, at the edge of the plot, so the points stay
+                // in the order of their categories.
+                CategoricalAxisPlotInfo empty = point.isEmpty && this.CategoryAxis != null ? this.CategoryAxis.CreatePlotInfo(point.Category) as CategoricalAxisPlotInfo : null;
+                if (empty != null)
+                {
+                    point.Arrange(new RadRect(horizontal ? plot.X : empty.CenterX(plot), horizontal ? empty.CenterY(plot) : plot.Bottom, 0, 0), false);
+                }
+
                 if (!point.IsInPlotRange || point.numericalPlot == null || point.categoricalPlot == null)
                 {
                     continue;

@@ -1,8 +1,7 @@
 namespace Telerik.Charting
 {
     /// <summary>
-    /// Places each scatter point centred on its X and Y plot coordinates within the zoomed plot
-    /// area.
+    /// Places each scatter point at its X and Y plot coordinates within the zoomed plot area.
     /// </summary>
     internal class ScatterSeriesModel : SeriesModelWithAxes<ScatterDataPoint>
     {
@@ -30,13 +29,10 @@ namespace Telerik.Charting
                     point.xPlot != null &&
                     point.yPlot != null)
                 {
+                    // The slot is the point itself: the draw parts centre the marker on it.
                     cx = point.xPlot.CenterX(rect);
                     cy = point.yPlot.CenterY(rect);
-
-                    // Measured first so the size is known before centring, e.g. a 10×10 point at
-                    // (50, 80) gets the slot (45, 75, 10, 10).
-                    RadSize s = point.Measure();
-                    point.Arrange(new RadRect(cx - s.Width / 2, cy - s.Height / 2, s.Width, s.Height), false);
+                    point.Arrange(new RadRect(cx, cy, 0, 0), false);
                 }
             }
 

@@ -190,6 +190,11 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class DateTimeCategoricalAxis : CategoricalAxis
     {
+        public DateTimeCategoricalAxis()
+        {
+            // Dates are labelled by their short date unless a format is set.
+            this.SetDefaultValueOverride(LabelFormatProperty, "{0:d}");
+        }
     }
 
     /// <summary>
@@ -215,6 +220,11 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class DateTimeContinuousAxis : CartesianAxis
     {
+        public DateTimeContinuousAxis()
+        {
+            this.SetDefaultValueOverride(LabelFormatProperty, "{0:d}");
+        }
+
         internal override AxisModel CreateModel()
         {
             return new DateTimeContinuousAxisModel();
