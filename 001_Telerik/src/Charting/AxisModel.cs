@@ -437,6 +437,11 @@ namespace Telerik.Charting
 
         internal int labelRows = 1;
 
+        /// <summary>
+        /// The length the area leaves the axis, known before it is measured.
+        /// </summary>
+        internal double length;
+
         internal virtual double GetDesiredThickness()
         {
             RadSize labelSize = this.MeasureLabels();
@@ -451,28 +456,27 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// MultiLine puts every other label of a horizontal axis on a second row when two
-        /// neighbours would overlap along the width of the view.
+        /// MultiLine spreads the labels of a horizontal axis over as many rows as keep
+        /// neighbours on one row from overlapping along the length the area leaves the axis.
         /// </summary>
         private int GetLabelRows()
         {
-            IChartView view = this.owner.chartArea == null ? null : this.owner.chartArea.view;
-            if (this.owner.LabelFitMode != AxisLabelFitMode.MultiLine || view == null)
+            IList<AxisLabelModel> labels = this.owner.labels;
+            if (this.owner.LabelFitMode != AxisLabelFitMode.MultiLine)
             {
                 return 1;
             }
 
-            IList<AxisLabelModel> labels = this.owner.labels;
+            int rows = 1;
             for (int i = 1; i < labels.Count; i++)
             {
-                double distance = Math.Abs((double)(labels[i].normalizedPosition - labels[i - 1].normalizedPosition)) * view.ViewportWidth * this.GetZoom();
-                if (distance < (labels[i].desiredSize.Width + labels[i - 1].desiredSize.Width) / 2)
+                while (rows <= i && Math.Abs((double)(labels[i].normalizedPosition - labels[i - rows].normalizedPosition)) * this.length * this.GetZoom() < (labels[i].desiredSize.Width + labels[i - rows].desiredSize.Width) / 2)
                 {
-                    return 2;
+                    rows++;
                 }
             }
 
-            return 1;
+            return rows;
         }
 
         internal RadSize MeasureLabels()
@@ -523,7 +527,7 @@ namespace Telerik.Charting
                 double position = this.GetPosition(rect, label.normalizedPosition, zoom);
                 if (horizontal)
                 {
-                    double row = this.labelRows > 1 ? (i % 2) * rowHeight : 0;
+                    double row = (i % this.labelRows) * rowHeight;
                     labelsExtent = Math.Max(labelsExtent, size.Height + row);
                     label.layoutSlot = new RadRect(position - size.Width / 2, nearEdge ? rect.Y + tickLength + row : rect.Bottom - tickLength - size.Height - row, size.Width, size.Height);
                 }

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -716,8 +717,9 @@ namespace Telerik.Charting
             rect = new RadRect(0, 0, rect.Width, rect.Height);
             Dictionary<AxisModel, double> thickness = new Dictionary<AxisModel, double>();
             double left = 0, right = 0, top = 0, bottom = 0;
-            foreach (AxisModel axis in this.Axes)
+            foreach (AxisModel axis in this.Axes.OrderBy(a => a.type == AxisType.First))
             {
+                axis.layoutStrategy.length = axis.type == AxisType.First ? rect.Width - left - right : rect.Height;
                 double size = axis.Measure();
                 thickness[axis] = size;
                 if (axis.type == AxisType.First)

@@ -1,0 +1,70 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Telerik.Charting;
+using Telerik.WinControls.UI;
+using Xunit;
+
+namespace TelerikControls.Tests
+{
+    /// <summary>
+    /// The axes of an exported chart: their sides, ranges, steps, breaks, label formats and rows.
+    /// </summary>
+    public class ChartAxesTests
+    {
+        private static string Ticks(Axis axis)
+        {
+            return string.Join(" ", axis.Model.Ticks.Select(t => t.Value));
+        }
+
+        [Fact]
+        public void AxesOnBothSidesKeepTheirRangeStepBreaksFormatAndLabelRows()
+        {
+            BarSeries bars = new BarSeries();
+            LineSeries line = new LineSeries(), growth = new LineSeries();
+            DateTime day = new DateTime(2024, 3, 1);
+            for (int i = 0; i < 12; i++)
+            {
+                bars.DataPoints.Add(new CategoricalDataPoint(12 + i * 3, day.AddDays(i)));
+                line.DataPoints.Add(new CategoricalDataPoint(i < 6 ? 8 * i : 250 + i, day.AddDays(i)));
+                growth.DataPoints.Add(new CategoricalDataPoint(Math.Pow(10, i / 3.0), day.AddDays(i)));
+            }
+
+            DateTimeCategoricalAxis days = new DateTimeCategoricalAxis { LabelFitMode = AxisLabelFitMode.MultiLine };
+            LinearAxis weight = new LinearAxis { AxisType = AxisType.Second, MajorStep = 15, LabelFormat = "{0:0.0} kg", Title = "Weight" };
+            ((LinearAxisModel)weight.Model).Minimum = 10;
+            ((LinearAxisModel)weight.Model).Maximum = 55;
+            LinearAxis right = new LinearAxis { AxisType = AxisType.Second, HorizontalLocation = AxisHorizontalLocation.Right };
+            right.Model.ScaleBreaks.Add(new AxisScaleBreak("gap", 50, 250));
+            bars.HorizontalAxis = line.HorizontalAxis = growth.HorizontalAxis = days;
+            bars.VerticalAxis = weight;
+            line.VerticalAxis = right;
+            growth.VerticalAxis = new LogarithmicAxis { AxisType = AxisType.Second };
+
+            RadChartView chart = new RadChartView();
+            chart.Series.Add(bars);
+            chart.Series.Add(line);
+            chart.Series.Add(growth);
+            chart.ExportToImage(new MemoryStream(), new Size(500, 350));
+
+            Assert.Equal("10.0 kg 25.0 kg 40.0 kg 55.0 kg", string.Join(" ", weight.Model.Labels.Select(l => weight.GetFormattedLabelContent(l))));
+            Assert.Equal("0 10 20 30 40 50 250 260 270 280 290 300", Ticks(right));
+            Assert.Equal("1 10 100 1000 10000", Ticks(growth.VerticalAxis));
+            Assert.Equal(day.ToString("d"), days.GetFormattedLabelContent(days.Model.Labels[0]));
+
+            // Both left axes stand left of the plot side by side, the third right of it.
+            RadRect plot = chart.GetArea<CartesianArea>().AreaModel.PlotArea.LayoutSlot;
+            RadRect inner = weight.Model.LayoutSlot, outer = growth.VerticalAxis.Model.LayoutSlot;
+            Assert.Equal(plot.X, Math.Max(inner.Right, outer.Right));
+            Assert.Equal(Math.Min(inner.X, outer.X) + inner.Width + outer.Width, plot.X);
+            Assert.Equal(plot.Right, right.Model.LayoutSlot.X);
+
+            // The crowded dates take three rows in turn.
+            RadRect first = days.Model.Labels[0].LayoutSlot, second = days.Model.Labels[1].LayoutSlot;
+            Assert.Equal(first.Bottom, second.Y);
+            Assert.Equal(first.Y, days.Model.Labels[3].LayoutSlot.Y);
+            Assert.Equal(plot.Bottom + days.TickLength + 3 * first.Height, days.Model.LayoutSlot.Bottom, 0);
+        }
+    }
+}
