@@ -41,12 +41,7 @@ namespace Telerik.WinControls.UI
         protected override GraphicsPath GetLinePaths(PointF[] points)
         {
             GraphicsPath graphicsPath = new GraphicsPath();
-            // Exactly two points are joined by a straight line, with no step.
-            if (points.Length == 2)
-            {
-                graphicsPath.AddLine(points[0], points[1]);
-            }
-            else if (points.Length > 1)
+            if (points.Length > 1)
             {
                 // A spline LineSeries is drawn as a smooth curve instead of steps.
                 if (this.Element is LineSeries && ((LineSeries)this.Element).Spline)
