@@ -32,7 +32,7 @@ namespace TelerikControls.Tests
             }
 
             DateTimeCategoricalAxis days = new DateTimeCategoricalAxis { LabelFitMode = AxisLabelFitMode.MultiLine };
-            LinearAxis weight = new LinearAxis { AxisType = AxisType.Second, MajorStep = 15, LabelFormat = "{0:0.0} kg", Title = "Weight" };
+            LinearAxis weight = new LinearAxis { AxisType = AxisType.Second, MajorStep = 15, LabelFormat = "{0:0.0} kg", Title = "Weight", LastLabelVisibility = AxisLastLabelVisibility.Hidden };
             ((LinearAxisModel)weight.Model).Minimum = 10;
             ((LinearAxisModel)weight.Model).Maximum = 55;
             LinearAxis right = new LinearAxis { AxisType = AxisType.Second, HorizontalLocation = AxisHorizontalLocation.Right };
@@ -48,7 +48,8 @@ namespace TelerikControls.Tests
             chart.Series.Add(growth);
             chart.ExportToImage(new MemoryStream(), new Size(500, 350));
 
-            Assert.Equal("10.0 kg 25.0 kg 40.0 kg 55.0 kg", string.Join(" ", weight.Model.Labels.Select(l => weight.GetFormattedLabelContent(l))));
+            Assert.Equal("10 25 40 55", Ticks(weight));
+            Assert.Equal("10.0 kg 25.0 kg 40.0 kg", string.Join(" ", weight.Model.Labels.Select(l => weight.GetFormattedLabelContent(l))));
             Assert.Equal("0 10 20 30 40 50 250 260 270 280 290 300", Ticks(right));
             Assert.Equal("1 10 100 1000 10000", Ticks(growth.VerticalAxis));
             Assert.Equal(day.ToString("d"), days.GetFormattedLabelContent(days.Model.Labels[0]));

@@ -287,6 +287,11 @@ namespace Telerik.Charting
                 label.chartArea = this.chartArea;
                 this.labels.Add(label);
             }
+
+            if (this.LastLabelVisibility == AxisLastLabelVisibility.Hidden && this.labels.Count > 0)
+            {
+                this.labels.RemoveAt(this.labels.Count - 1);
+            }
         }
 
         /// <summary>
