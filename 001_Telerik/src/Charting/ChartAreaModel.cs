@@ -743,6 +743,16 @@ namespace Telerik.Charting
                 }
             }
 
+            // A label at the right end of a horizontal axis stays inside the area, unless the
+            // axis hides, clips or turns its labels.
+            foreach (AxisModel axis in this.FirstAxes.Where(a => a.LastLabelVisibility == AxisLastLabelVisibility.Visible && a.LabelFitMode != AxisLabelFitMode.Rotate))
+            {
+                foreach (AxisLabelModel label in axis.labels.Where(l => l.normalizedPosition == 1))
+                {
+                    right = Math.Max(right, label.desiredSize.Width / 2);
+                }
+            }
+
             RadRect plot = new RadRect(rect.X + left, rect.Y + top, Math.Max(0, rect.Width - left - right), Math.Max(0, rect.Height - top - bottom));
             plot = RadRect.Round(plot);
             this.plotArea.Arrange(plot, false);

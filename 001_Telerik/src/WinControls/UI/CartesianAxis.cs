@@ -1,3 +1,4 @@
+using System;
 using System.ComponentModel;
 using System.Drawing;
 using Telerik.Charting;
@@ -220,9 +221,19 @@ namespace Telerik.WinControls.UI
     /// </summary>
     public class DateTimeContinuousAxis : CartesianAxis
     {
-        public DateTimeContinuousAxis()
+        /// <summary>
+        /// Dates are labelled by their short date, with their time when the step is under a day,
+        /// unless a format is set.
+        /// </summary>
+        protected internal override object GetDefaultValue(RadProperty property)
         {
-            this.SetDefaultValueOverride(LabelFormatProperty, "{0:d}");
+            if (property == LabelFormatProperty)
+            {
+                DateTimeContinuousAxisModel model = (DateTimeContinuousAxisModel)this.Model;
+                return model.MajorStepMonths == 0 && model.MajorStepTime < TimeSpan.FromDays(1) ? "{0:g}" : "{0:d}";
+            }
+
+            return base.GetDefaultValue(property);
         }
 
         internal override AxisModel CreateModel()
