@@ -287,6 +287,11 @@ namespace Telerik.Charting
                 label.chartArea = this.chartArea;
                 this.labels.Add(label);
             }
+
+            if (this.LastLabelVisibility == AxisLastLabelVisibility.Hidden && this.labels.Count > 0)
+            {
+                this.labels.RemoveAt(this.labels.Count - 1);
+            }
         }
 
         /// <summary>
@@ -435,16 +440,48 @@ namespace Telerik.Charting
             return this.owner.type == AxisType.First ? view.ZoomWidth : view.ZoomHeight;
         }
 
+        internal int labelRows = 1;
+
+        /// <summary>
+        /// The length the area leaves the axis, known before it is measured.
+        /// </summary>
+        internal double length;
+
         internal virtual double GetDesiredThickness()
         {
             RadSize labelSize = this.MeasureLabels();
             RadSize titleSize = this.owner.MeasureTitle();
             if (this.owner.type == AxisType.First)
             {
-                return this.owner.MajorTickLength + labelSize.Height + titleSize.Height;
+                this.labelRows = this.GetLabelRows();
+                return this.owner.MajorTickLength + labelSize.Height * this.labelRows + titleSize.Height;
             }
 
             return this.owner.MajorTickLength + labelSize.Width + titleSize.Height;
+        }
+
+        /// <summary>
+        /// MultiLine spreads the labels of a horizontal axis over as many rows as keep
+        /// neighbours on one row from overlapping along the length the area leaves the axis.
+        /// </summary>
+        private int GetLabelRows()
+        {
+            IList<AxisLabelModel> labels = this.owner.labels;
+            if (this.owner.LabelFitMode != AxisLabelFitMode.MultiLine)
+            {
+                return 1;
+            }
+
+            int rows = 1;
+            for (int i = 1; i < labels.Count; i++)
+            {
+                while (rows <= i && Math.Abs((double)(labels[i].normalizedPosition - labels[i - rows].normalizedPosition)) * this.length * this.GetZoom() < (labels[i].desiredSize.Width + labels[i - rows].desiredSize.Width) / 2)
+                {
+                    rows++;
+                }
+            }
+
+            return rows;
         }
 
         internal RadSize MeasureLabels()
@@ -487,15 +524,17 @@ namespace Telerik.Charting
                 }
             }
 
-            double labelsExtent = 0;
-            foreach (AxisLabelModel label in axis.labels)
+            double labelsExtent = 0, rowHeight = this.MeasureLabels().Height;
+            for (int i = 0; i < axis.labels.Count; i++)
             {
+                AxisLabelModel label = axis.labels[i];
                 RadSize size = label.desiredSize;
                 double position = this.GetPosition(rect, label.normalizedPosition, zoom);
                 if (horizontal)
                 {
-                    labelsExtent = Math.Max(labelsExtent, size.Height);
-                    label.layoutSlot = new RadRect(position - size.Width / 2, nearEdge ? rect.Y + tickLength : rect.Bottom - tickLength - size.Height, size.Width, size.Height);
+                    double row = (i % this.labelRows) * rowHeight;
+                    labelsExtent = Math.Max(labelsExtent, size.Height + row);
+                    label.layoutSlot = new RadRect(position - size.Width / 2, nearEdge ? rect.Y + tickLength + row : rect.Bottom - tickLength - size.Height - row, size.Width, size.Height);
                 }
                 else
                 {

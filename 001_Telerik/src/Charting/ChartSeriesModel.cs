@@ -355,7 +355,8 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// Hands the axis the values of the visible points; an empty point keeps its category.
+        /// Hands the axis the values of the visible points; an empty point keeps its category,
+        /// where its series shows a gap.
         /// </summary>
         internal virtual void CollectValues(AxisModel axis)
         {
@@ -382,8 +383,11 @@ namespace Telerik.Charting
                 ValueRange<double>? range = this.GetAxisValue(point, axis, i) as ValueRange<double>?;
                 if (info is NumericalAxisRangePlotInfo && point is WaterfallDataPoint && range != null)
                 {
+                    // A summary bar runs back from its total to 0, so that the next bar goes on from its total.
                     NumericalAxisRangePlotInfo rangeInfo = (NumericalAxisRangePlotInfo)info;
-                    info = NumericalAxisWaterfallPlotInfo.Create(axis, rangeInfo.PlotOriginOffset, ((NumericalAxisModel)axis).NormalizeRaw(range.Value.minimum).Value, ((NumericalAxisModel)axis).NormalizeRaw(range.Value.maximum).Value, axis.isInverse);
+                    double from = ((NumericalAxisModel)axis).NormalizeRaw(range.Value.minimum).Value, to = ((NumericalAxisModel)axis).NormalizeRaw(range.Value.maximum).Value;
+                    bool summary = ((WaterfallDataPoint)point).IsSummary;
+                    info = NumericalAxisWaterfallPlotInfo.Create(axis, rangeInfo.PlotOriginOffset, summary ? to : from, summary ? from : to, axis.isInverse);
                 }
 
                 if (info != null)
@@ -515,6 +519,14 @@ namespace Telerik.Charting
             bool horizontal = this.GetTypedValue<AxisPlotDirection>(AxisModel.PlotDirectionPropertyKey, AxisPlotDirection.Vertical) == AxisPlotDirection.Horizontal;
             foreach (CategoricalDataPoint point in this.DataPoints)
             {
+                // An empty point keeps the place of its category, at the edge of the plot, so the points stay
+                // in the order of their categories.
+                CategoricalAxisPlotInfo empty = point.isEmpty && this.CategoryAxis != null ? this.CategoryAxis.CreatePlotInfo(point.Category) as CategoricalAxisPlotInfo : null;
+                if (empty != null)
+                {
+                    point.Arrange(new RadRect(horizontal ? plot.X : empty.CenterX(plot), horizontal ? empty.CenterY(plot) : plot.Bottom, 0, 0), false);
+                }
+
                 if (!point.IsInPlotRange || point.numericalPlot == null || point.categoricalPlot == null)
                 {
                     continue;
