@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -716,8 +717,9 @@ namespace Telerik.Charting
             rect = new RadRect(0, 0, rect.Width, rect.Height);
             Dictionary<AxisModel, double> thickness = new Dictionary<AxisModel, double>();
             double left = 0, right = 0, top = 0, bottom = 0;
-            foreach (AxisModel axis in this.Axes)
+            foreach (AxisModel axis in this.Axes.OrderBy(a => a.type == AxisType.First))
             {
+                axis.layoutStrategy.length = axis.type == AxisType.First ? rect.Width - left - right : rect.Height;
                 double size = axis.Measure();
                 thickness[axis] = size;
                 if (axis.type == AxisType.First)
@@ -738,6 +740,16 @@ namespace Telerik.Charting
                 else
                 {
                     left += size;
+                }
+            }
+
+            // A label at the right end of a horizontal axis stays inside the area, unless the
+            // axis hides, clips or turns its labels.
+            foreach (AxisModel axis in this.FirstAxes.Where(a => a.LastLabelVisibility == AxisLastLabelVisibility.Visible && a.LabelFitMode != AxisLabelFitMode.Rotate))
+            {
+                foreach (AxisLabelModel label in axis.labels.Where(l => l.normalizedPosition == 1))
+                {
+                    right = Math.Max(right, label.desiredSize.Width / 2);
                 }
             }
 
