@@ -364,8 +364,12 @@ namespace Telerik.Charting
         /// </summary>
         internal virtual double Measure()
         {
-            IChartElementPresenter axisPresenter = this.Presenter;
-            return axisPresenter != null && !axisPresenter.IsVisible ? 0 : this.layoutStrategy.GetDesiredThickness();
+            return this.IsHidden ? 0 : this.layoutStrategy.GetDesiredThickness();
+        }
+
+        internal bool IsHidden
+        {
+            get { return this.Presenter != null && !this.Presenter.IsVisible; }
         }
 
         /// <summary>

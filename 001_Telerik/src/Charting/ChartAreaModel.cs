@@ -710,6 +710,8 @@ namespace Telerik.Charting
     /// </summary>
     public class CartesianChartAreaModel : ChartAreaModelWithAxes
     {
+        private double endLabelRoom;
+
         internal override RadRect ArrangeAxes(RadRect rect)
         {
             // The area keeps the viewport as its slot; axes, grid, series and annotations are laid
@@ -744,14 +746,25 @@ namespace Telerik.Charting
             }
 
             // A label at the right end of a horizontal axis stays inside the area, unless the
-            // axis hides, clips or turns its labels.
-            foreach (AxisModel axis in this.FirstAxes.Where(a => a.LastLabelVisibility == AxisLastLabelVisibility.Visible && a.LabelFitMode != AxisLabelFitMode.Rotate))
+            // axis hides, clips or turns its labels, or is hidden itself. A zoomed view panned
+            // away from the end keeps the room, so the plot keeps its width.
+            double endRoom = 0;
+            bool endLabel = false;
+            foreach (AxisModel axis in this.FirstAxes.Where(a => !a.IsHidden && a.LastLabelVisibility == AxisLastLabelVisibility.Visible && a.LabelFitMode != AxisLabelFitMode.Rotate))
             {
                 foreach (AxisLabelModel label in axis.labels.Where(l => l.normalizedPosition == 1))
                 {
-                    right = Math.Max(right, label.desiredSize.Width / 2);
+                    endRoom = Math.Max(endRoom, label.desiredSize.Width / 2);
+                    endLabel = true;
                 }
             }
+
+            if (endLabel || this.view == null || this.view.ZoomWidth <= 1)
+            {
+                this.endLabelRoom = endRoom;
+            }
+
+            right = Math.Max(right, this.endLabelRoom);
 
             RadRect plot = new RadRect(rect.X + left, rect.Y + top, Math.Max(0, rect.Width - left - right), Math.Max(0, rect.Height - top - bottom));
             plot = RadRect.Round(plot);
