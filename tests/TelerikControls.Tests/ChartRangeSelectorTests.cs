@@ -45,5 +45,23 @@ namespace TelerikControls.Tests
             Assert.Equal(50, selector.StartRange, 3);
             Assert.Equal(75, selector.EndRange, 3);
         }
+
+        [Fact]
+        public void ZoomedBarsLabelTheCategoriesWhoseMiddlesAreInView()
+        {
+            RadChartView chart = new RadChartView { Size = new Size(400, 300) };
+            BarSeries bars = new BarSeries();
+            for (int i = 0; i < 10; i++)
+            {
+                bars.DataPoints.Add(new CategoricalDataPoint(i, "w" + i));
+            }
+            chart.Series.Add(bars);
+            chart.LoadElementTree();
+
+            // From 42% to 67% of the categories: w4 and w6 are partly in view.
+            chart.View.Zoom(4, 1);
+            chart.View.Pan(-bars.HorizontalAxis.Model.LayoutSlot.Width * 4 * 0.42, 0);
+            Assert.Equal(new object[] { "w4", "w5", "w6" }, bars.HorizontalAxis.Model.Labels.Select(l => l.Content));
+        }
     }
 }

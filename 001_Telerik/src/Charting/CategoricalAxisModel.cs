@@ -158,7 +158,8 @@ namespace Telerik.Charting
                     normalized = (i + 0.5M) / count;
                 }
 
-                if (normalized < visibleRange.minimum || normalized > visibleRange.maximum)
+                // Between ticks, the tick before the view starts a category partly in view.
+                if (normalized + (mode == AxisPlotMode.BetweenTicks ? 1M / count : 0) < visibleRange.minimum || normalized > visibleRange.maximum)
                 {
                     continue;
                 }
@@ -168,12 +169,19 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// Between ticks, the label of a category sits half a slot after its tick; the closing
-        /// tick has none.
+        /// Between ticks, the label of a category sits half a slot after its tick, and shows while
+        /// that place is in view; the closing tick has none.
         /// </summary>
         internal override object GetLabelContent(AxisTickModel tick)
         {
             int index = (int)tick.value;
+            decimal middle = (index + 0.5M) / this.categories.Count;
+            ValueRange<decimal> visible = this.GetVisibleRange();
+            if (this.ActualPlotMode == AxisPlotMode.BetweenTicks && (middle < visible.minimum || middle > visible.maximum))
+            {
+                return null;
+            }
+
             return index < this.categories.Count ? this.categories[index] : null;
         }
 
