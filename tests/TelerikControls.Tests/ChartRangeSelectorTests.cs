@@ -40,6 +40,11 @@ namespace TelerikControls.Tests
             Assert.Equal(4, zoomed.ZoomWidth);
             Assert.Equal(-width * 4 * 0.2, zoomed.PlotOriginX, 3);
 
+            // A range under the smallest selection (3%) is refused, and goes back to the chart's.
+            selector.EndRange = 21;
+            Assert.Equal(4, zoomed.ZoomWidth);
+            Assert.Equal(45, selector.EndRange, 3);
+
             // Panned in code, the chart moves the range along.
             chart.View.Pan(-width * 4 * 0.5, 0);
             Assert.Equal(50, selector.StartRange, 3);

@@ -360,6 +360,15 @@ namespace Telerik.WinControls.UI
             // Zoom comes before Pan so that the pan is applied at the new scale. Both calls can
             // raise ZoomChanged or PanChanged, which lead back to UpdateAssociatedRangeSelector.
             this.associatedViewElement.View.Zoom(x, 1);
+            if (((Telerik.Charting.IChartView)this.associatedViewElement.View).ZoomWidth != x)
+            {
+                // The zoom was refused, as for a range under MinSelectionLenght: no pan for it,
+                // and the range selector goes back to the view.
+                this.isUpdating = false;
+                this.UpdateAssociatedRangeSelector();
+                return;
+            }
+
             this.associatedViewElement.View.Pan(-localX, 0);
 
             this.isUpdating = false;
