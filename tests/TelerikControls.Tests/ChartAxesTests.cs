@@ -67,5 +67,45 @@ namespace TelerikControls.Tests
             Assert.Equal(first.Y, days.Model.Labels[3].LayoutSlot.Y);
             Assert.Equal(plot.Bottom + days.TickLength + 3 * first.Height, days.Model.LayoutSlot.Bottom, 0);
         }
+
+        [Fact]
+        public void ScaleBreaksOfCategoricalAndDateTimeAxesTakeASlotAndAreDrawnThere()
+        {
+            DateTime day = new DateTime(2024, 1, 1);
+            CategoricalAxis letters = new CategoricalAxis { ScaleBreakBackColor = Color.Red };
+            DateTimeContinuousAxis dates = new DateTimeContinuousAxis { ScaleBreakBackColor = Color.Red };
+            letters.Model.ScaleBreaks.Add(new AxisScaleBreak("cut", "B", "E"));
+            dates.Model.ScaleBreaks.Add(new AxisScaleBreak("cut", day.AddDays(6), day.AddDays(25)));
+            int[] days = { 0, 1, 2, 10, 26, 27, 28 };
+            foreach (CartesianAxis axis in new CartesianAxis[] { letters, dates })
+            {
+                BarSeries bars = new BarSeries { HorizontalAxis = axis };
+                for (int i = 0; i < 7; i++)
+                {
+                    bars.DataPoints.Add(new CategoricalDataPoint(10 + i, axis == letters ? (object)"ABCDEFG".Substring(i, 1) : day.AddDays(days[i])));
+                }
+
+                // The control is as large as the image, so it is laid out again as it was drawn.
+                RadChartView chart = new RadChartView { Size = new Size(500, 300) };
+                chart.Series.Add(bars);
+                Bitmap image;
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    chart.ExportToImage(stream, new Size(500, 300));
+                    image = new Bitmap(stream);
+                }
+
+                // What the break cuts out lies outside the axis; one tick marks the break, and the
+                // marker fills the middle of its slot.
+                Assert.False(bars.DataPoints[3].IsInPlotRange);
+                AxisTickModel mark = axis.Model.Ticks.Single(t => t.scaleBreakTick);
+                RadRect plot = chart.GetArea<CartesianArea>().AreaModel.PlotArea.LayoutSlot;
+                RadRect viewport = chart.View.Viewport;
+                Assert.Equal(Color.Red.ToArgb(), image.GetPixel((int)(viewport.X + (mark.LayoutSlot.X + mark.next.LayoutSlot.X) / 2 + 0.5), (int)(viewport.Y + plot.Center.Y)).ToArgb());
+            }
+
+            Assert.Equal("A B E F G", string.Join(" ", letters.Model.Labels.Select(l => l.Content)));
+            Assert.Equal("1/1 1/3 1/5 1/27 1/29", string.Join(" ", dates.Model.Labels.Select(l => ((DateTime)l.Content).ToString("M/d"))));
+        }
     }
 }

@@ -180,7 +180,7 @@ namespace Telerik.Charting
 
         /// <summary>
         /// The breaks cut out of the axis range; a numerical axis lays its segments out between
-        /// them.
+        /// them, a categorical or date-time axis gives each a slot and a tick that marks it.
         /// </summary>
         public IList<AxisScaleBreak> ScaleBreaks
         {

@@ -78,6 +78,33 @@ namespace Telerik.Charting
             }
         }
 
+        /// <summary>
+        /// A scale break takes one slot in place of the categories between its From and To
+        /// categories; their points lie outside the axis.
+        /// </summary>
+        internal override void EndData()
+        {
+            foreach (AxisScaleBreak scaleBreak in this.ScaleBreaks)
+            {
+                int from = this.GetCategoryIndex(scaleBreak.From), to = this.GetCategoryIndex(scaleBreak.To);
+                if (from >= 0 && to > from)
+                {
+                    this.categories.RemoveRange(from + 1, to - from - 1);
+                    this.categories.Insert(from + 1, scaleBreak);
+                    this.categoryIndexes.Clear();
+                    for (int i = 0; i < this.categories.Count; i++)
+                    {
+                        if (!(this.categories[i] is AxisScaleBreak))
+                        {
+                            this.categoryIndexes.Add(this.categories[i], i);
+                        }
+                    }
+                }
+            }
+
+            base.EndData();
+        }
+
         internal int GetCategoryIndex(object value)
         {
             int index;
@@ -163,7 +190,8 @@ namespace Telerik.Charting
                     continue;
                 }
 
-                yield return new MajorTickModel() { normalizedValue = this.isInverse ? 1 - normalized : normalized, value = i, virtualIndex = i / interval };
+                // The tick that opens a break's slot, or stands at its centre, marks the break.
+                yield return new MajorTickModel() { normalizedValue = this.isInverse ? 1 - normalized : normalized, value = i, virtualIndex = i / interval, scaleBreakTick = i < count && this.categories[i] is AxisScaleBreak };
             }
         }
 
@@ -174,7 +202,7 @@ namespace Telerik.Charting
         internal override object GetLabelContent(AxisTickModel tick)
         {
             int index = (int)tick.value;
-            return index < this.categories.Count ? this.categories[index] : null;
+            return index < this.categories.Count && !(this.categories[index] is AxisScaleBreak) ? this.categories[index] : null;
         }
 
         internal override decimal GetLabelPosition(AxisTickModel tick)
@@ -257,6 +285,8 @@ namespace Telerik.Charting
         internal TimeSpan stepTime;
         internal int stepMonths;
         internal double slotLength;
+        private List<ValueRange<DateTime>> breaks = new List<ValueRange<DateTime>>();
+        private long breakLength;
 
         public double GapLength
         {
@@ -348,9 +378,73 @@ namespace Telerik.Charting
 
             this.minimum = first;
             this.maximum = last;
-            this.slotLength = (double)smallest.Ticks / (last - first).Ticks;
-            this.ChooseStep(last - first);
+            this.UpdateBreaks(smallest);
+            double length = this.GetPosition(last);
+            this.slotLength = smallest.Ticks / length;
+            this.ChooseStep(TimeSpan.FromTicks((long)length));
             base.EndData();
+        }
+
+        /// <summary>
+        /// The scale breaks inside the range, in order and apart; each is cut down to one slot,
+        /// the smallest distance of two dates.
+        /// </summary>
+        private void UpdateBreaks(TimeSpan smallest)
+        {
+            this.breaks.Clear();
+            this.breakLength = smallest.Ticks;
+            List<ValueRange<DateTime>> breaks = new List<ValueRange<DateTime>>();
+            foreach (AxisScaleBreak scaleBreak in this.ScaleBreaks)
+            {
+                if (scaleBreak.From is DateTime && scaleBreak.To is DateTime && (DateTime)scaleBreak.From < (DateTime)scaleBreak.To)
+                {
+                    breaks.Add(new ValueRange<DateTime>((DateTime)scaleBreak.From, (DateTime)scaleBreak.To));
+                }
+            }
+
+            breaks.Sort((a, b) => a.minimum.CompareTo(b.minimum));
+            foreach (ValueRange<DateTime> scaleBreak in breaks)
+            {
+                if (scaleBreak.minimum > this.minimum && scaleBreak.maximum < this.maximum && (this.breaks.Count == 0 || scaleBreak.minimum > this.breaks[this.breaks.Count - 1].maximum))
+                {
+                    this.breaks.Add(scaleBreak);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The distance of a date from the range start, in ticks, less what the breaks before it
+        /// cut out.
+        /// </summary>
+        private double GetPosition(DateTime date)
+        {
+            double position = (date - this.minimum).Ticks;
+            foreach (ValueRange<DateTime> scaleBreak in this.breaks)
+            {
+                if (date > scaleBreak.minimum)
+                {
+                    double length = (scaleBreak.maximum - scaleBreak.minimum).Ticks;
+                    position -= Math.Min((date - scaleBreak.minimum).Ticks, length) * (1 - this.breakLength / length);
+                }
+            }
+
+            return position;
+        }
+
+        /// <summary>
+        /// Whether a date falls in a scale break, its ends in or out.
+        /// </summary>
+        private bool IsInBreak(DateTime date, bool withEnds)
+        {
+            foreach (ValueRange<DateTime> scaleBreak in this.breaks)
+            {
+                if (withEnds ? date >= scaleBreak.minimum && date <= scaleBreak.maximum : date > scaleBreak.minimum && date < scaleBreak.maximum)
+                {
+                    return true;
+                }
+            }
+
+            return false;
         }
 
         /// <summary>
@@ -388,7 +482,7 @@ namespace Telerik.Charting
 
         internal double Normalize(DateTime date)
         {
-            double result = (double)(date - this.minimum).Ticks / (this.maximum - this.minimum).Ticks;
+            double result = this.GetPosition(date) / this.GetPosition(this.maximum);
             return this.isInverse ? 1 - result : result;
         }
 
@@ -429,23 +523,55 @@ namespace Telerik.Charting
                 yield break;
             }
 
-            int index = 0;
-            for (DateTime tick = this.GetFirstTick(); tick <= this.maximum; tick = this.stepMonths > 0 ? tick.AddMonths(this.stepMonths) : tick.Add(this.stepTime), index++)
+            // A break's slot has a tick at each end between ticks, else one at its centre; the
+            // first of them marks the break. The steps that fall in a break have no tick.
+            List<MajorTickModel> ticks = new List<MajorTickModel>();
+            int index = 0, nextBreak = 0;
+            for (DateTime tick = this.GetFirstTick(); ; tick = this.stepMonths > 0 ? tick.AddMonths(this.stepMonths) : tick.Add(this.stepTime), index++)
             {
-                decimal normalized = (decimal)this.Normalize(tick);
-                decimal position = this.isInverse ? 1 - normalized : normalized;
-                if (position < visibleRange.minimum || position > visibleRange.maximum)
+                for (; nextBreak < this.breaks.Count && (tick > this.maximum || this.breaks[nextBreak].minimum < tick); nextBreak++)
                 {
-                    continue;
+                    ValueRange<DateTime> scaleBreak = this.breaks[nextBreak];
+                    if (this.ActualPlotMode == AxisPlotMode.BetweenTicks)
+                    {
+                        ticks.Add(new MajorTickModel() { value = scaleBreak.minimum.Ticks, virtualIndex = index, scaleBreakTick = true });
+                        ticks.Add(new MajorTickModel() { value = scaleBreak.maximum.Ticks, virtualIndex = index });
+                    }
+                    else
+                    {
+                        ticks.Add(new MajorTickModel() { value = (scaleBreak.minimum.Ticks + scaleBreak.maximum.Ticks) / 2, virtualIndex = index, scaleBreakTick = true });
+                    }
                 }
 
-                yield return new MajorTickModel() { normalizedValue = normalized, value = tick.Ticks, virtualIndex = index };
+                if (tick > this.maximum)
+                {
+                    break;
+                }
+
+                if (!this.IsInBreak(tick, true))
+                {
+                    ticks.Add(new MajorTickModel() { value = tick.Ticks, virtualIndex = index });
+                }
+            }
+
+            foreach (MajorTickModel tick in ticks)
+            {
+                tick.normalizedValue = (decimal)this.Normalize(new DateTime((long)tick.value));
+                decimal position = this.isInverse ? 1 - tick.normalizedValue : tick.normalizedValue;
+                if (position >= visibleRange.minimum && position <= visibleRange.maximum)
+                {
+                    yield return tick;
+                }
             }
         }
 
+        /// <summary>
+        /// The ticks of a break have no label.
+        /// </summary>
         internal override object GetLabelContent(AxisTickModel tick)
         {
-            return new DateTime((long)tick.value);
+            DateTime date = new DateTime((long)tick.value);
+            return this.IsInBreak(date, true) ? null : (object)date;
         }
 
         /// <summary>
@@ -454,7 +580,7 @@ namespace Telerik.Charting
         /// </summary>
         internal override object CreatePlotInfo(object value)
         {
-            if (!(value is DateTime))
+            if (!(value is DateTime) || this.IsInBreak((DateTime)value, false))
             {
                 return null;
             }
