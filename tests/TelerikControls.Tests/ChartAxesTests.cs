@@ -107,5 +107,30 @@ namespace TelerikControls.Tests
             Assert.Equal("A B E F G", string.Join(" ", letters.Model.Labels.Select(l => l.Content)));
             Assert.Equal("1/1 1/3 1/5 1/27 1/29", string.Join(" ", dates.Model.Labels.Select(l => ((DateTime)l.Content).ToString("M/d"))));
         }
+
+        [Fact]
+        public void LastLabelClipCutsTheLastLabelAtTheEdgeOfTheView()
+        {
+            LineSeries line = new LineSeries { HorizontalAxis = new CategoricalAxis { LastLabelVisibility = AxisLastLabelVisibility.Clip } };
+            foreach (string day in new[] { "Monday", "Tuesday", "Saturday and Sunday" })
+            {
+                line.DataPoints.Add(new CategoricalDataPoint(day.Length, day));
+            }
+
+            RadChartView chart = new RadChartView { Size = new Size(400, 200) };
+            chart.Series.Add(line);
+            Bitmap image;
+            using (MemoryStream stream = new MemoryStream())
+            {
+                chart.ExportToImage(stream, new Size(400, 200));
+                image = new Bitmap(stream);
+            }
+
+            // The last label is drawn up to the right edge of the view and no further.
+            RadRect view = chart.View.Viewport, label = line.HorizontalAxis.Model.Labels[2].LayoutSlot;
+            Func<int, bool> inked = x => Enumerable.Range((int)(view.Y + label.Y), (int)label.Height).Any(y => image.GetPixel(x, y).GetBrightness() < 0.5);
+            Assert.True(inked((int)view.Right - 3));
+            Assert.False(Enumerable.Range((int)view.Right + 1, image.Width - (int)view.Right - 1).Any(inked));
+        }
     }
 }

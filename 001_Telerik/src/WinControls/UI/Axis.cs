@@ -266,6 +266,11 @@ namespace Telerik.WinControls.UI
                         rect.Offset(axisOffset.ToPointF());
                     }
 
+                    if (this.Element.LastLabelVisibility == AxisLastLabelVisibility.Clip)
+                    {
+                        this.SetLabelClip(i == this.Element.Children.Count - 1);
+                    }
+
                     if (label.BackgroundShape != null)
                     {
                         label.BackgroundShape.Paint((Graphics)rgGraphics.UnderlayGraphics, rect);
@@ -307,7 +312,7 @@ namespace Telerik.WinControls.UI
                 }
             }
 
-            if (axis != null && axis.ClipLabels)
+            if (axis != null && axis.ClipLabels || this.Element.LastLabelVisibility == AxisLastLabelVisibility.Clip)
             {
                 graphics.ResetClip();
             }
@@ -402,6 +407,11 @@ namespace Telerik.WinControls.UI
                 double horizontalOffset = AxisElementDrawPart.GetHorizontalOffset(angle, x, y);
                 double verticalOffset = AxisElementDrawPart.GetVerticalOffset(angle, x, y, horizontalOffset);
 
+                if (this.Element.LastLabelVisibility == AxisLastLabelVisibility.Clip)
+                {
+                    this.SetLabelClip(child == this.Element.Children[this.Element.Children.Count - 1]);
+                }
+
                 // The transform is translated by the computed offsets and then rotated, so the
                 // label rotates about its own slot rather than the surface origin. Later labels
                 // are unaffected because the state is restored after each one.
@@ -435,7 +445,7 @@ namespace Telerik.WinControls.UI
                 rgGraphics.RestoreState(transform);
             }
 
-            if (axis != null && axis.ClipLabels)
+            if (axis != null && axis.ClipLabels || this.Element.LastLabelVisibility == AxisLastLabelVisibility.Clip)
             {
                 graphics.ResetClip();
             }
