@@ -180,7 +180,7 @@ namespace Telerik.Charting
 
         /// <summary>
         /// The breaks cut out of the axis range; a numerical axis lays its segments out between
-        /// them.
+        /// them, a categorical or date-time axis gives each a slot and a tick that marks it.
         /// </summary>
         public IList<AxisScaleBreak> ScaleBreaks
         {
@@ -287,6 +287,11 @@ namespace Telerik.Charting
                 label.chartArea = this.chartArea;
                 this.labels.Add(label);
             }
+
+            if (this.LastLabelVisibility == AxisLastLabelVisibility.Hidden && this.labels.Count > 0)
+            {
+                this.labels.RemoveAt(this.labels.Count - 1);
+            }
         }
 
         /// <summary>
@@ -354,11 +359,17 @@ namespace Telerik.Charting
         #region Layout
 
         /// <summary>
-        /// The thickness of the axis across its direction: ticks, the widest label and the title.
+        /// The thickness of the axis across its direction: ticks, the widest label and the title;
+        /// a hidden axis takes none.
         /// </summary>
         internal virtual double Measure()
         {
-            return this.layoutStrategy.GetDesiredThickness();
+            return this.IsHidden ? 0 : this.layoutStrategy.GetDesiredThickness();
+        }
+
+        internal bool IsHidden
+        {
+            get { return this.Presenter != null && !this.Presenter.IsVisible; }
         }
 
         /// <summary>
@@ -435,16 +446,48 @@ namespace Telerik.Charting
             return this.owner.type == AxisType.First ? view.ZoomWidth : view.ZoomHeight;
         }
 
+        internal int labelRows = 1;
+
+        /// <summary>
+        /// The length the area leaves the axis, known before it is measured.
+        /// </summary>
+        internal double length;
+
         internal virtual double GetDesiredThickness()
         {
             RadSize labelSize = this.MeasureLabels();
             RadSize titleSize = this.owner.MeasureTitle();
             if (this.owner.type == AxisType.First)
             {
-                return this.owner.MajorTickLength + labelSize.Height + titleSize.Height;
+                this.labelRows = this.GetLabelRows();
+                return this.owner.MajorTickLength + labelSize.Height * this.labelRows + titleSize.Height;
             }
 
             return this.owner.MajorTickLength + labelSize.Width + titleSize.Height;
+        }
+
+        /// <summary>
+        /// MultiLine spreads the labels of a horizontal axis over as many rows as keep
+        /// neighbours on one row from overlapping along the length the area leaves the axis.
+        /// </summary>
+        private int GetLabelRows()
+        {
+            IList<AxisLabelModel> labels = this.owner.labels;
+            if (this.owner.LabelFitMode != AxisLabelFitMode.MultiLine)
+            {
+                return 1;
+            }
+
+            int rows = 1;
+            for (int i = 1; i < labels.Count; i++)
+            {
+                while (rows <= i && Math.Abs((double)(labels[i].normalizedPosition - labels[i - rows].normalizedPosition)) * this.length * this.GetZoom() < (labels[i].desiredSize.Width + labels[i - rows].desiredSize.Width) / 2)
+                {
+                    rows++;
+                }
+            }
+
+            return rows;
         }
 
         internal RadSize MeasureLabels()
@@ -487,15 +530,17 @@ namespace Telerik.Charting
                 }
             }
 
-            double labelsExtent = 0;
-            foreach (AxisLabelModel label in axis.labels)
+            double labelsExtent = 0, rowHeight = this.MeasureLabels().Height;
+            for (int i = 0; i < axis.labels.Count; i++)
             {
+                AxisLabelModel label = axis.labels[i];
                 RadSize size = label.desiredSize;
                 double position = this.GetPosition(rect, label.normalizedPosition, zoom);
                 if (horizontal)
                 {
-                    labelsExtent = Math.Max(labelsExtent, size.Height);
-                    label.layoutSlot = new RadRect(position - size.Width / 2, nearEdge ? rect.Y + tickLength : rect.Bottom - tickLength - size.Height, size.Width, size.Height);
+                    double row = (i % this.labelRows) * rowHeight;
+                    labelsExtent = Math.Max(labelsExtent, size.Height + row);
+                    label.layoutSlot = new RadRect(position - size.Width / 2, nearEdge ? rect.Y + tickLength + row : rect.Bottom - tickLength - size.Height - row, size.Width, size.Height);
                 }
                 else
                 {
@@ -637,17 +682,11 @@ namespace Telerik.Charting
         }
 
         /// <summary>
-        /// The angle of the slot's centre on a radial axis, from the area's start angle.
+        /// The screen angle of the slot's centre on a radial axis, from the area's start angle.
         /// </summary>
         public double ConvertToAngle(PolarChartAreaModel chartArea)
         {
-            double angle = 360 * (this.Position + this.Length / 2);
-            if (this.Axis != null && this.Axis.isInverse)
-            {
-                angle = 360 - angle;
-            }
-
-            return (angle + (chartArea != null ? chartArea.StartAngle : 0)) % 360;
+            return ((Primitives.Axes.RadialAxisLayoutStrategy)this.Axis.layoutStrategy).GetAngle(this.Position + this.Length / 2);
         }
     }
 
