@@ -666,7 +666,8 @@ namespace FirmwareUpdate
             this.dateLabel.Visible = false;
             this.radGroupBox3.Enabled = true;
             // The connection timer stays stopped until this point, so polling does not resume
-            // while the date check holds the port.
+            // while the date check holds the port; closing the port marked a check as running.
+            doingChk = false;
             conTimer.Start();
 
         }

@@ -11,7 +11,7 @@ namespace FirmwareUpdate.Tests
         [Fact]
         public void DevicesShowTheirTypeAndVersionsTwoOrNoneLeaveTheFileGroupOffAndUnpluggingClearsTheRow()
         {
-            using (firmwareUpdate form = DeviceHost.Start())
+            using (firmwareUpdate form = ToolHost.Start())
             {
                 RadGroupBox fileGroup = ToolHost.Get<RadGroupBox>(form, "radGroupBox3");
                 using (Emulator nobreath = new Emulator("COM7", "FeNObreath", "fw=V3.02", "res=640"))
@@ -47,7 +47,7 @@ namespace FirmwareUpdate.Tests
             File.Delete(log);
             try
             {
-                using (firmwareUpdate form = DeviceHost.Start())
+                using (firmwareUpdate form = ToolHost.Start())
                 using (new Emulator("COM7", "EZbreath"))
                 {
                     DeviceHost.WaitForType(form, "EZbreath");

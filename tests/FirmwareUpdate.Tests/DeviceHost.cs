@@ -52,13 +52,6 @@ namespace FirmwareUpdate.Tests
 
     internal static class DeviceHost
     {
-        /// <summary>Starts the form with the tool's static fields as a new process has them (the form keeps its state there).</summary>
-        public static firmwareUpdate Start()
-        {
-            typeof(firmwareUpdate).TypeInitializer.Invoke(null, null);
-            return ToolHost.Start();
-        }
-
         public static string Text(firmwareUpdate form, string label)
         {
             return ToolHost.Get<Control>(form, label).Text;

@@ -15,7 +15,7 @@ namespace FirmwareUpdate.Tests
         public void MultilyzerPackageIsRefusedForAnotherFamilyOrExtensionAndOtherwiseShowsItsVersions()
         {
             string package = DeviceHost.Package("Elvavik_Firmware_v1.30.bmf", "elvavik_v513.bin", "ELVAVIK V513", "elvavik_v1.30.dfu", "DfuSe FIRMWARE V1.30");
-            using (firmwareUpdate form = DeviceHost.Start())
+            using (firmwareUpdate form = ToolHost.Start())
             using (new Emulator("COM8", "Multilyzer", "model=3"))
             {
                 DeviceHost.WaitForType(form, "Micro+");
@@ -32,7 +32,7 @@ namespace FirmwareUpdate.Tests
         public void NObreathPackageNeedsAConfigAndAMainImageBelowFourUnlessTheChipsetIsGD()
         {
             string main4 = DeviceHost.Hex("FIRMWARE V4.10");
-            using (firmwareUpdate form = DeviceHost.Start())
+            using (firmwareUpdate form = ToolHost.Start())
             {
                 using (new Emulator("COM7", "FeNObreath"))
                 {
@@ -57,7 +57,7 @@ namespace FirmwareUpdate.Tests
         public void BootModeDeviceOfUnknownFamilyAsksForTheSerialNumberWhoseFamilyMustMatchThePackage()
         {
             string package = DeviceHost.NObreathPackage("FeNObreath");
-            using (firmwareUpdate form = DeviceHost.Start())
+            using (firmwareUpdate form = ToolHost.Start())
             using (new Emulator("COM7", "FeNObreath", "mode=boot"))
             {
                 DeviceHost.WaitForType(form, "NObreath BM");

@@ -18,13 +18,18 @@ namespace FirmwareUpdate.Tests
             // The new due date is the smd date plus 60 months, or 66 when the old due date is over 13 months after manufacture.
             foreach (string[] device in new[] { new[] { "2022/11/01", "2028/05/17" }, new[] { "2022/01/10", "2028/11/17" } })
             {
-                using (firmwareUpdate form = DeviceHost.Start())
-                using (Emulator nobreath = new Emulator("COM7", "NObreath", "fw=V4.01", "rg=F0074", "scc=" + device[0]))
+                using (firmwareUpdate form = ToolHost.Start())
                 {
-                    Assert.True(ToolHost.PumpUntil(() => nobreath["cmv"].StartsWith(device[1]) && ToolHost.Get<RadGroupBox>(form, "radGroupBox3").Enabled, 40000), "due date: " + nobreath["cmv"]);
-                    Assert.True(ToolHost.PumpUntil(() => ToolHost.Query("SELECT * FROM NoBreathLogs").Rows.Count > 0 && LastReport().Contains("After: " + device[1]), 10000));
-                    Assert.Contains("Command: cmd\nBefore: 2021/02/03 10:00\nAfter: 2023/05/17 10:30\n", LastReport());
-                    Assert.Equal(new[] { "2023/05/17 10:30", "29" }, new[] { nobreath["cmd"], nobreath["rg"] });
+                    using (Emulator nobreath = new Emulator("COM7", "NObreath", "fw=V4.01", "rg=F0074", "scc=" + device[0]))
+                    {
+                        Assert.True(ToolHost.PumpUntil(() => nobreath["cmv"].StartsWith(device[1]) && ToolHost.Get<RadGroupBox>(form, "radGroupBox3").Enabled, 40000), "due date: " + nobreath["cmv"]);
+                        Assert.True(ToolHost.PumpUntil(() => ToolHost.Query("SELECT * FROM NoBreathLogs").Rows.Count > 0 && LastReport().Contains("After: " + device[1]), 10000));
+                        Assert.Contains("Command: cmd\nBefore: 2021/02/03 10:00\nAfter: 2023/05/17 10:30\n", LastReport());
+                        Assert.Equal(new[] { "2023/05/17 10:30", "29" }, new[] { nobreath["cmd"], nobreath["rg"] });
+                    }
+
+                    // After the check, detection goes on: unplugging clears the row.
+                    DeviceHost.WaitForType(form, "");
                 }
             }
         }
@@ -35,7 +40,7 @@ namespace FirmwareUpdate.Tests
             string log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Desktop), "NobreathLog.txt");
             Directory.CreateDirectory(Path.GetDirectoryName(log));
             File.Delete(log);
-            using (firmwareUpdate form = DeviceHost.Start())
+            using (firmwareUpdate form = ToolHost.Start())
             {
                 foreach (string setting in new[] { "span=1600", "gas=90", "sensor=0" })
                 {

@@ -28,7 +28,7 @@ namespace FirmwareUpdate.Tests
             string package = DeviceHost.Package("Elvavik_Firmware_v1.30.bmf", "elvavik_v513.bin", "ELVAVIK RESOURCE V513 ".PadRight(300, '.'), "elvavik_v1.30.dfu", "DfuSe FIRMWARE V1.30");
             using (new Emulator("COM8", "Multilyzer", "model=1"))
             {
-                using (firmwareUpdate form = DeviceHost.Start())
+                using (firmwareUpdate form = ToolHost.Start())
                 {
                     StartUpdate(form, "PiCO Simple", package);
                     RadButton next = ToolHost.Get<RadButton>(form, "nextbut");
@@ -37,7 +37,7 @@ namespace FirmwareUpdate.Tests
                     next.PerformClick();
                     WaitForClose(form);
                 }
-                using (firmwareUpdate form = DeviceHost.Start())
+                using (firmwareUpdate form = ToolHost.Start())
                 {
                     DeviceHost.WaitForType(form, "PiCO Simple");
                     Assert.Equal(new[] { "V1.30", "V513" }, new[] { DeviceHost.Text(form, "devicefw"), DeviceHost.Text(form, "devicebin") });
@@ -49,7 +49,7 @@ namespace FirmwareUpdate.Tests
         public void NObreathUpdateFlashesConfigAndFirmwareInBootModeThenWritesTheKFactorAndStoresTheGiReports()
         {
             using (Emulator device = new Emulator("COM7", "FeNObreath"))
-            using (firmwareUpdate form = DeviceHost.Start())
+            using (firmwareUpdate form = ToolHost.Start())
             {
                 StartUpdate(form, "FeNObreath", DeviceHost.NObreathPackage("FeNObreath"));
                 WaitForClose(form);
@@ -69,7 +69,7 @@ namespace FirmwareUpdate.Tests
         public void GdNObreathUpdateFlashesTheFirmwareOnlyAndFromFourFiveTurnsOnBluetooth()
         {
             using (Emulator device = new Emulator("COM7", "NObreath", "gd=1", "fw=V4.03"))
-            using (firmwareUpdate form = DeviceHost.Start())
+            using (firmwareUpdate form = ToolHost.Start())
             {
                 StartUpdate(form, "NObreath", DeviceHost.Package("NObreathGD_Firmware_v4.10.nbf", "nobreathgd_v4.10.hex", DeviceHost.Hex("FIRMWARE V4.10")));
                 WaitForClose(form);
@@ -87,7 +87,7 @@ namespace FirmwareUpdate.Tests
             File.WriteAllText(recovery, "");
             string[] messages = new string[2];
             using (Emulator device = new Emulator("COM7", "NObreath", "fail=flash"))
-            using (firmwareUpdate form = DeviceHost.Start())
+            using (firmwareUpdate form = ToolHost.Start())
             using (ToolHost.OnForm(f => f.Text == "New Firmware", f => { messages[0] = f.Text; DeviceHost.Press(f, "Yes"); }))
             using (ToolHost.OnForm(f => f != form && f.Text != "New Firmware", f => { messages[1] = f.Text; f.Close(); }))
             {

@@ -22,9 +22,13 @@ namespace FirmwareUpdate.Tests
             get { return Path.Combine(Application.StartupPath, "firmware_data.bsd"); }
         }
 
-        /// <summary>Starts the form as Program.Main does, without the update checks; a fresh start writes the seed database again.</summary>
+        /// <summary>
+        /// Starts the form as Program.Main does in a new process (the form keeps its state in static fields), without
+        /// the update checks; a fresh start writes the seed database again.
+        /// </summary>
         public static firmwareUpdate Start(bool fresh = true, string firmwareFile = "", string frameworkExe = "")
         {
+            typeof(firmwareUpdate).TypeInitializer.Invoke(null, null);
             if (globalClass.dbConn != null)
             {
                 globalClass.dbConn.Close();
