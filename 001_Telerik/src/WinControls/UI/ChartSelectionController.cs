@@ -154,6 +154,7 @@ namespace Telerik.WinControls.UI
                         // flagged but not stored as SelectedPoint deselects it.
                         this.selectedPoint.IsSelected = !this.selectedPoint.IsSelected;
                     }
+                    this.selectedSeries = currentDataPoint == null ? null : currentSeries;
                     ChartViewSelectedPointChangedEventArgs args2 = new ChartViewSelectedPointChangedEventArgs(oldDataPoint, currentDataPoint, oldSeries, currentSeries, this.selectionMode);
                     this.OnSelectedPointChanged(args2);
                     return base.OnMouseDown(e);

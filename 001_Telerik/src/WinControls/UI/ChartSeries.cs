@@ -735,7 +735,9 @@ namespace Telerik.WinControls.UI
         public Telerik.Charting.DataPoint HitTest(int x, int y)
         {
             // This assumes View is set; on a detached series View is null and the call throws.
-            return this.View.Area.Renderer.HitTest(x, y);
+            // The renderer hit tests every series; only a point of this series is this series' hit.
+            Telerik.Charting.DataPoint point = this.View.Area.Renderer.HitTest(x, y);
+            return point != null && point.Presenter == this ? point : null;
         }
 
         protected virtual int GetStyleIndex()

@@ -19,6 +19,9 @@ namespace Telerik.WinControls.UI
             // A zero automatic delay makes the tooltip appear as soon as the pointer rests over
             // the control.
             this.toolTip.AutomaticDelay = 0;
+            // Mono sets the auto-pop delay to ten times the automatic delay and refuses a zero
+            // timer interval, so the tip stays up for the usual five seconds.
+            this.toolTip.AutoPopDelay = 5000;
         }
 
         /// <summary>

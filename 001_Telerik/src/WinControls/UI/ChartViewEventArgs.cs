@@ -11,8 +11,9 @@ namespace Telerik.WinControls.UI
     public enum AreaSeriesStrokeMode { None, Points, LeftLine, RightLine, PlotLine, LeftAndPoints, RightAndPoints, AllButPlotLine, All }
     public enum BarLabelModes { Default, Outside, Center, Top }
     public enum PieLabelModes { Horizontal, Radial }
-    public enum ChartPanZoomMode { Default, Horizontal, Vertical, Both }
-    public enum ChartSelectionMode { None, SingleDataPoint }
+    /// <summary>The directions the pan and zoom controller works in; the default is horizontal.</summary>
+    public enum ChartPanZoomMode { Horizontal, Vertical, Both, Default = Horizontal }
+    public enum ChartSelectionMode { None, SingleDataPoint, MultipleDataPoints }
     public enum DrillDirection { Down, Up }
     public enum DrillNavigationMode { Breadcrumb, HomeBackButtons }
     public enum LegendPosition { Right, Left, Top, Bottom, Float }
