@@ -226,13 +226,33 @@ namespace TelerikControls.Tests
                 Assert.Equal(1, chart.ChartElement.Wrapper.CurrentViewIndex);
                 Assert.Equal("C.A", Name(Bar(chart, 0)));
 
-                // The breadcrumb holds the home button and the view's button.
-                Telerik.WinControls.RadElement home = chart.ChartElement.Children[0].Children.OfType<BreadcrumbDrillButtonsContainer>().Single().Children[0];
-                Point at = new Point(home.ControlBoundingRectangle.X + 2, home.ControlBoundingRectangle.Y + 2);
-                Mouse(chart, "Down", at);
-                Mouse(chart, "Up", at);
+                // The breadcrumb's home button goes back to the top; so does the back button.
+                BreadcrumbDrillButtonsContainer buttons = chart.ChartElement.Children[0].Children.OfType<BreadcrumbDrillButtonsContainer>().Single();
+                Action<int> click = i =>
+                {
+                    Rectangle button = buttons.Children[i].ControlBoundingRectangle;
+                    Mouse(chart, "Down", new Point(button.Right - 2, button.Y + 2));
+                    Mouse(chart, "Up", new Point(button.Right - 2, button.Y + 2));
+                };
+                click(0);
                 Assert.Equal(0, chart.ChartElement.Wrapper.CurrentViewIndex);
-                Assert.Equal(new[] { "Down 1 C", "Up 0 " }, drills);
+                chart.ChartElement.DrillNavigationMode = DrillNavigationMode.HomeBackButtons;
+                chart.DrillDown(Bar(chart, 1));
+                Application.DoEvents();
+                click(1);
+                Assert.Equal(0, chart.ChartElement.Wrapper.CurrentViewIndex);
+                Assert.Equal(new[] { "Down 1 C", "Up 0 ", "Down 1 B", "Up 0 " }, drills);
+            }
+        }
+
+        [Fact]
+        public void ControllersDrawingOverTheChartAskForNoFurtherRepaint()
+        {
+            RadChartView chart = new RadChartView();
+            foreach (ChartViewController controller in new ChartViewController[] { new ChartTrackballController(), new LassoZoomController(), new ChartStillIndicatorsController() })
+            {
+                chart.Controllers.Add(controller);
+                Assert.False(controller.OnDraw(EventArgs.Empty).ShouldInvalidate);
             }
         }
 

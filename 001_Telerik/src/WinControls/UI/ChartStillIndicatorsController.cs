@@ -337,6 +337,8 @@ namespace Telerik.WinControls.UI
             {
                 return Controller.Empty;
             }
+            // Drawing asks for no further repaint, or the chart would repaint without end.
+            result.ShouldInvalidate = false;
             return result;
         }
 

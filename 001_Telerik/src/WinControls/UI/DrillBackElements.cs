@@ -90,6 +90,8 @@ namespace Telerik.WinControls.UI
 		{
 			base.InitializeFields();			  
 			this.Padding = new Padding(10, 0, 10, 0);
+			// A blank placeholder for the theme's icon.
+			this.Image = new System.Drawing.Bitmap(16, 16);
 		}
 	}
 
@@ -139,6 +141,8 @@ namespace Telerik.WinControls.UI
 		{
 			base.InitializeFields();
 			this.Padding = new Padding(0, 0, 13, 0);
+			// A blank placeholder for the theme's icon.
+			this.Image = new System.Drawing.Bitmap(16, 16);
 		}
 	}
 
