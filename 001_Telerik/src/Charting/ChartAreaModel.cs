@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -709,6 +710,8 @@ namespace Telerik.Charting
     /// </summary>
     public class CartesianChartAreaModel : ChartAreaModelWithAxes
     {
+        private double endLabelRoom;
+
         internal override RadRect ArrangeAxes(RadRect rect)
         {
             // The area keeps the viewport as its slot; axes, grid, series and annotations are laid
@@ -716,8 +719,9 @@ namespace Telerik.Charting
             rect = new RadRect(0, 0, rect.Width, rect.Height);
             Dictionary<AxisModel, double> thickness = new Dictionary<AxisModel, double>();
             double left = 0, right = 0, top = 0, bottom = 0;
-            foreach (AxisModel axis in this.Axes)
+            foreach (AxisModel axis in this.Axes.OrderBy(a => a.type == AxisType.First))
             {
+                axis.layoutStrategy.length = axis.type == AxisType.First ? rect.Width - left - right : rect.Height;
                 double size = axis.Measure();
                 thickness[axis] = size;
                 if (axis.type == AxisType.First)
@@ -740,6 +744,27 @@ namespace Telerik.Charting
                     left += size;
                 }
             }
+
+            // A label at the right end of a horizontal axis stays inside the area, unless the
+            // axis hides, clips or turns its labels, or is hidden itself. A zoomed view panned
+            // away from the end keeps the room, so the plot keeps its width.
+            double endRoom = 0;
+            bool endLabel = false;
+            foreach (AxisModel axis in this.FirstAxes.Where(a => !a.IsHidden && a.LastLabelVisibility == AxisLastLabelVisibility.Visible && a.LabelFitMode != AxisLabelFitMode.Rotate))
+            {
+                foreach (AxisLabelModel label in axis.labels.Where(l => l.normalizedPosition == 1))
+                {
+                    endRoom = Math.Max(endRoom, label.desiredSize.Width / 2);
+                    endLabel = true;
+                }
+            }
+
+            if (endLabel || this.view == null || this.view.ZoomWidth <= 1)
+            {
+                this.endLabelRoom = endRoom;
+            }
+
+            right = Math.Max(right, this.endLabelRoom);
 
             RadRect plot = new RadRect(rect.X + left, rect.Y + top, Math.Max(0, rect.Width - left - right), Math.Max(0, rect.Height - top - bottom));
             plot = RadRect.Round(plot);

@@ -47,6 +47,16 @@ namespace Telerik.Charting
             {
                 item.Parent = this.owner;
             }
+
+            // The points of a series that joins an area attach again, now that they find its
+            // view: slices and segments take their palette colours and legend entries.
+            if (item is ChartSeries && this.owner is ChartArea)
+            {
+                foreach (UIChartElement point in item.Children)
+                {
+                    point.Attach(item);
+                }
+            }
         }
 
         protected override void RemoveItem(int index)
@@ -381,7 +391,7 @@ namespace Telerik.Charting
             return this.GetEnumerator();
         }
 
-        protected virtual void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        protected internal virtual void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
         {
             NotifyCollectionChangedEventHandler handler = this.CollectionChanged;
             if (handler != null)
@@ -563,6 +573,7 @@ namespace Telerik.Charting
             if (e.ListChangedType == ListChangedType.ItemChanged)
             {
                 this.owner.Series.Model.OnDataPointsModified();
+                this.owner.OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Replace, this.owner[e.NewIndex], e.NewIndex));
                 return;
             }
 
