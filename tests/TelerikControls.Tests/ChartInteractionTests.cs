@@ -59,14 +59,6 @@ namespace TelerikControls.Tests
                 .Invoke(control, new object[] { new MouseEventArgs(button, 1, at.X, at.Y, delta) });
         }
 
-        static void Pump(int milliseconds)
-        {
-            for (DateTime end = DateTime.Now.AddMilliseconds(milliseconds); DateTime.Now < end; System.Threading.Thread.Sleep(10))
-            {
-                Application.DoEvents();
-            }
-        }
-
         static void Drag(Control control, Point from, Point to)
         {
             Mouse(control, "Down", from);
@@ -92,7 +84,7 @@ namespace TelerikControls.Tests
             {
                 Mouse(chart, "Enter", Point.Empty);
                 Mouse(chart, "Move", At(chart, Bar(chart, 2)), MouseButtons.None);
-                Pump(100);
+                PdfViewerTests.Pump(100);
                 Assert.Same(Bar(chart, 2), asked);
                 Assert.Equal("Tip Value: 50" + Environment.NewLine + "Category: C", tooltip.ToolTip.GetToolTip(chart));
                 Mouse(chart, "Move", new Point(5, 5), MouseButtons.None);

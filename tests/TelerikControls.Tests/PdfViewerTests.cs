@@ -14,7 +14,7 @@ namespace TelerikControls.Tests
 {
     public class PdfViewerTests
     {
-        static void Pump(int milliseconds)
+        internal static void Pump(int milliseconds)
         {
             DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
             while (DateTime.Now < end)
