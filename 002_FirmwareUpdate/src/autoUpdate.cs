@@ -176,6 +176,7 @@ namespace FirmwareUpdate
                                 }
 
                         }
+                        if (globalClass.doneUpdateCheck == 3) globalClass.doneUpdateCheck = 1;
                         wclient.Dispose();
                 }
 

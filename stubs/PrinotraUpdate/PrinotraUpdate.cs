@@ -13,7 +13,8 @@ public static class PrinotraUpdate
             + (File.Exists(file)
                 ? "would install " + file + " (" + new FileInfo(file).Length + " bytes) as " + (args.Length > 1 ? args[1] : "?") + " (" + (args.Length > 2 ? args[2] : "") + ")"
                 : "update file not found: " + file) + Environment.NewLine;
-        File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PrinotraUpdate.log"), log);
+        // The tool names this program as StartupPath + "\\PrinotraUpdate.exe".
+        File.AppendAllText(Path.Combine(Path.GetDirectoryName(typeof(PrinotraUpdate).Assembly.Location.Replace('\\', '/')), "PrinotraUpdate.log"), log);
         Console.Write(log);
     }
 }
