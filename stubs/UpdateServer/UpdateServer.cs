@@ -40,7 +40,7 @@ public static class UpdateServer
                         while (!string.IsNullOrEmpty(reader.ReadLine())) { }
                         string status = "200 OK";
                         byte[] body = Answer(dir, request.Length > 1 ? request[1] : "/", ref status);
-                        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: application/octet-stream\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n");
+                        byte[] head = Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: application/octet-stream\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\nProxy-Connection: close\r\n\r\n");
                         stream.Write(head, 0, head.Length);
                         stream.Write(body, 0, body.Length);
                         Console.WriteLine(status + " " + request.ElementAtOrDefault(1));

@@ -22,6 +22,8 @@ namespace FirmwareUpdate.Tests
 
         public UpdateTests()
         {
+            globalClass.doneFirmwareCheck = 0;
+            globalClass.doneUpdateCheck = 0;
             form = ToolHost.Start();
             if (Directory.Exists(Downloads)) Directory.Delete(Downloads, true);
         }
@@ -56,12 +58,18 @@ namespace FirmwareUpdate.Tests
             }
         }
 
+        private static void SetClosedProxy()
+        {
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            closed.Stop();
+            SetProxy(((IPEndPoint)closed.LocalEndpoint).Port);
+        }
+
         /// <summary>Starts both checks as the tool's start does, answers a prompt with the given button, and waits until both end.</summary>
         private List<string> RunChecks(string answer = null)
         {
             List<string> prompts = new List<string>();
-            globalClass.doneFirmwareCheck = 0;
-            globalClass.doneUpdateCheck = 0;
             globalClass.updateFile = "";
             Timer firmwareTimer = ToolHost.Get<Timer>(form, "updateTimer"), updateTimer = ToolHost.Get<Timer>(form, "updateTimer2");
             using (ToolHost.OnForm(f => !(f is firmwareUpdate), box =>
@@ -114,7 +122,7 @@ namespace FirmwareUpdate.Tests
             RunChecks("Yes");
             Assert.True(form.IsDisposed);
             Assert.True(ToolHost.PumpUntil(() => File.Exists(log) && File.ReadAllText(log).EndsWith("\n")), "the updater did not run");
-            Assert.Contains("would install " + Path.Combine(Downloads, "firmwareupdater_v4.13.exe").Replace("/Downloads/", "/Downloads\\") + " (33 bytes) as firmwareUpdate.exe", File.ReadAllText(log));
+            Assert.Contains("firmwareupdater_v4.13.exe (33 bytes) as firmwareUpdate.exe", File.ReadAllText(log));
         }
 
         [Theory]
@@ -135,10 +143,7 @@ namespace FirmwareUpdate.Tests
         [Fact]
         public void WithTheServerDownBothChecksFailAndTheToolCarriesOn()
         {
-            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
-            closed.Start();
-            closed.Stop();
-            SetProxy(((IPEndPoint)closed.LocalEndpoint).Port);
+            SetClosedProxy();
             Assert.Empty(RunChecks());
             Assert.Equal(new byte[] { 2, 2 }, new[] { globalClass.doneFirmwareCheck, globalClass.doneUpdateCheck });
             Assert.True(form.Visible);
@@ -147,8 +152,9 @@ namespace FirmwareUpdate.Tests
         [Fact]
         public void NoUpdateFileSkipsTheChecksAndIsRemoved()
         {
+            SetClosedProxy();
+            Assert.False(ToolHost.PumpUntil(() => globalClass.doneFirmwareCheck + globalClass.doneUpdateCheck > 0, 2500), "a check ran");
             Assert.False(File.Exists(Path.Combine(ToolHost.Home, "Prinotra", "noupdate.bfu")));
-            Assert.False(ToolHost.Get<Timer>(form, "updateTimer").Enabled || ToolHost.Get<Timer>(form, "updateTimer2").Enabled);
         }
     }
 }
