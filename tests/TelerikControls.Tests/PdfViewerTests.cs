@@ -95,7 +95,7 @@ namespace TelerikControls.Tests
         }
 
         [Fact]
-        public void PagesAreCentredScrolledMirroredAndTheirNeighboursPreRendered()
+        public void PagesAreCentredScrolledMirroredAndTheirNeighboursPreRenderedOnPaper()
         {
             var document = new RadFixedDocument();
             for (int i = 0; i < 8; i++)
@@ -114,6 +114,17 @@ namespace TelerikControls.Tests
                 // Pages 4 and 5 are in view (1 and 2 were, before); the three pages nearest to them are rendered ahead.
                 Assert.Equal(new[] { 4, 5 }, element.ViewElement.Children.Cast<RadFixedPageElement>().Select(e => e.Page.PageNo));
                 Assert.Equal(new[] { 1, 2, 3, 4, 5, 6, 7 }, document.Pages.Where(element.IsPageCached).Select(p => p.PageNo));
+                // Page 6, rendered ahead, shows on white paper when it comes into view.
+                element.GoToPage(6);
+                Pump(300);
+                var shown = (RadFixedPageElement)element.ViewElement.Children[0];
+                Assert.Equal(6, shown.Page.PageNo);
+                using (var image = new Bitmap(viewer.Width, viewer.Height))
+                {
+                    viewer.DrawToBitmap(image, new Rectangle(Point.Empty, viewer.Size));
+                    PointF paper = shown.PointToControl(new PointF(shown.PageRectangle.X + 150, 200));
+                    Assert.Equal(Color.White.ToArgb(), image.GetPixel((int)paper.X, (int)paper.Y).ToArgb());
+                }
 
                 float view = element.ViewElement.Size.Width;
                 RadElement page = element.ViewElement.Children[0];

@@ -1,5 +1,5 @@
-// Stand-in for the outside PDF viewer's page element: it paints its page's bitmap from the viewer's cache at the near
-// side of its slot (the left, or the right in right-to-left layout), the selected characters, and a caret placed by a
+// Stand-in for the outside PDF viewer's page element: it paints its page's paper and bitmap from the viewer's cache at
+// the near side of its slot (the left, or the right in right-to-left layout), the selected characters, and a caret placed by a
 // click in text selection mode.
 using System;
 using System.Drawing;
@@ -79,6 +79,7 @@ namespace Telerik.WinControls.UI
             }
             Graphics g = (Graphics)graphics.UnderlayGraphics;
             RectangleF page = this.PageRectangle;
+            g.FillRectangle(Brushes.White, page);
             g.DrawImage(this.PdfViewerElement.GetPageImage(this.Page), page);
             g.DrawRectangle(Pens.DimGray, page.X, page.Y, page.Width - 1, page.Height - 1);
             var selection = this.PdfViewerElement.Document.Selection;
