@@ -183,7 +183,6 @@ namespace Telerik.WinControls
                 image = new Bitmap(Math.Max(1, (int)(page.ActualWidth * this.scaleFactor)), Math.Max(1, (int)(page.ActualHeight * this.scaleFactor)));
                 using (Graphics graphics = Graphics.FromImage(image))
                 {
-                    graphics.Clear(Color.White);
                     graphics.ScaleTransform(this.scaleFactor, this.scaleFactor);
                     new FixedPageRenderer(this).DrawPage(page.InternalRadFixedPage.Content, graphics, page.InternalRadFixedPage.TransformMatrix);
                 }
