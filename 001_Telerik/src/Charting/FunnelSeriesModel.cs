@@ -199,7 +199,11 @@ namespace Telerik.Charting
                 {
                     element = this.Presenter as UIChartElement;
                 }
-                SizeF size = Graphics.FromHwnd(IntPtr.Zero).MeasureString(Convert.ToString(point.Label), element.Font);
+                SizeF size;
+                using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
+                {
+                    size = graphics.MeasureString(Convert.ToString(point.Label), element.Font);
+                }
                 if( size.Width > labelSize.Width)
                 {
                     labelSize = size;
