@@ -60,9 +60,9 @@ namespace Telerik.Charting
         {
             get
             {
-                // The getter reads the binding whenever there is a data item, even if that slot
-                // has no member bound.
-                if (this.DataItem != null)
+                // The getter reads the binding only when there is a data item and this slot
+                // has a member bound.
+                if (this.DataItem != null && this.ContainsBoundValue(HighIndex))
                 {
                     return this.GetBoundValue<double>(HighIndex);
                 }
@@ -90,7 +90,7 @@ namespace Telerik.Charting
         {
             get
             {
-                if (this.DataItem != null)
+                if (this.DataItem != null && this.ContainsBoundValue(LowIndex))
                 {
                     return this.GetBoundValue<double>(LowIndex);
                 }
@@ -116,7 +116,7 @@ namespace Telerik.Charting
         {
             get
             {
-                if (this.DataItem != null)
+                if (this.DataItem != null && this.ContainsBoundValue(CloseIndex))
                 {
                     return this.GetBoundValue<double>(CloseIndex);
                 }
