@@ -77,9 +77,9 @@ namespace Telerik.Charting
                     // either order. For example, 0.8 and 0.3 over a height of 500 give 250.
                     height = Math.Abs(point.numericalPlot.NormalizedHigh - point.numericalPlot.NormalizedLow) * plotAreaRect.Height;
                     // Screen y grows downward, so the top comes from 1 minus the higher of the
-                    // high and the origin offset. For example, 0.8 with a plot at Y 0 and height
+                    // high and the low. For example, 0.8 with a plot at Y 0 and height
                     // 500 gives 100.
-                    y = plotAreaRect.Y + (1.0 - Math.Max(point.numericalPlot.NormalizedHigh, point.numericalPlot.PlotOriginOffset)) * plotAreaRect.Height;
+                    y = plotAreaRect.Y + (1.0 - Math.Max(point.numericalPlot.NormalizedHigh, point.numericalPlot.NormalizedLow)) * plotAreaRect.Height;
                     // The close is measured from the top of the box and truncated to int. For
                     // example, RelativeClose 0.6 over a height of 250 gives 100.
                     point.numericalPlot.PhysicalClose = (int)((1.0 - point.numericalPlot.RelativeClose) * height);
