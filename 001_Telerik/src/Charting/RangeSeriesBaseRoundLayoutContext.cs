@@ -177,7 +177,7 @@ namespace Telerik.Charting
             double center = tickRect.X + (int)(tickRect.Width / 2);
             double diff = point.layoutSlot.X - center;
             point.layoutSlot.X += 1 - diff;
-            point.layoutSlot.Width -= 1 + diff;
+            point.layoutSlot.Width -= 1 - diff;
             if (point.layoutSlot.Width < 0)
                 point.layoutSlot.Width = 0;
         }
