@@ -216,8 +216,12 @@ namespace Telerik.WinControls.PdfViewer
             GraphicsPath geometry = ElementsRenderer.GetGeometry(path);
             if (path.Stroke != null)
             {
-                // A single value or an empty array draws a solid line.
+                // An empty array draws a solid line; a single value gives equal dashes and gaps.
                 double[] dashArray = path.StrokeDashArray.ToArray();
+                if (dashArray.Length == 1)
+                {
+                    dashArray = new double[] { dashArray[0], dashArray[0] };
+                }
                 if (dashArray.Length > 1)
                 {
                     //We must go setting the converted dash array explicitly, because if we use the property
