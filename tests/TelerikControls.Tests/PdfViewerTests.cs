@@ -131,7 +131,7 @@ namespace TelerikControls.Tests
                 Assert.Equal((int)((view - 300) / 2), page.Bounds.X);
                 element.RightToLeft = true;
                 element.UpdateLayout();
-                Assert.Equal(-(int)((view - 300) / 2), page.Bounds.X);
+                Assert.Equal((int)((view - 300) / 2), page.Bounds.X);
                 Assert.Equal((view - 300) / 2, page.Bounds.X + ((RadFixedPageElement)page).PageRectangle.X, 1);
 
                 element.RightToLeft = false;
@@ -140,7 +140,7 @@ namespace TelerikControls.Tests
                 element.HScrollBar.Value = 50;
                 element.Scroll();
                 page = element.ViewElement.Children[0];
-                Assert.Equal(new Size((int)view, 800), page.Bounds.Size);
+                Assert.Equal(new Size(600, 800), page.Bounds.Size);
                 Assert.Equal(-50, page.Bounds.X);
             }
         }

@@ -14,7 +14,7 @@ namespace Telerik.WinControls.PdfViewer
             // A page wider than the viewport keeps its scrolled X, and a narrower one is centred;
             // for example, a width of 800 and a page of 600 give X = 100.
             var location = arrangeRect.Width > finalSize.Width ? arrangeRect.Location : new PointF((finalSize.Width - arrangeRect.Width) / 2f, arrangeRect.Y);
-            arrangeRect = new RectangleF(location, new SizeF(finalSize.Width, arrangeRect.Height));
+            arrangeRect = new RectangleF(location, new SizeF(arrangeRect.Width, arrangeRect.Height));
 
             if(this.RightToLeft)
             {
