@@ -25,9 +25,8 @@ namespace Telerik.WinControls.UI
         /// </summary>
         public static RadProperty ImageIndexProperty = RadProperty.Register("ImageIndex", typeof(int), typeof(AreaSeries), new RadPropertyMetadata(-1));
         /// <summary>
-        /// The registered default is ImageLayout.None, but the ImageLayout property declares
-        /// DefaultValue(ImageLayout.Center), so designer serialization and the actual default
-        /// differ.
+        /// The registered default is ImageLayout.None, matching the DefaultValue declared on the
+        /// ImageLayout property.
         /// </summary>
         public static RadProperty ImageLayoutProperty = RadProperty.Register("ImageLayout", typeof(ImageLayout), typeof(AreaSeries), new RadPropertyMetadata(ImageLayout.None));
         public static RadProperty ImageOpacityProperty = RadProperty.Register("ImageOpacity", typeof(float), typeof(AreaSeries), new RadPropertyMetadata(1.0F));
@@ -142,13 +141,13 @@ namespace Telerik.WinControls.UI
         /// This member is not thread-safe.
         /// </remarks>
         [Category("Appearance")]
-        [DefaultValue(ImageLayout.Center)]
+        [DefaultValue(ImageLayout.None)]
         public ImageLayout ImageLayout
         {
             get
             {
                 // Without a local value this returns ImageLayout.None from the registration
-                // metadata, even though the attribute above says Center.
+                // metadata.
                 return (ImageLayout)this.GetValue(ImageLayoutProperty);
             }
             set
