@@ -69,7 +69,7 @@ namespace Telerik.WinControls.UI
             this.Children = new ChartElementCollection(this, new AxisLabelElementCollection(this));            
         }
 
-        [DefaultValue(false)]
+        [DefaultValue(true)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
         [Browsable(false)]
         public bool IsPrimary
