@@ -84,7 +84,7 @@ namespace Telerik.WinControls.UI
         protected SizeF MeasureTitle(string text, Font font)
         {
             SizeF size = Size.Empty;
-            this.View.Area.Renderer.MeasureText(text, font);
+            size = ChartRenderer.ToSizeF(this.View.Area.Renderer.MeasureText(text, font));
 
             return size;
         }
