@@ -39,11 +39,11 @@ namespace Telerik.WinControls.UI
             get
             {
                 BarLabelModes mode = (BarLabelModes)GetValue(LabelModeProperty);
-                // Default is resolved on every read: clustered bars get Outside labels and any
+                // Default is resolved on every read: clustered bars get Top labels and any
                 // other combine mode gets Center. The getter never returns Default.
                 if (mode == BarLabelModes.Default)
                 {
-                    mode = (this.model.CombineMode == ChartSeriesCombineMode.Cluster ? BarLabelModes.Outside : BarLabelModes.Center);
+                    mode = (this.model.CombineMode == ChartSeriesCombineMode.Cluster ? BarLabelModes.Top : BarLabelModes.Center);
                 }
                 return mode;
             }
