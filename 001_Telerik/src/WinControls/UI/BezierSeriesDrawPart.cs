@@ -45,7 +45,7 @@ namespace Telerik.WinControls.UI
             {
                 if (!this.Element.Children[i].IsVisible)
                 {
-                    break;
+                    continue;
                 }
 
                 Charting.BezierDataPoint dataPoint = this.Element.DataPoints[i] as Charting.BezierDataPoint;
