@@ -269,7 +269,10 @@ namespace Telerik.WinControls.UI
                 categoricalModel.CombineMode = this.CombineMode;
             }
 
-            this.area.LegendInfosInternal.Add(this.legendItem);
+            if (this.IsVisibleInLegend)
+            {
+                this.area.LegendInfosInternal.Add(this.legendItem);
+            }
 
             // The grid theme role follows the type of the first series added to the area, e.g.
             // "LineSeriesGrid".
@@ -390,7 +393,7 @@ namespace Telerik.WinControls.UI
                 this.legendItem.Title = (string)e.NewValue;
             }
 
-            if (e.Property == CartesianSeries.IsVisibleInLegendProperty)
+            if (e.Property == CartesianSeries.IsVisibleInLegendProperty && this.area != null)
             {
                 if ((bool)e.NewValue)
                 {
