@@ -161,13 +161,9 @@ namespace Telerik.WinControls.UI
                 args.Handled = true;
                 return base.OnZoomGesture(args);
             }
-            // currentZoom builds up over gestures and never drops below 1; the view zoom is then
-            // multiplied by this running total.
-            currentZoom *= args.ZoomFactor;
-            if (currentZoom < 1)
-            {
-                currentZoom = 1;
-            }
+            // currentZoom holds the factor of this gesture step; the view zoom is multiplied by it
+            // and never drops below 1.
+            currentZoom = args.ZoomFactor;
 
             if (base.Area is PieArea && base.Area.Series.Count > 0)
             {
@@ -196,13 +192,13 @@ namespace Telerik.WinControls.UI
                 switch (this.PanZoomMode)
                 {
                     case ChartPanZoomMode.Horizontal:
-                        base.Area.View.Zoom(zoomHeight * currentZoom, zoomHeight);
+                        base.Area.View.Zoom(Math.Max(1, zoomWidth * currentZoom), zoomHeight);
                         break;
                     case ChartPanZoomMode.Vertical:
-                        base.Area.View.Zoom(zoomWidth, zoomHeight * currentZoom);
+                        base.Area.View.Zoom(zoomWidth, Math.Max(1, zoomHeight * currentZoom));
                         break;
                     case ChartPanZoomMode.Both:
-                        base.Area.View.Zoom(zoomHeight * currentZoom, zoomHeight * currentZoom);
+                        base.Area.View.Zoom(Math.Max(1, zoomWidth * currentZoom), Math.Max(1, zoomHeight * currentZoom));
                         break;
                 }
             }
@@ -223,7 +219,7 @@ namespace Telerik.WinControls.UI
                 // The gesture angle is in radians and is converted to degrees.
                 double angle = args.Angle * 180/Math.PI;
                 PieArea pieArea = base.Area as PieArea;
-                if (pieArea != null)
+                if (pieArea != null && pieArea.Series.Count > 0)
                 {
                     AngleRange range = ((PieSeries)pieArea.Series[0]).Range;
                     // Results outside 0..360 are wrapped back into range; for example 10 - 30
@@ -248,7 +244,7 @@ namespace Telerik.WinControls.UI
                     }
                     else
                     {
-                        polarArea.StartAngle = polarArea.StartAngle - -angle;
+                        polarArea.StartAngle = polarArea.StartAngle - angle;
                     }
                 }
 
