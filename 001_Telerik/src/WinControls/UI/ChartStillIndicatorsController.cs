@@ -151,7 +151,7 @@ namespace Telerik.WinControls.UI
             double aa = max - min;
             double ab = maxx - xI;
             double ac = maxx - minx;
-            double rv = max - aa * ab / ac;
+            double rv = ac == 0 ? max : max - aa * ab / ac;
             return rv;
         }
 
@@ -206,7 +206,7 @@ namespace Telerik.WinControls.UI
             double aa = max - min;
             double ab = maxx - yI;
             double ac = maxx - minx;
-            double rv = aa * ab / ac + min;
+            double rv = ac == 0 ? min : aa * ab / ac + min;
             return rv;
         }
 
