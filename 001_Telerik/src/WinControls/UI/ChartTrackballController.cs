@@ -708,11 +708,12 @@ namespace Telerik.WinControls.UI
 				result = this.GetRadialTrackballElementLocation(location);
 			}
 
-			// Handlers of LocationChanged may replace the location. The info element's Offset is
-			// added only after the event.
+			// Handlers of LocationChanged may replace the location. For non-Cartesian areas the
+			// info element's Offset is added only after the event; the Cartesian location already
+			// includes it.
 			LocationChangedEventArgs e = new LocationChangedEventArgs(result, this.Element, this.trackballPoints);
 			this.OnLocationChanged(e);
-            return PointF.Add(e.Location, this.Element.Offset);
+            return this.Area is CartesianArea ? e.Location : PointF.Add(e.Location, this.Element.Offset);
 		}
 
 		/// <summary>
