@@ -40,14 +40,16 @@ namespace Telerik.WinControls.UI
         }
 
         /// <summary>
-        /// The replaced view loses its Owner but its area is not detached, and the new view's area
-        /// is not attached.
+        /// The replaced view's area is detached and it loses its Owner, and the new view's area
+        /// is attached.
         /// </summary>
         protected override void SetItem(int index, ChartView item)
         {
+            this[index].Area.Dettach();
             this[index].Owner = null;
             item.Owner = this.owner;
             base.SetItem(index, item);
+            item.Area.Attach(item);
         }
 
         protected override void RemoveItem(int index)
