@@ -139,7 +139,7 @@ namespace Telerik.WinControls.UI
         /// </summary>
         private void rendererWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (e.Result is KeyValuePair<RadFixedPage, Image>)
+            if (e.Error == null && !e.Cancelled && e.Result is KeyValuePair<RadFixedPage, Image>)
             {
                 KeyValuePair<RadFixedPage, Image> result = (KeyValuePair<RadFixedPage, Image>)e.Result;
                 this.owner.CachePage(result.Key, result.Value);
