@@ -37,8 +37,8 @@ namespace Telerik.WinControls.UI
         /// </summary>
         protected override void DrawPoints()
         {
-            // The points are indexed by child position below, so this array has to keep one entry
-            // per child, in child order, up to the first hidden child.
+            // Each marker position is taken from its own data point's layout slot below, so it does
+            // not depend on the order or length of this array.
             PointF[] points = this.GetPointsPositionsArray();
             if (points == null)
             {
@@ -49,8 +49,7 @@ namespace Telerik.WinControls.UI
             for (int i = 0; i < this.Element.Children.Count; i++)
             {
                 DataPointElement pointElement = this.Element.Children[i] as DataPointElement;
-                // Empty data points get no marker, even though they still have an entry in the
-                // position array.
+                // Empty data points get no marker.
                 if (pointElement != null && pointElement.IsVisible && !this.Element.DataPoints[i].isEmpty)
                 {
                     SizeF sz = (SizeF)pointElement.PointSize;
@@ -62,7 +61,8 @@ namespace Telerik.WinControls.UI
                     }
 
                     SizeF size = (SizeF)pointElement.PointSize;
-                    PointF position = points[i];
+                    DataPoint dataPoint = this.Element.DataPoints[i];
+                    PointF position = new PointF(OffsetX + (float)dataPoint.layoutSlot.X, OffsetY + (float)dataPoint.layoutSlot.Y);
                     RectangleF bounds = new RectangleF(position, size);
                     // Layout slot positions are marker centres. For example, a size of 8x6 at
                     // (100, 50) gives bounds starting at (96, 47).
