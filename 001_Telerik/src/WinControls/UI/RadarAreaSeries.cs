@@ -30,8 +30,8 @@ namespace Telerik.WinControls.UI
             RadProperty.Register("ImageIndex", typeof(int), typeof(RadarAreaSeries), new RadPropertyMetadata(-1));
 
         /// <summary>
-        /// The registered default is None while the ImageLayout property declares Center as its
-        /// designer default; both values take effect in different places.
+        /// The registered default is None and the ImageLayout property declares the same value as
+        /// its designer default.
         /// </summary>
         public static RadProperty ImageLayoutProperty =
             RadProperty.Register("ImageLayout", typeof(ImageLayout), typeof(RadarAreaSeries), new RadPropertyMetadata(ImageLayout.None));
@@ -104,7 +104,7 @@ namespace Telerik.WinControls.UI
         }
 
         [Category("Appearance")]
-        [DefaultValue(ImageLayout.Center)]
+        [DefaultValue(ImageLayout.None)]
         public ImageLayout ImageLayout
         {
             get
