@@ -137,8 +137,8 @@ namespace Telerik.WinControls.UI
                     {
                         // OnTicks places labels on the tick points, N-1 gaps for N children. For
                         // example, a width of 400 with 5 children gives steps of 100. A single
-                        // child would divide by zero.
-                        labelWidth = arrangeWidth / (this.Children.Count - 1);
+                        // child uses one gap and sits at the first point.
+                        labelWidth = arrangeWidth / System.Math.Max(1, this.Children.Count - 1);
                         float labelX = labelIndex * labelWidth + ArrangePositionOffset;
                         // The label is centred on its point and scaled by the total zoom. The end
                         // offset is kept unscaled, and the view is shifted by the zoom start
