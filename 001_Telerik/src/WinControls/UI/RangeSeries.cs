@@ -26,7 +26,7 @@ namespace Telerik.WinControls.UI
             RadProperty.Register("ImageIndex", typeof(int), typeof(RangeSeries), new RadPropertyMetadata(-1));
 
         /// <summary>
-        /// The registered default is None while the ImageLayout property declares Center as its
+        /// The registered default is None, which the ImageLayout property also declares as its
         /// designer default.
         /// </summary>
         public static RadProperty ImageLayoutProperty =
@@ -159,7 +159,7 @@ namespace Telerik.WinControls.UI
         }
 
         [Category("Appearance")]
-        [DefaultValue(ImageLayout.Center)]
+        [DefaultValue(ImageLayout.None)]
         public ImageLayout ImageLayout
         {
             get
