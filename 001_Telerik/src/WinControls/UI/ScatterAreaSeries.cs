@@ -26,8 +26,8 @@ namespace Telerik.WinControls.UI
             RadProperty.Register("ImageIndex", typeof(int), typeof(ScatterAreaSeries), new RadPropertyMetadata(-1));
 
         /// <summary>
-        /// The registered default is None while the ImageLayout property declares Center as its
-        /// designer default.
+        /// The registered default is None, matching the designer default declared by the
+        /// ImageLayout property.
         /// </summary>
         public static RadProperty ImageLayoutProperty =
             RadProperty.Register("ImageLayout", typeof(ImageLayout), typeof(ScatterAreaSeries), new RadPropertyMetadata(ImageLayout.None));
@@ -111,7 +111,7 @@ namespace Telerik.WinControls.UI
         }
 
         [Category("Appearance")]
-        [DefaultValue(ImageLayout.Center)]
+        [DefaultValue(ImageLayout.None)]
         public ImageLayout ImageLayout
         {
             get
