@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Linq;
 
 namespace Telerik.WinControls.UI
 {
@@ -29,17 +30,14 @@ namespace Telerik.WinControls.UI
 
         /// <summary>
         /// Points are kept in data order without sorting, so a scatter line may double back.
-        /// Collection stops at the first hidden child.
+        /// Hidden children keep their entry, so the markers line up with Children; the line
+        /// skips them.
         /// </summary>
         protected override PointF[] GetPointsPositionsArray()
         {
             List<PointF> visibleChildren = new List<PointF>();
             for (int i = 0; i < this.Element.Children.Count; i++)
             {
-                if (!this.Element.Children[i].IsVisible)
-                {
-                    break;
-                }
                 visibleChildren.Add(new PointF(OffsetX + (float)this.Element.DataPoints[i].layoutSlot.X, OffsetY + (float)this.Element.DataPoints[i].layoutSlot.Y));
             }
 
@@ -49,7 +47,7 @@ namespace Telerik.WinControls.UI
         protected override GraphicsPath GetLinePath()
         {
             PointF[] points = this.GetPointsPositionsArray();
-            return this.GetLinePaths(points);
+            return this.GetLinePaths(points.Where((point, i) => this.Element.Children[i].IsVisible).ToArray());
         }
 
         /// <summary>
