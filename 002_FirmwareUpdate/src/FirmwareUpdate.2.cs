@@ -148,10 +148,9 @@ namespace FirmwareUpdate
                         }
 
                         newDeviceInfo += "\r\n" + DateTime.Now.Hour.ToString() + ":" + DateTime.Now.Minute.ToString() + ":" + DateTime.Now.Second.ToString() + " : Found com device: " + comName;
-                        // Reading Name here throws for entries without a Name. The throw is caught
-                        // by the outer handler, which ends the whole pass.
+                        // An entry without a Name is read here as an empty name.
                         if ((dev["DeviceID"].ToString().ToLower().Contains("vid_1b45") && (dev["DeviceID"].ToString().ToLower().Contains("pid_1014") || dev["DeviceID"].ToString().ToLower().Contains("pid_abba"))) ||
-                            (dev["Name"].ToString().ToLower().Contains("elvavik") || dev["Name"].ToString().ToLower().Contains("stmicroelectronics virtual com port")) || dev["Name"].ToString().ToLower().Contains("mantis"))
+                            (Convert.ToString(dev["Name"]).ToLower().Contains("elvavik") || Convert.ToString(dev["Name"]).ToLower().Contains("stmicroelectronics virtual com port")) || Convert.ToString(dev["Name"]).ToLower().Contains("mantis"))
                         {
                             newDeviceInfo += "\r\n" + DateTime.Now.Hour.ToString() + ":" + DateTime.Now.Minute.ToString() + ":" + DateTime.Now.Second.ToString() + " : Found multilyzer";
 
@@ -275,7 +274,8 @@ namespace FirmwareUpdate
                             // Found NObreath variant
                             string name = comName.Substring(comName.IndexOf("(") + 1).Replace(")", "").Trim();
                             name = System.Text.RegularExpressions.Regex.Match(name, @"\d+").Value;
-                            int tmpi = int.Parse(name);
+                            int tmpi;
+                            if (!int.TryParse(name, out tmpi)) continue;
                             name = "COM" + tmpi.ToString();
                             bool gotit = false;
                             for (int x = 0; x < dv.Count; x++)
@@ -765,7 +765,7 @@ namespace FirmwareUpdate
                                 v3 = true;
                                 double ntver = 0;
                                 string sntver = devicefw.Text.Trim().ToUpper().Replace("V", "").Replace("T","");
-                                double.TryParse(sntver, out ntver);
+                                double.TryParse(sntver, NumberStyles.Float, CultureInfo.InvariantCulture, out ntver);
                                 if (ntver >= 4.05) doBluetooth = true;
 
                             }
