@@ -48,7 +48,7 @@ namespace FirmwareUpdate
                     skipFWCheck = true;
                     additionalTitle = " (Recovery Mode)";
                 }
-                standalone = true;
+                standalone = false;
             }
 
             Application.EnableVisualStyles();
