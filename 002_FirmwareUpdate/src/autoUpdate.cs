@@ -49,6 +49,7 @@ namespace FirmwareUpdate
                         foreach (string stA in fwArray)
                         {
                                 string[] stR = stA.Split(new char[] { '|' });
+                                if (stR.Length < 3) continue;
                                 string devtype = stR[0].ToLower();
                                 string fwversion = stR[1].ToLower();
                                 string stPath = stR[2].ToLower();
@@ -142,6 +143,7 @@ namespace FirmwareUpdate
                         foreach (string zz in updateFiles)
                         {
                                 string[] stA = zz.Split(new char[]{'|'});
+                                if (stA.Length < 2) continue;
                                 string updatename = stA[0].ToLower();
                                 string updatever = stA[1].ToLower();
                                 string[] updatevernos = updatever.Split(new char[] { '.' });
