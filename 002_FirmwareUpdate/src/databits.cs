@@ -22,6 +22,10 @@ namespace FirmwareUpdate
             {
                 try
                 {
+                    if (File.Exists(datapath))
+                    {
+                        File.Copy(datapath, datapath + "." + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak", false);
+                    }
                     File.WriteAllBytes(Path.Combine(Application.StartupPath, "firmware_data.bsd"), Properties.Resources.firmware_data);
                 }
                 catch
