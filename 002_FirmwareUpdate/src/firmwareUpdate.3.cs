@@ -119,9 +119,9 @@ namespace FirmwareUpdate
                 {
 
                 }
-                // The value returned to the caller is whatever saveGiInfo returns. The port object
-                // is passed to it whether or not it opened.
-                bNoError = this.saveGiInfo(false, commSTDPort, false, false, "", "");
+                // The value returned to the caller is true only if the mode was set and saveGiInfo
+                // succeeded. The port object is passed to it whether or not it opened.
+                bNoError = this.saveGiInfo(false, commSTDPort, false, false, "", "") && bNoError;
                 return bNoError;
             }
         }
@@ -157,7 +157,7 @@ namespace FirmwareUpdate
                 List<NoBreathDateInfo> nbInfoList = new List<NoBreathDateInfo>();
 
                    // If the port does not open, nothing is sent and no close is attempted. The
-                   // callback at the end still runs, with an empty result and an empty message.
+                   // callback at the end still runs, with an empty result and an error message.
                    if (comStatus == CdrvLibNet.CommStatus.STATUS_OK)
                 {
                     Console.WriteLine("Date Check: Port Open, sending 1st command");
@@ -636,6 +636,11 @@ namespace FirmwareUpdate
                     {
 
                     }
+                }
+                else
+                {
+                    errMsg = "Error opening port";
+                    bNoError = false;
                 }
 
             }
