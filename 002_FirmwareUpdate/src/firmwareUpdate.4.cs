@@ -820,16 +820,17 @@ namespace FirmwareUpdate
                         }
                         else
                         {
-                            // A failed +BTLE send is logged but does not clear finalresult.
+                            // A failed +BTLE send is logged and clears finalresult.
+                            finalresult = false;
                             if (logmessage != "") logmessage += "\n";
                             logmessage += "LAST COMMAND FAILED (failed to send command)";
                         }
 
-                        // A missing "done" is also only logged. The Bluetooth outcome never
-                        // changes finalresult, so "Setting bluetooth Success" can follow a failure
-                        // line.
+                        // A missing "done" is also logged and clears finalresult, so "Setting
+                        // bluetooth Success" only follows a successful Bluetooth step.
                         if (!myData.ToLower().Contains("done") && finalresult)
                         {
+                            finalresult = false;
                             if (logmessage != "") logmessage += "\n";
                             logmessage += "LAST COMMAND FAILED (failed to receive done after 15s)";
                         }
