@@ -453,7 +453,7 @@ namespace FirmwareUpdate
                                 {
                                     if (lastDeviceUsed != "")
                                     {
-                                        if (!entryFileName.ToLower().Contains(lastDeviceUsed.Trim().ToLower()))
+                                        if (!entryFileName.ToLower().Contains(lastDeviceUsed.Trim().ToLower()) || (!lastDeviceUsed.Trim().ToLower().Contains("fenobreath") && entryFileName.ToLower().Contains("fenobreath")))
                                         {
                                             showSN();
                                             return;
