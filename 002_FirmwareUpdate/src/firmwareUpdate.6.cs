@@ -116,16 +116,16 @@ namespace FirmwareUpdate
                         if (commandRes.ToLower().IndexOf("serial no:")>-1)
                         {
                             string serlist = commandRes.Substring(commandRes.ToLower().IndexOf("serial no:"));
-                            // A field on the last line with no trailing "\n" makes IndexOf return
-                            // -1, and Substring then throws.
-                            serlist = serlist.Substring(0, serlist.IndexOf("\n"));
+                            // Each field is cut at the first "\n" or at the NUL padding that
+                            // follows the last line.
+                            serlist = serlist.Split('\n', '\0')[0];
                             serialno = serlist.ToLower().Replace("serial no:", "").Replace("\n", "").Replace("\r", "").Trim();
                         }
 
                         if (commandRes.ToLower().IndexOf("span:") > -1)
                         {
                             string spanlist = commandRes.Substring(commandRes.ToLower().IndexOf("span:"));
-                            spanlist = spanlist.Substring(0, spanlist.IndexOf("\n"));
+                            spanlist = spanlist.Split('\n', '\0')[0];
                             span = spanlist.ToLower().Replace("span:", "").Replace("\n", "").Replace("\r", "").Trim();
                         }
                         else
@@ -137,7 +137,7 @@ namespace FirmwareUpdate
                         if (commandRes.ToLower().IndexOf("gas (ppb):") > -1)
                         {
                             string gaslist = commandRes.Substring(commandRes.ToLower().IndexOf("gas (ppb):"));
-                            gaslist = gaslist.Substring(0, gaslist.IndexOf("\n"));
+                            gaslist = gaslist.Split('\n', '\0')[0];
                             gasval = gaslist.ToLower().Replace("gas (ppb):", "").Replace("\n", "").Replace("\r", "").Trim();
                         }
                         else
