@@ -124,9 +124,8 @@ namespace FirmwareUpdate
             // frerows holds the count of fixed leading items less one. With a blank row and "<Add
             // New>" it is 1, so the first query row sits at index 2.
             int frerows = rowct;
-            // This dereferences query directly, so a failed query, which returns null, throws
-            // here.
-            if (query.Rows.Count > 0)
+            // A failed query returns null, which leaves only the fixed leading items.
+            if (query != null && query.Rows.Count > 0)
             {
                 foreach (DataRow dr in query.Rows)
                 {
