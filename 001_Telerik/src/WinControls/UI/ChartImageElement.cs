@@ -102,7 +102,7 @@ namespace Telerik.WinControls.UI
         }
 
         [Category("Appearance")]
-        [DefaultValue(ImageLayout.Center)]
+        [DefaultValue(ImageLayout.None)]
         public ImageLayout ImageLayout
         {
             get
