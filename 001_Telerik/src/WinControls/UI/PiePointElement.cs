@@ -100,7 +100,7 @@ namespace Telerik.WinControls.UI
                 {
                     this.legendItem = new LegendItem(this);                    
                 }
-                if (!series.View.Area.LegendInfosInternal.Contains(this.legendItem))
+                if (this.IsVisibleInLegend && !series.View.Area.LegendInfosInternal.Contains(this.legendItem))
                 {
                     series.View.Area.LegendInfosInternal.Add(this.legendItem);
                 }                
@@ -162,10 +162,10 @@ namespace Telerik.WinControls.UI
         {
             base.OnPropertyChanged(e);
 
-            if (e.Property == PiePointElement.IsVisibleInLegendProperty)
+            if (e.Property == PiePointElement.IsVisibleInLegendProperty && this.View != null && this.legendItem != null)
             {
-                // The legend item is added or removed when legend visibility changes. This needs
-                // View and the legend item to exist.
+                // The legend item is added or removed when legend visibility changes. Before the
+                // point is attached, OnAttached adds it if it is visible.
                 if ((bool)e.NewValue)
                 {
                     if(!this.View.Area.LegendInfosInternal.Contains(this.legendItem))
