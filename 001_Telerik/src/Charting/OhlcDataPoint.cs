@@ -80,7 +80,7 @@ namespace Telerik.Charting
         {
             get
             {
-                if (this.DataItem != null)
+                if (this.DataItem != null && this.ContainsBoundValue(OhlcDataPoint.OpenIndex))
                 {
                     return this.GetBoundValue<double>(OhlcDataPoint.OpenIndex);
                 }
