@@ -60,18 +60,14 @@ namespace Telerik.WinControls.UI
         }
 
         /// <summary>
-        /// Hidden children are never collected, so the first hidden child ends the array. Points
-        /// are kept in data order and are not sorted.
+        /// Hidden children keep their entry, so the array lines up with Children as DrawPoints
+        /// needs. Points are kept in data order and are not sorted.
         /// </summary>
         protected override PointF[] GetPointsPositionsArray()
         {
             List<PointF> visibleChildren = new List<PointF>();
             for (int i = 0; i < this.Element.Children.Count; i++)
             {
-                if (!this.Element.Children[i].IsVisible)
-                {
-                    break;
-                }
                 visibleChildren.Add(new PointF(OffsetX + (float)this.Element.DataPoints[i].layoutSlot.X, OffsetY + (float)this.Element.DataPoints[i].layoutSlot.Y));
             }
             
