@@ -58,24 +58,29 @@ namespace FirmwareUpdate.Tests
         {
             string package = DeviceHost.NObreathPackage("FeNObreath");
             using (firmwareUpdate form = ToolHost.Start())
-            using (new Emulator("COM7", "FeNObreath", "mode=boot"))
             {
-                DeviceHost.WaitForType(form, "NObreath BM");
-                RadGroupBox panel = ToolHost.Get<RadGroupBox>(form, "snPanel");
-                foreach (string serial in new[] { "NN100001", "NF100001" })
+                // A NObreath used last, as the start reads it from the database, does not vouch for a FeNObreath
+                // package, though its name holds "nobreath" too.
+                firmwareUpdate.lastDeviceUsed = "NObreath";
+                using (new Emulator("COM7", "FeNObreath", "mode=boot"))
                 {
-                    Assert.Null(DeviceHost.Browse(form, package));
-                    Assert.True(panel.Visible);
-                    ToolHost.Get<RadTextBoxControl>(form, "deviceSN").Text = serial;
-                    string message = null;
-                    using (ToolHost.OnForm(f => f != form, f => { message = f.Text; f.Close(); }))
+                    DeviceHost.WaitForType(form, "NObreath BM");
+                    RadGroupBox panel = ToolHost.Get<RadGroupBox>(form, "snPanel");
+                    foreach (string serial in new[] { "NN100001", "NF100001" })
                     {
-                        ToolHost.Get<RadButton>(form, "radButton4").PerformClick();
+                        Assert.Null(DeviceHost.Browse(form, package));
+                        Assert.True(panel.Visible);
+                        ToolHost.Get<RadTextBoxControl>(form, "deviceSN").Text = serial;
+                        string message = null;
+                        using (ToolHost.OnForm(f => f != form, f => { message = f.Text; f.Close(); }))
+                        {
+                            ToolHost.Get<RadButton>(form, "radButton4").PerformClick();
+                        }
+                        Assert.Equal(serial == "NN100001" ? "Incompatible" : null, message);
                     }
-                    Assert.Equal(serial == "NN100001" ? "Incompatible" : null, message);
+                    Assert.False(panel.Visible);
+                    Assert.Equal("V3.10 V712 True", Shown(form));
                 }
-                Assert.False(panel.Visible);
-                Assert.Equal("V3.10 V712 True", Shown(form));
             }
         }
     }

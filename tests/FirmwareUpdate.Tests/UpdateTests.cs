@@ -141,6 +141,16 @@ namespace FirmwareUpdate.Tests
         }
 
         [Fact]
+        public void AnEmptyListEndsBothChecks()
+        {
+            Serve();
+            globalClass.doneFirmwareCheck = globalClass.doneUpdateCheck = 3;
+            autoUpdate.checkForFirmware();
+            autoUpdate.checkForUpdates();
+            Assert.Equal(new byte[] { 1, 1 }, new[] { globalClass.doneFirmwareCheck, globalClass.doneUpdateCheck });
+        }
+
+        [Fact]
         public void WithTheServerDownBothChecksFailAndTheToolCarriesOn()
         {
             SetClosedProxy();

@@ -22,7 +22,7 @@ namespace TelerikControls.Tests
         public void AxesOnBothSidesKeepTheirRangeStepBreaksFormatAndLabelRows()
         {
             BarSeries bars = new BarSeries();
-            LineSeries line = new LineSeries(), growth = new LineSeries();
+            LineSeries line = new LineSeries(), growth = new LineSeries { IsVisibleInLegend = false };
             DateTime day = new DateTime(2024, 3, 1);
             for (int i = 0; i < 12; i++)
             {
@@ -60,6 +60,11 @@ namespace TelerikControls.Tests
             Assert.Equal(plot.X, Math.Max(inner.Right, outer.Right));
             Assert.Equal(Math.Min(inner.X, outer.X) + inner.Width + outer.Width, plot.X);
             Assert.Equal(plot.Right, right.Model.LayoutSlot.X);
+            RadRect title = weight.TitleElement.GetLayoutSlot();
+            Assert.True(title.Width > title.Height && title.Height > 0, "the title has no room");
+
+            // A series kept out of the legend is not listed there.
+            Assert.Equal(2, chart.ChartElement.LegendElement.Items.Count);
 
             // The crowded dates take three rows in turn.
             RadRect first = days.Model.Labels[0].LayoutSlot, second = days.Model.Labels[1].LayoutSlot;

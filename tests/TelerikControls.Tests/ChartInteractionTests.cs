@@ -106,6 +106,12 @@ namespace TelerikControls.Tests
                 Assert.Equal(new[] { 45.0, 50.0 }, points.Select(p => ((CategoricalDataPoint)p).Value.Value).OrderBy(v => v));
                 Assert.Equal("values", trackball.Element.Text);
                 Assert.True(trackball.Element.Visibility == Telerik.WinControls.ElementVisibility.Visible);
+
+                // The info box moves by its offset, once.
+                float top = trackball.Element.PositionOffset.Height;
+                trackball.InfoElementOffset = new Size(0, 20);
+                Mouse(chart, "Move", new Point(c.X + 12, 60), MouseButtons.None);
+                Assert.Equal(top + 20, trackball.Element.PositionOffset.Height);
             }
         }
 

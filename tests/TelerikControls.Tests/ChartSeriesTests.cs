@@ -36,15 +36,17 @@ namespace TelerikControls.Tests
             WaterfallSeries waterfall = new WaterfallSeries();
             RangeBarSeries range = new RangeBarSeries { ShowLabels = true };
             OhlcSeries ohlc = new OhlcSeries { ShowLabels = true };
+            HlcSeries hlc = new HlcSeries();
             double[] steps = { 50, 20, -30, 0, 15 };
             for (int i = 0; i < steps.Length; i++)
             {
                 waterfall.DataPoints.Add(new WaterfallDataPoint(steps[i], i == 3, false, "c" + i));
                 range.DataPoints.Add(new RangeDataPoint(10 * i + 20, 10 * i - 5, "c" + i));
                 ohlc.DataPoints.Add(new OhlcDataPoint(10, 30, 5, 20 + i, "c" + i));
+                hlc.DataPoints.Add(new HlcDataPoint(-10 - i, -30, -20, "c" + i));
             }
 
-            Export(waterfall, range, ohlc);
+            Export(waterfall, range, ohlc, hlc);
 
             // Each step runs from the total before it to the total after it; the summary from 0.
             double[] from = { 0, 50, 70, 0, 40 }, to = { 50, 70, 40, 40, 55 };
@@ -64,6 +66,11 @@ namespace TelerikControls.Tests
             Assert.InRange(bar.Bottom - range.VerticalAxis.GetLocationOfValue(15), -1, 1);
             Assert.Equal("15 - 40", LabelText(range, 2));
             Assert.Equal("24", LabelText(ohlc, 4));
+
+            // A box below the origin runs from its high down to its low.
+            RadRect box = hlc.DataPoints[2].LayoutSlot;
+            Assert.InRange(box.Y - hlc.VerticalAxis.GetLocationOfValue(-12), -1, 1);
+            Assert.InRange(box.Bottom - hlc.VerticalAxis.GetLocationOfValue(-30), -1, 1);
         }
 
         [Fact]
@@ -100,6 +107,37 @@ namespace TelerikControls.Tests
             Assert.Equal(-10, ((LinearAxisModel)vertical.Model).ActualRange.Minimum);
             Assert.InRange(first.ControlPoint1LayoutSlot.Y - vertical.GetLocationOfValue(11.2), -1, 1);
             Assert.InRange(first.ControlPoint2LayoutSlot.X - horizontal.GetLocationOfValue(-3), -1, 1);
+        }
+
+        [Fact]
+        public void AHiddenPointIsLeftOutAndTheLineGoesOnToThePointsAfterIt()
+        {
+            LineSeries line = new LineSeries { PointSize = new SizeF(8, 8) };
+            ScatterLineSeries scatter = new ScatterLineSeries { PointSize = new SizeF(8, 8) };
+            ScatterAreaSeries area = new ScatterAreaSeries();
+            for (int i = 0; i < 5; i++)
+            {
+                line.DataPoints.Add(new CategoricalDataPoint(10 + 5 * i, "c" + i));
+                scatter.DataPoints.Add(new ScatterDataPoint(i, 10 + 5 * i));
+                area.DataPoints.Add(new ScatterDataPoint(i, 10 + 5 * i));
+            }
+
+            // A line series breaks at the hidden point; the scatter lines join its neighbours.
+            foreach (ChartSeries series in new ChartSeries[] { line, scatter, area })
+            {
+                RadChartView chart = Export(series);
+                chart.Size = new Size(400, 300);
+                series.Children[2].IsVisible = false;
+                using (MemoryStream stream = new MemoryStream())
+                {
+                    chart.ExportToImage(stream, new Size(400, 300));
+                    Bitmap image = new Bitmap(stream);
+                    RadRect from = series.DataPoints[1].LayoutSlot, to = series.DataPoints[3].LayoutSlot;
+                    int x = (int)((from.X + to.X) / 2 + chart.View.Viewport.X), y = (int)((from.Y + to.Y) / 2 + chart.View.Viewport.Y);
+                    bool drawn = Enumerable.Range(-1, 3).Any(d => image.GetPixel(x, y + d).GetBrightness() < 0.5);
+                    Assert.Equal(series != line, drawn);
+                }
+            }
         }
 
         [Fact]
