@@ -29,7 +29,7 @@ namespace Telerik.WinControls.UI
             // of radius h about that origin. c is the chord that point moves along when rotated by
             // the angle (2·h·sin(θ/2)). The vertical offset is the component of that chord left
             // over once the horizontal offset is taken out.
-            double angle = rotationAngle * (Math.PI / 180);
+            double angle = rotationAngle * RadMath.DegToRad;
             double h = Math.Sqrt(Math.Pow(y, 2) + Math.Pow(x, 2));
             double c = Math.Sin(angle / 2) * h * 2;
             // If the horizontal offset is larger than the chord, Asin returns NaN; the method then
@@ -57,7 +57,7 @@ namespace Telerik.WinControls.UI
         /// </summary>
         public static double GetHorizontalOffset(double rotationAngle, double x, double y)
         {
-            double angle = rotationAngle * (Math.PI / 180);
+            double angle = rotationAngle * RadMath.DegToRad;
             double h = Math.Sqrt(Math.Pow(y, 2) + Math.Pow(x, 2));
             // The result is x plus the horizontal displacement sin(θ − atan(x/y))·h. For θ = 0, x
             // = 3, y = 4 this gives sin(−0.6435)·5 + 3 = −3 + 3 = 0, so with no rotation nothing

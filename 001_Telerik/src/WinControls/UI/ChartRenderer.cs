@@ -89,7 +89,7 @@ namespace Telerik.WinControls.UI
             
             if (rotationAngle > 0.0d)
             {
-                double angleInRadians = rotationAngle * (Math.PI / 180.0d);
+                double angleInRadians = rotationAngle * RadMath.DegToRad;
                 if (rotationAngle <= 90)
                 {                    
                     // For angles up to 90 degrees: at 90 with a size of 40x10, the height is 5 + 0

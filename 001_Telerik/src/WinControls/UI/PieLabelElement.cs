@@ -82,7 +82,7 @@ namespace Telerik.WinControls.UI
 		
 		private PointF GetOffset(double angle, double radius)
 		{
-			double normalAngle = angle * (Math.PI / 180d);
+			double normalAngle = angle * RadMath.DegToRad;
 			double x = Math.Cos(normalAngle) * radius;
 			double y = Math.Sin(normalAngle) * radius;
 			
