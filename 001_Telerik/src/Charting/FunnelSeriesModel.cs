@@ -243,12 +243,12 @@ namespace Telerik.Charting
             // 100 and 50 in a width of 200 give a top of 200 and a first bottom of 100.
             if (this.DynamicSlope)
             {
-                double firstPointValueRatio = ( (double) firstPoint.Value / this.total);
-                double firstPointWidth = firstPointValueRatio / ((double) largestPoint.Value / this.total) * rectWidth;
+                double firstPointValueRatio = ( firstPoint.Value / this.total);
+                double firstPointWidth = firstPointValueRatio / (largestPoint.Value / this.total) * rectWidth;
                 x = (rectWidth - firstPointWidth) / 2;
                 for (int i = 0; i < this.DataPoints.Count; i++)
                 {
-                    double currentValueRatio = ((double) this.DataPoints[i].Value / this.total);
+                    double currentValueRatio = (this.DataPoints[i].Value / this.total);
                     FunnelDataPoint currentPoint = this.DataPoints[i];
                     // The last segment is compared with itself, giving a ratio of 1 and vertical
                     // sides.
@@ -256,7 +256,7 @@ namespace Telerik.Charting
                     {
                         currentPoint = this.DataPoints[i+1];
                     }
-                    double nextPointValueRatio = ( (double) currentPoint.Value / this.total);
+                    double nextPointValueRatio = ( currentPoint.Value / this.total);
 
                     // With DynamicHeight a segment's height is its share of the total. Without it,
                     // all segments get equal heights.
@@ -302,7 +302,7 @@ namespace Telerik.Charting
                 {
                     double currentValueXOffset;
                     double currentValueHeight;
-                    double pointValueRation = (double) this.DataPoints[i].Value / this.total;
+                    double pointValueRation = this.DataPoints[i].Value / this.total;
 
                     currentValueXOffset = this.DynamicHeight ? halfNeckWidthDifference * pointValueRation : halfNeckWidthDifference / this.DataPoints.Count;
                     currentValueHeight = this.DynamicHeight ? targetRect.Height * pointValueRation : targetRect.Height / this.DataPoints.Count;

@@ -83,10 +83,7 @@ namespace Telerik.WinControls.UI
 
         protected SizeF MeasureTitle(string text, Font font)
         {
-            SizeF size = Size.Empty;
-            size = ChartRenderer.ToSizeF(this.View.Area.Renderer.MeasureText(text, font));
-
-            return size;
+            return ChartRenderer.ToSizeF(this.View.Area.Renderer.MeasureText(text, font));
         }
     }
 }

@@ -140,8 +140,6 @@ namespace Telerik.WinControls.UI
             vy = v.Value.Value;
             wy = w.Value.Value;
             double min = Math.Min(vy, wy);
-            vy = v.Value.Value;
-            wy = w.Value.Value;
             double max = Math.Max(vy, wy);
             // Linear interpolation across the segment's X span: rv equals max at xI == maxx and
             // min at xI == minx. Example: values 10 and 20, X span 50..100, xI = 75 gives 20 - 10
@@ -196,8 +194,6 @@ namespace Telerik.WinControls.UI
             vy = v.Value.Value;
             wy = w.Value.Value;
             double min = Math.Min(vy, wy);
-            vy = v.Value.Value;
-            wy = w.Value.Value;
             double max = Math.Max(vy, wy);
             // Here rv equals min at yI == maxx and max at yI == minx. Example: values 10 and 20, Y
             // span 50..100, yI = 75 gives 10 * 25 / 50 + 10 = 15.

@@ -652,7 +652,6 @@ namespace Telerik.WinControls.UI
 			PointF pointLocation = new PointF(x,y);
 			var viewportRect = this.Area.View.Viewport;
 			double centerX = viewportRect.Center.X;
-			viewportRect = this.Area.View.Viewport;
 			double centerY = viewportRect.Center.Y;
 			double sinAngle = Math.Atan2(y - centerY,x - centerX);
 			double angle = sinAngle * RadMath.RadToDeg;
