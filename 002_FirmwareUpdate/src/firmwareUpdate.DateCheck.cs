@@ -655,14 +655,14 @@ namespace FirmwareUpdate
         /// This records the outcome through saveGiInfo, then restores the controls and restarts
         /// conTimer. The restore happens whatever saveGiInfo returns.
         /// </summary>
-        private void restartTimer(string giresponse, bool error, string additionalerror)
+        private void restartTimer(string giresponse, bool noError, string additionalerror)
         {
-            bool outcome = false;
+            bool datechkError = false;
 
-            // outcome is true exactly when the error argument is false.
-            if (!error)
-                outcome = true;
-            if (this.saveGiInfo(false, null, true, outcome, additionalerror, giresponse))
+            // datechkError is true exactly when the noError argument is false.
+            if (!noError)
+                datechkError = true;
+            if (this.saveGiInfo(false, null, true, datechkError, additionalerror, giresponse))
             {
 
             }

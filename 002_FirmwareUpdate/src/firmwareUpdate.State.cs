@@ -33,7 +33,7 @@ namespace FirmwareUpdate
         public delegate void myDelegate2(object valin);
         public delegate void myDelegate3(string p);
         public delegate void myDelegate4(bool p);
-        public delegate void myDelegate5(string re, bool error, string add);
+        public delegate void myDelegate5(string re, bool noError, string add);
         public delegate void myDelegateDebug(string p);
 
         public static string binVersion = "";

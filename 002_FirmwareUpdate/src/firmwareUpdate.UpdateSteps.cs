@@ -882,9 +882,9 @@ namespace FirmwareUpdate
             radGroupBox1.Invoke(new myDelegate(updateNOStatus));
             radGroupBox1.Invoke(new myDelegate(updateStatus));
             if (isNoBreathGD)
-                doit("--usb 0x28E9,0x0380 flash-image \"" + fileconfg + "\" erase");
+                runBlhost("--usb 0x28E9,0x0380 flash-image \"" + fileconfg + "\" erase");
             else
-                doit("--usb 0x15A2,0x0073 flash-image \"" + fileconfg + "\" erase");
+                runBlhost("--usb 0x15A2,0x0073 flash-image \"" + fileconfg + "\" erase");
  
         }
 
@@ -892,7 +892,7 @@ namespace FirmwareUpdate
         /// Starts blhost without waiting for it. Both output streams go to OutputHandler on pool
         /// threads, so completion must be detected from that output.
         /// </summary>
-        private void doit(string paramsin)
+        private void runBlhost(string paramsin)
         {
             Process cmdd = new Process();
             cmdd.StartInfo.FileName = System.IO.Path.Combine(Application.StartupPath, "blhost.exe");
@@ -914,7 +914,7 @@ DataReceivedEventHandler(OutputHandler);
         {
             textBox1.Text = "";
 
-            doit(paramsin);
+            runBlhost(paramsin);
             nobreathsecond = "";
         }
 

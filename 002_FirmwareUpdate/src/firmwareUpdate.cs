@@ -352,8 +352,8 @@ namespace FirmwareUpdate
         {
             // Runs on a process-output thread, so the update is marshalled to the UI thread;
             // BeginInvoke keeps the reader thread from blocking on the UI. A null Data marks end
-            // of stream and reaches myMethod as null.
-            textBox1.BeginInvoke(new myDelegate2(myMethod), new object[] { outLine.Data });
+            // of stream and reaches handleBlhostLine as null.
+            textBox1.BeginInvoke(new myDelegate2(handleBlhostLine), new object[] { outLine.Data });
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace FirmwareUpdate
         /// latest progress line, or the markers "deviceInBootMode" and "deviceError" that
         /// checkBootMode reads after the wait loop ends.
         /// </summary>
-        public void myMethod(Object valin)
+        public void handleBlhostLine(Object valin)
         {
             try
             {
@@ -466,7 +466,7 @@ namespace FirmwareUpdate
         }
 
         /// <summary>
-        /// Blocks until myMethod clears waitingForBootMode; DoEvents keeps messages pumping, and
+        /// Blocks until handleBlhostLine clears waitingForBootMode; DoEvents keeps messages pumping, and
         /// that is the only way the flag gets cleared. After 30 attempts, no query is run and an
         /// error is forced instead.
         /// </summary>

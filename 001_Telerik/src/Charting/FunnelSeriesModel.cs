@@ -231,12 +231,12 @@ namespace Telerik.Charting
             // When NeckRatio is above 1, the top narrows to width / NeckRatio and is centred, and
             // the neck takes the full width, so segments widen downward. For example, width 200
             // and ratio 2 give a top of 100 and a neck of 200.
-            bool neckIsLarterThanRect = NeckRatio <= 1;
+            bool neckFitsInRect = NeckRatio <= 1;
             double rectWidth = targetRect.Width;
 
             double offsetY = 0;
-            double x = neckIsLarterThanRect ? 0 : (rectWidth - rectWidth / NeckRatio) / 2;
-            double neckWidth = neckIsLarterThanRect ? NeckRatio * rectWidth : rectWidth;
+            double x = neckFitsInRect ? 0 : (rectWidth - rectWidth / NeckRatio) / 2;
+            double neckWidth = neckFitsInRect ? NeckRatio * rectWidth : rectWidth;
 
             // The top width starts at firstValue / largestValue of the full width. Each bottom
             // edge then scales the current width by nextValue / currentValue. For example, values
@@ -296,7 +296,7 @@ namespace Telerik.Charting
                 // segments by value share or in equal parts. Over all points the sides then move
                 // the full difference. For example, width 200 and ratio 0.3 give 70 per side, and
                 // a point with a 25% share takes 17.5 of it.
-                double widthToCalculate = neckIsLarterThanRect ? rectWidth : rectWidth - x * 2;
+                double widthToCalculate = neckFitsInRect ? rectWidth : rectWidth - x * 2;
                 double halfNeckWidthDifference = (widthToCalculate - neckWidth) / 2;
                 for (int i = 0; i < this.DataPoints.Count; i++)
                 {

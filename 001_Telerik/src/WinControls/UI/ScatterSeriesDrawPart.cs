@@ -65,13 +65,13 @@ namespace Telerik.WinControls.UI
         /// </summary>
         protected override PointF[] GetPointsPositionsArray()
         {
-            List<PointF> visibleChildren = new List<PointF>();
+            List<PointF> positions = new List<PointF>();
             for (int i = 0; i < this.Element.Children.Count; i++)
             {
-                visibleChildren.Add(new PointF(OffsetX + (float)this.Element.DataPoints[i].layoutSlot.X, OffsetY + (float)this.Element.DataPoints[i].layoutSlot.Y));
+                positions.Add(new PointF(OffsetX + (float)this.Element.DataPoints[i].layoutSlot.X, OffsetY + (float)this.Element.DataPoints[i].layoutSlot.Y));
             }
             
-            return visibleChildren.ToArray();
+            return positions.ToArray();
         }
     }
 }
