@@ -199,7 +199,11 @@ namespace Telerik.Charting
                 {
                     element = this.Presenter as UIChartElement;
                 }
-                SizeF size = Graphics.FromHwnd(IntPtr.Zero).MeasureString(Convert.ToString(point.Label), element.Font);
+                SizeF size;
+                using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
+                {
+                    size = graphics.MeasureString(Convert.ToString(point.Label), element.Font);
+                }
                 if( size.Width > labelSize.Width)
                 {
                     labelSize = size;
@@ -227,24 +231,24 @@ namespace Telerik.Charting
             // When NeckRatio is above 1, the top narrows to width / NeckRatio and is centred, and
             // the neck takes the full width, so segments widen downward. For example, width 200
             // and ratio 2 give a top of 100 and a neck of 200.
-            bool neckIsLarterThanRect = NeckRatio <= 1;
+            bool neckFitsInRect = NeckRatio <= 1;
             double rectWidth = targetRect.Width;
 
             double offsetY = 0;
-            double x = neckIsLarterThanRect ? 0 : (rectWidth - rectWidth / NeckRatio) / 2;
-            double neckWidth = neckIsLarterThanRect ? NeckRatio * rectWidth : rectWidth;
+            double x = neckFitsInRect ? 0 : (rectWidth - rectWidth / NeckRatio) / 2;
+            double neckWidth = neckFitsInRect ? NeckRatio * rectWidth : rectWidth;
 
             // The top width starts at firstValue / largestValue of the full width. Each bottom
             // edge then scales the current width by nextValue / currentValue. For example, values
             // 100 and 50 in a width of 200 give a top of 200 and a first bottom of 100.
             if (this.DynamicSlope)
             {
-                double firstPointValueRatio = ( (double) firstPoint.Value / this.total);
-                double firstPointWidth = firstPointValueRatio / ((double) largestPoint.Value / this.total) * rectWidth;
+                double firstPointValueRatio = ( firstPoint.Value / this.total);
+                double firstPointWidth = firstPointValueRatio / (largestPoint.Value / this.total) * rectWidth;
                 x = (rectWidth - firstPointWidth) / 2;
                 for (int i = 0; i < this.DataPoints.Count; i++)
                 {
-                    double currentValueRatio = ((double) this.DataPoints[i].Value / this.total);
+                    double currentValueRatio = (this.DataPoints[i].Value / this.total);
                     FunnelDataPoint currentPoint = this.DataPoints[i];
                     // The last segment is compared with itself, giving a ratio of 1 and vertical
                     // sides.
@@ -252,7 +256,7 @@ namespace Telerik.Charting
                     {
                         currentPoint = this.DataPoints[i+1];
                     }
-                    double nextPointValueRatio = ( (double) currentPoint.Value / this.total);
+                    double nextPointValueRatio = ( currentPoint.Value / this.total);
 
                     // With DynamicHeight a segment's height is its share of the total. Without it,
                     // all segments get equal heights.
@@ -292,13 +296,13 @@ namespace Telerik.Charting
                 // segments by value share or in equal parts. Over all points the sides then move
                 // the full difference. For example, width 200 and ratio 0.3 give 70 per side, and
                 // a point with a 25% share takes 17.5 of it.
-                double widthToCalculate = neckIsLarterThanRect ? rectWidth : rectWidth - x * 2;
+                double widthToCalculate = neckFitsInRect ? rectWidth : rectWidth - x * 2;
                 double halfNeckWidthDifference = (widthToCalculate - neckWidth) / 2;
                 for (int i = 0; i < this.DataPoints.Count; i++)
                 {
                     double currentValueXOffset;
                     double currentValueHeight;
-                    double pointValueRation = (double) this.DataPoints[i].Value / this.total;
+                    double pointValueRation = this.DataPoints[i].Value / this.total;
 
                     currentValueXOffset = this.DynamicHeight ? halfNeckWidthDifference * pointValueRation : halfNeckWidthDifference / this.DataPoints.Count;
                     currentValueHeight = this.DynamicHeight ? targetRect.Height * pointValueRation : targetRect.Height / this.DataPoints.Count;

@@ -1,599 +1,621 @@
-using System;
-using System.Drawing;
+using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Windows.Forms;
+using System;
 using Telerik.Charting;
-using Telerik.WinControls.Paint;
-using Telerik.WinControls.Primitives;
-
+using System.Globalization;
 namespace Telerik.WinControls.UI
 {
     /// <summary>
-    /// Represents the drawing engine for an axis label.
+    /// Base visual for chart axes. It mirrors its RadProperty values into an AxisModel and caches
+    /// label elements by their formatted text.
     /// </summary>
-    public abstract class AxisElementDrawPart : DrawPart<Axis>
-    {
+    [DesignTimeVisible(false), ToolboxItem(false)]
+    public abstract class Axis : UIChartElement
+    {     
+        public static RadProperty LabelFitModeProperty = RadProperty.Register("LabelFitMode", typeof(AxisLabelFitMode),
+            typeof(Axis), new RadPropertyMetadata(AxisLabelFitMode.None));        
+
+        public static RadProperty LabelFormatProperty = RadProperty.Register("LabelFormat", typeof(string),
+            typeof(Axis), new RadPropertyMetadata(string.Empty));
+
+        public static RadProperty LabelIntervalProperty = RadProperty.Register("LabelInterval", typeof(int),
+            typeof(Axis), new RadPropertyMetadata(1));
+
+        public static RadProperty LabelOffsetProperty = RadProperty.Register("LabelOffset", typeof(int),
+            typeof(Axis), new RadPropertyMetadata(0));
+
+        public static RadProperty LabelRotationAngleProperty = RadProperty.Register("LabelRotationAngle", typeof(double),
+            typeof(Axis), new RadPropertyMetadata(300d));
+
+        public static RadProperty LastLabelVisibilityProperty = RadProperty.Register("LastLabelVisibility", typeof(AxisLastLabelVisibility),
+            typeof(Axis), new RadPropertyMetadata(AxisLastLabelVisibility.Visible));
+
+        public static RadProperty MajorTickOffsetProperty = RadProperty.Register("MajorTickOffset", typeof(int),
+            typeof(Axis), new RadPropertyMetadata(0));
+
+        public static RadProperty ShowLabelsProperty = RadProperty.Register("ShowLabels", typeof(bool),
+            typeof(Axis), new RadPropertyMetadata(true));
+
+        public static RadProperty TickLengthProperty = RadProperty.Register("TickLength", typeof(double),
+            typeof(Axis), new RadPropertyMetadata(5d));
+
+        public static RadProperty TickWidthProperty = RadProperty.Register("TickWidth", typeof(float),
+            typeof(Axis), new RadPropertyMetadata(1f));
+
+        public static RadProperty TitleProperty = RadProperty.Register("Title", typeof(string),
+            typeof(Axis), new RadPropertyMetadata(String.Empty));       
+
+        private AxisType axisType;
+        private IFormatProvider labelFormatProvider;
+        private AxisModel model;
         /// <summary>
-        /// Initializes a new instance of the <see cref="AxisElementDrawPart"/> class.
+        /// Label element cache keyed by the formatted text, with case-insensitive keys. It is
+        /// cleared when the axis is detached.
         /// </summary>
-        public AxisElementDrawPart(Axis axis, IChartRenderer renderer)
-            : base(axis, renderer)
+        private HybridDictionary hashSet = new HybridDictionary(true);
+
+        internal abstract AxisModel CreateModel();
+
+        public Axis()
         {
+            // The model must exist before IsPrimary is set, because IsPrimary reads and writes the
+            // model directly.
+            this.model = this.CreateModel();
+			this.IsPrimary = true;
+
+            // Children use a label-specific collection so that label elements are owned by this
+            // axis.
+            this.Children = new ChartElementCollection(this, new AxisLabelElementCollection(this));            
         }
 
-        /// <summary>
-        /// Gets the self vertical offset for rotated text
-        /// </summary>
-        public static double GetVerticalOffset(double rotationAngle, double x, double y, double horizontalOffset)
+        [DefaultValue(true)]
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
+        [Browsable(false)]
+        public bool IsPrimary
         {
-            // The label is rotated about the drawing origin, so the point (x, y) sits on a circle
-            // of radius h about that origin. c is the chord that point moves along when rotated by
-            // the angle (2·h·sin(θ/2)). The vertical offset is the component of that chord left
-            // over once the horizontal offset is taken out.
-            double angle = rotationAngle * (Math.PI / 180);
-            double h = Math.Sqrt(Math.Pow(y, 2) + Math.Pow(x, 2));
-            double c = Math.Sin(angle / 2) * h * 2;
-            // If the horizontal offset is larger than the chord, Asin returns NaN; the method then
-            // returns 0 and no vertical shift is applied.
-            double a = Math.Asin(horizontalOffset / c);
-
-            bool isNaN = double.IsNaN(a);
-            double toReturn = 0;
-            if (!isNaN)
+            get
             {
-                toReturn = Math.Cos(a) * c;
+                return this.model.isPrimary;
+            }
+            set
+            {
+                this.model.isPrimary = value;
+            }
+        }
 
-                // The result is negated when the point's own angle, measured with Atan(x / y),
-                // puts it past the half-way bisector of the rotation.
-                if (angle - Math.Atan(x / y) < angle / 2)
+        [DefaultValue(AxisLabelFitMode.None)]
+        public AxisLabelFitMode LabelFitMode
+        {
+            get
+            {
+                return (AxisLabelFitMode)this.GetValue(Axis.LabelFitModeProperty);
+            }
+            set
+            {                
+                this.SetValue(Axis.LabelFitModeProperty, value);                
+            }
+        }
+
+        [DefaultValue("")]        
+        public string LabelFormat
+        {
+            get
+            {
+                return (string)this.GetValue(Axis.LabelFormatProperty);
+            }
+            set
+            {
+                this.SetValue(Axis.LabelFormatProperty, value);
+            }
+        }        
+
+        [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
+        [Browsable(false)]
+        public IFormatProvider LabelFormatProvider
+        {
+            get
+            {
+                return this.labelFormatProvider;
+            }
+            set
+            {
+                if (!object.ReferenceEquals(this.labelFormatProvider, value))
                 {
-                    toReturn *= -1;
+                    this.labelFormatProvider = value;
+                    this.OnNotifyPropertyChanged("LabelFormatProvider");
                 }
             }
-            return toReturn;
         }
 
-        /// <summary>
-        /// Gets the self horizontal offset for rotated text
-        /// </summary>
-        public static double GetHorizontalOffset(double rotationAngle, double x, double y)
+        [DefaultValue(1)]
+        public int LabelInterval
         {
-            double angle = rotationAngle * (Math.PI / 180);
-            double h = Math.Sqrt(Math.Pow(y, 2) + Math.Pow(x, 2));
-            // The result is x plus the horizontal displacement sin(θ − atan(x/y))·h. For θ = 0, x
-            // = 3, y = 4 this gives sin(−0.6435)·5 + 3 = −3 + 3 = 0, so with no rotation nothing
-            // moves.
-            double a = Math.Sin(angle - Math.Atan(x / y)) * h;
-
-            return a + x;
-        }
-    }
-
-    /// <summary>
-    /// Represents the drawing engine for the axis labels.
-    /// </summary>
-    public class AxisLabelDrawPart : AxisElementDrawPart
-    {
-        /// <summary>
-        /// Initializes a new instance of the <see cref="AxisLabelDrawPart"/> class.
-        /// </summary>
-        public AxisLabelDrawPart(Axis axis, IChartRenderer renderer)
-            : base(axis, renderer)
-        {
-        }
-
-        /// <summary>
-        /// Draws the current axis.
-        /// </summary>
-        public override void Draw()
-        {
-            AxisModel axisModel = this.Element.Model;
-            // Zoom is applied to the model before validation, so the label slots read below
-            // already reflect the current zoom.
-            axisModel.OnZoomChanged();
-
-            bool isValid = this.IsElementValid();
-            if (!isValid)
+            get
             {
-                return;
+                return (int)this.GetValue(Axis.LabelIntervalProperty);
             }
-
-            // The rotated path runs only for cartesian axes; polar or radial axes set to Rotate
-            // fall back to plain drawing.
-            if (this.Element is CartesianAxis && this.Element.LabelFitMode == AxisLabelFitMode.Rotate)
+            set
             {
-                this.DrawRotatedLabelElements();
-            }
-            else
-            {
-                this.DrawNoneAndMultiLineLabelElements();
-            }
-        }
-
-        /// <summary>
-        /// Draws the axis label elements with non- and multi-line label fit mode.
-        /// </summary>
-        protected virtual void DrawNoneAndMultiLineLabelElements()
-        {
-            if (!this.Element.ShowLabels || (this.Element.Children.Count == 0))
-            {
-                return;
-            }
-
-            Graphics graphics = this.Renderer.Surface as Graphics;
-            RadGdiGraphics rgGraphics = new RadGdiGraphics(graphics);
-
-            RadRect layoutSlot = this.Element.Model.LayoutSlot;
-            layoutSlot.X += this.ViewportOffsetX;
-            layoutSlot.Y += this.ViewportOffsetY;
-
-            bool isMiddlePass = false;
-            CartesianAxis axis = this.Element as CartesianAxis;
-            SizeF axisOffset = SizeF.Empty;
-
-            if (axis != null)
-            {
-                axisOffset = (this.Renderer as CartesianRenderer).GetAxisOffset(axis);
-
-                if (axis.ClipLabels)
+                // The range check and warning box only apply in design mode with an attached view.
+                // At run time a value below 1 is stored as given.
+                if(value < 1 && this.View != null && ((RadControl)this.View.Owner.Control).IsDesignMode)
                 {
-                    // The clip is grown by half an "W" height above and below, and one "W" width
-                    // on each side, so labels centred on the first and last ticks are not cut off.
-                    SizeF emSize = graphics.MeasureString("W", this.Element.Font);
-                    RectangleF clipRect = ChartRenderer.ToRectangleF(layoutSlot);
-                    clipRect.Y -= emSize.Height / 2;
-                    clipRect.Height += emSize.Height;
-                    clipRect.X -= emSize.Width;
-                    clipRect.Width += emSize.Width * 2;
+                    MessageBox.Show("LabelInterval must be greater or equal to 1", null, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                this.SetValue(Axis.LabelIntervalProperty, value);
+            }
+        }
 
-                    clipRect.Offset(axisOffset.ToPointF());
+        [DefaultValue(0)]
+        public int LabelOffset
+        {
+            get
+            {
+                return (int)this.GetValue(Axis.LabelOffsetProperty);
+            }
+            set
+            {
+                // The design-time-only check works as for LabelInterval: at run time a negative
+                // value is stored.
+                if(value < 0 && this.View != null && ((RadControl)this.View.Owner.Control).IsDesignMode)
+                {
+                    MessageBox.Show("LabelOffset must be greater or equal to 0", null, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                this.SetValue(Axis.LabelOffsetProperty, value);
+            }
+        }
 
-                    graphics.SetClip(clipRect);
+        [DefaultValue(300)]
+        public double LabelRotationAngle
+        {
+            get
+            {
+                return (double)this.GetValue(Axis.LabelRotationAngleProperty);
+            }
+            set
+            {
+                this.SetValue(Axis.LabelRotationAngleProperty, value);
+            }
+        }
+
+        [Browsable(true)]
+        [DefaultValue(AxisLastLabelVisibility.Visible)]
+        public AxisLastLabelVisibility LastLabelVisibility
+        {
+            get
+            {
+                // Reads and writes go straight to the model, so LastLabelVisibilityProperty is not
+                // updated through this accessor.
+                return this.Model.LastLabelVisibility;
+            }
+            set
+            {
+                this.Model.LastLabelVisibility = value;
+            }
+        }
+
+        [DefaultValue(1f)]
+        [Category("Appearance")]
+        public float LineWidth
+        {
+            get
+            {
+                // This is an alias for BorderWidth. A change reaches the model as LineThickness
+                // through OnPropertyChanged.
+                return this.BorderWidth;
+            }
+            set
+            {
+                this.BorderWidth = value;
+            }
+        }
+
+        [DefaultValue(0)]
+        public int MajorTickOffset
+        {
+            get
+            {
+                return (int)this.GetValue(Axis.MajorTickOffsetProperty);
+            }
+            set
+            {
+                if(value < 0 && this.View != null && ((RadControl)this.View.Owner.Control).IsDesignMode)
+                {
+                    MessageBox.Show("MajorTickOffset must be greater or equal to 0", null, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                this.SetValue(Axis.MajorTickOffsetProperty, value);
+            }
+        }
+
+        [DefaultValue(true)]
+        public bool ShowLabels
+        {
+            get
+            {
+                return (bool)this.GetValue(Axis.ShowLabelsProperty);
+            }
+            set
+            {
+                this.SetValue(Axis.ShowLabelsProperty, value);
+            }
+        }
+
+        [DefaultValue(5)]
+        public double TickLength
+        {
+            get
+            {
+                return (double)this.GetValue(Axis.TickLengthProperty);
+            }
+            set
+            {
+                if(value < 0 && this.View != null && ((RadControl)this.View.Owner.Control).IsDesignMode)
+                {
+                    MessageBox.Show("TickLength must be greater or equal to 0", null, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                this.SetValue(Axis.TickLengthProperty, value);
+            }
+        }
+
+        [DefaultValue(1)]
+        public float TickWidth
+        {
+            get
+            {
+                return (float)this.GetValue(Axis.TickWidthProperty);
+            }
+            set
+            {
+                if(value < 0 && this.View != null && ((RadControl)this.View.Owner.Control).IsDesignMode)
+                {
+                    MessageBox.Show("TickWidth must be greater or equal to 0", null, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                    return;
+                }
+                this.SetValue(Axis.TickWidthProperty, value);
+            }
+        }
+
+        public string Title
+        {
+            get
+            {
+                return (string)this.GetValue(Axis.TitleProperty);
+            }
+            set
+            {
+                this.SetValue(Axis.TitleProperty, value);
+            }
+        }
+
+        AxisTitleElement titleElement;
+        public AxisTitleElement TitleElement
+        {
+            get
+            {
+                // The title element is created lazily around the model's title and parented to
+                // this axis.
+                if (this.titleElement == null)
+                {
+                    this.titleElement = new AxisTitleElement(this.model.Title);
+                    this.titleElement.Parent = this;
+                }                
+                return this.titleElement;
+            }
+            set
+            {
+                this.titleElement = value;
+            }
+        }        
+
+        [DefaultValue(AxisType.First), Browsable(true)]
+        public AxisType AxisType
+        {
+            get
+            {
+                return this.axisType;
+            }
+            set
+            {
+                if (this.axisType != value)
+                {
+                    this.axisType = value;
+                    this.OnNotifyPropertyChanged("AxisType");
                 }
             }
+        }
 
-            using (SolidBrush brush = new SolidBrush(Color.Empty))
+        internal override ChartElement Element
+        {
+            get
             {
-                for (int i = 0; i < this.Element.Children.Count; i++)
+                return this.Model;
+            }
+        }
+
+        public AxisModel Model
+        {
+            get
+            {
+                return this.model;
+            }
+        }
+
+        protected override RadSize MeasureContentOverride(ChartNode owner, object content)
+        {
+            // Label nodes are measured as labels and the axis model node as the title. Any other
+            // node falls back to the base measurement.
+            if (owner is AxisLabelModel)
+            {
+                return this.MeasureLabel(owner, content);
+            }
+            else if (owner == this.model)
+            {
+                return this.MeasureTitle(content);
+            }
+
+            return base.MeasureContentOverride(owner, content);
+        }
+
+        protected virtual RadSize MeasureLabel(ChartNode owner, object content)
+        {
+            if (this.View != null)
+            {
+                var label = owner as AxisLabelModel;
+                string formattedContent = this.GetFormattedLabelContent(label);
+
+                // Rotated measurement only applies to AxisType.First, the horizontal axis in
+                // BuildVisualState. The other axis measures labels unrotated.
+                if (this.LabelFitMode == AxisLabelFitMode.Rotate && 
+                    this.AxisType == AxisType.First)
                 {
-                    AxisLabelElement label = this.Element.Children[i] as AxisLabelElement;
-                    // nextLabel is looked at so that two labels at the same normalized position
-                    // can be split apart.
-                    AxisLabelElement nextLabel = null;
-                    if (label == null || !label.IsVisible)
-                    {
-                        continue;
-                    }
+                    return this.View.Area.Renderer.MeasureRotatedLabels(formattedContent, this.Font, this.LabelRotationAngle);
+                }
 
-                    if (i < this.Element.Children.Count - 1)
-                    {
-                        nextLabel = this.Element.Children[i + 1] as AxisLabelElement;
-                    }
+                // A label presenter's own font takes precedence over the axis font.
+                UIChartElement presenter = label.Presenter as UIChartElement;
+                if (presenter != null)
+                {
+                    return this.View.Area.Renderer.MeasureText(formattedContent, presenter.Font);
+                }
+                return this.View.Area.Renderer.MeasureText(formattedContent, this.Font);
+            }
+            return RadSize.Empty;
+        }
 
-                    string content = label.Text;
-                    if (string.IsNullOrEmpty(content))
-                    {
-                        continue;
-                    }
+        /// <summary>
+        /// Formats a label with LabelFormat and LabelFormatProvider. With no format the content is
+        /// rendered through "{0}".
+        /// </summary>
+        internal string GetFormattedLabelContent(AxisLabelModel label)
+        {
+            string formattedContent = null;
 
-                    // The formatting event is raised before the slot is read, so handlers can
-                    // change the label before it is placed and painted.
-                    label.OnAxisLabelFormatting(new ChartAxisLabelFormattingEventArgs(label));
-
-                    RadRect slot = label.GetLayoutSlot();
-                    if (this.Element is CartesianAxis)
+            if (!String.IsNullOrEmpty(this.LabelFormat))
+            {
+                // DateTime values are formatted directly so that date format strings apply.
+                if (label.Content is DateTime)
+                {
+                    formattedContent = String.Format(this.LabelFormatProvider, this.LabelFormat, (DateTime)label.Content);
+                }
+                else
+                {
+                    decimal result;
+                    // Numeric-looking text is converted to decimal so that numeric formats such as
+                    // "N2" apply. For example, content "3.5" with "{0:N2}" gives "3.50". Anything
+                    // else is formatted as it is.
+                    if (decimal.TryParse(label.Content.ToString(), System.Globalization.NumberStyles.Float, null, out result))
                     {
-                        slot.X += this.ViewportOffsetX;
-                        slot.Y += this.ViewportOffsetY;
-                    }
-
-                    // Labels on the first axis follow the plot origin horizontally; labels on any
-                    // other axis follow it vertically.
-                    if (this.Element.AxisType == AxisType.First)
-                    {
-                        slot.X += (float)((IChartView)this.Element.View).PlotOriginX;
+                        formattedContent = String.Format(this.LabelFormatProvider, this.LabelFormat, result);                       
                     }
                     else
                     {
-                        slot.Y += (float)((IChartView)this.Element.View).PlotOriginY;
-                    }
-
-                    // isMiddlePass is set when the previous label shared a position with this one.
-                    // This label is pushed half a slot the other way, so the pair ends up side by
-                    // side, centred on the shared tick. The flag is cleared so only one label is
-                    // paired each time.
-                    if (isMiddlePass)
-                    {
-                        // axis is used without a null check here and below. These paths are
-                        // reached only when a label shares its position with the next one.
-                        if (axis.AxisType == AxisType.First)
-                        {
-                            if (axis.IsInverse)
-                            {
-                                slot.X -= slot.Width / 2;
-                            }
-                            else
-                            {
-                                slot.X += slot.Width / 2;
-                            }
-                        }
-                        else
-                        {
-                            if (axis.IsInverse)
-                            {
-                                slot.Y += slot.Height / 2;
-                            }
-                            else
-                            {
-                                slot.Y -= slot.Height / 2;
-                            }
-                        }
-
-                        isMiddlePass = false;
-                    }
-
-                    if (nextLabel != null && RadMath.AreClose(decimal.ToDouble(label.LabelModel.normalizedPosition), decimal.ToDouble(nextLabel.LabelModel.normalizedPosition)))
-                    {
-                        if (axis.AxisType == AxisType.First)
-                        {
-                            if (axis.IsInverse)
-                            {
-                                slot.X += slot.Width / 2;
-                            }
-                            else
-                            {
-                                slot.X -= slot.Width / 2;
-                            }
-                        }
-                        else
-                        {
-                            if (axis.IsInverse)
-                            {
-                                slot.Y -= slot.Height / 2;
-                            }
-                            else
-                            {
-                                slot.Y += slot.Height / 2;
-                            }
-                        }
-
-                        isMiddlePass = true;
-                    }
-
-                    RectangleF rect = ChartRenderer.ToRectangleF(slot);
-
-                    if (axis != null)
-                    {
-                        rect.Offset(axisOffset.ToPointF());
-                    }
-
-                    if (this.Element.LastLabelVisibility == AxisLastLabelVisibility.Clip)
-                    {
-                        this.SetLabelClip(i == this.Element.Children.Count - 1);
-                    }
-
-                    if (label.BackgroundShape != null)
-                    {
-                        label.BackgroundShape.Paint((Graphics)rgGraphics.UnderlayGraphics, rect);
-                    }
-
-                    FillPrimitiveImpl fillPrimitive = new FillPrimitiveImpl(label, null);
-                    fillPrimitive.PaintFill(rgGraphics, 0f, Size.Empty, rect);
-
-                    BorderPrimitiveImpl borderPrimitive = new BorderPrimitiveImpl(label, null);
-                    borderPrimitive.PaintBorder(rgGraphics, 0f, Size.Empty, rect);
-
-                    if (brush.Color != label.ForeColor)
-                    {
-                        brush.Color = label.ForeColor;
-                    }
-
-                    // GenericTypographic is a shared instance, and the alignment and flags below
-                    // change it for every later user. Its Alignment is set again on each label.
-                    StringFormat format = StringFormat.GenericTypographic;
-                    format.Alignment = StringAlignment.Center;
-                    format.FormatFlags |= StringFormatFlags.NoWrap;
-                    if (axis != null && axis.AxisType == AxisType.Second)
-                    {
-                        // Labels on a left-hand second axis are aligned to the far edge, toward
-                        // the axis line; the 1 pixel nudge keeps them off that line. On the right
-                        // they are aligned to the near edge.
-                        if (axis.HorizontalLocation == AxisHorizontalLocation.Left)
-                        {
-                            format.Alignment = StringAlignment.Far;
-                            rect.X -= 1;
-                        }
-                        else
-                        {
-                            format.Alignment = StringAlignment.Near;
-                        }
-                    }
-
-                    rgGraphics.DrawString(content, rect, label.Font, label.ForeColor, format, Orientation.Horizontal, false);
-                }
-            }
-
-            if (axis != null && axis.ClipLabels || this.Element.LastLabelVisibility == AxisLastLabelVisibility.Clip)
-            {
-                graphics.ResetClip();
-            }
-        }
-
-        /// <summary>
-        /// Draws the axis label elements with rotate label fit mode.
-        /// </summary>
-        protected virtual void DrawRotatedLabelElements()
-        {
-            // The angle is normalized first so that the quadrant checks in the correction helpers
-            // see a value in [0, 360); for example −90 becomes 270.
-            double angle = this.NormalizeRotationAngle(this.Element.LabelRotationAngle);
-
-            if (!this.Element.ShowLabels || (this.Element.Children.Count == 0))
-            {
-                return;
-            }
-
-            Graphics graphics = this.Renderer.Surface as Graphics;
-            RadGdiGraphics rgGraphics = new RadGdiGraphics(graphics);
-
-            RadRect layoutSlot = this.Element.Model.LayoutSlot;
-            layoutSlot.X += this.ViewportOffsetX;
-            layoutSlot.Y += this.ViewportOffsetY;
-
-            CartesianAxis axis = this.Element as CartesianAxis;
-            SizeF axisOffset = SizeF.Empty;
-
-            if (axis != null)
-            {
-                axisOffset = (this.Renderer as CartesianRenderer).GetAxisOffset(axis);
-
-                if (axis.ClipLabels)
-                {
-                    SizeF emSize = graphics.MeasureString("W", this.Element.Font);
-                    RectangleF clipRect = ChartRenderer.ToRectangleF(layoutSlot);
-                    clipRect.Y -= emSize.Height / 2;
-                    clipRect.Height += emSize.Height;
-                    clipRect.X -= emSize.Width;
-                    clipRect.Width += emSize.Width * 2;
-
-                    clipRect.Offset(axisOffset.ToPointF());
-
-                    graphics.SetClip(clipRect);
-                }
-            }
-
-            foreach (UIChartElement child in this.Element.Children)
-            {
-                AxisLabelElement label = child as AxisLabelElement;
-                if (label == null || string.IsNullOrEmpty(label.Text) || !label.IsVisible)
-                {
-                    continue;
-                }
-
-                label.OnAxisLabelFormatting(new ChartAxisLabelFormattingEventArgs(label));
-
-                RadRect slot = label.GetLayoutSlot();
-                SizeF stringSize = graphics.MeasureString(label.Text, label.Font);
-                RectangleF rect = new RectangleF(
-                    (float)slot.X,
-                    (float)slot.Y,
-                    stringSize.Width,
-                    stringSize.Height);
-
-                float plotOriginX, plotOriginY;
-                if (axis != null)
-                {
-                    // The viewport and axis offsets go only into the drawing rect. slot receives
-                    // just the plot origin, because GetHorizontalTranslation adds the viewport
-                    // offset itself.
-                    rect.X += ViewportOffsetX + axisOffset.Width;
-                    rect.Y += ViewportOffsetY + axisOffset.Height;
-
-                    if (this.Element.AxisType == AxisType.First)
-                    {
-                        plotOriginX = (float)((IChartView)this.Element.View).PlotOriginX;
-                        rect.X += plotOriginX;
-                        slot.X += plotOriginX;
-                    }
-                    else
-                    {
-                        plotOriginY = (float)((IChartView)this.Element.View).PlotOriginY;
-                        rect.Y += plotOriginY;
-                        slot.Y += plotOriginY;
-                    }
-                }
-
-                float x = this.GetHorizontalTranslation(slot) + axisOffset.Width;
-                float y = rect.Y + (rect.Height / 2);
-                double horizontalOffset = AxisElementDrawPart.GetHorizontalOffset(angle, x, y);
-                double verticalOffset = AxisElementDrawPart.GetVerticalOffset(angle, x, y, horizontalOffset);
-
-                if (this.Element.LastLabelVisibility == AxisLastLabelVisibility.Clip)
-                {
-                    this.SetLabelClip(child == this.Element.Children[this.Element.Children.Count - 1]);
-                }
-
-                // The transform is translated by the computed offsets and then rotated, so the
-                // label rotates about its own slot rather than the surface origin. Later labels
-                // are unaffected because the state is restored after each one.
-                object transform = rgGraphics.SaveState();
-                rgGraphics.TranslateTransform((float)horizontalOffset, (float)verticalOffset);
-                rgGraphics.RotateTransform((float)angle);
-
-                double verticalCorrection = GetCorrectionFactor(angle);
-                double horizontalCorrection = this.GetHorizontalCorrection(slot, verticalCorrection, angle);
-                double verticalShift = this.GetVerticalCorrection(slot, angle);
-
-                float newX = rect.X + (float)horizontalCorrection;
-                float newY = rect.Y + (float)verticalShift;
-
-                RectangleF transformedLabelRect = new RectangleF(newX, newY, rect.Width, rect.Height);
-
-                FillPrimitiveImpl fillPrimitive = new FillPrimitiveImpl(label, null);
-                fillPrimitive.PaintFill(rgGraphics, 0f, Size.Empty, transformedLabelRect);
-
-                BorderPrimitiveImpl borderPrimitive = new BorderPrimitiveImpl(label, null);
-                borderPrimitive.PaintBorder(rgGraphics, 0f, Size.Empty, transformedLabelRect);
-
-                using (Brush brush = new SolidBrush(label.ForeColor))
-                {
-                    graphics.DrawString(label.Text, label.Font, brush, transformedLabelRect);
-                }
-
-                // Restoring the saved state after the reset puts back whatever transform was in
-                // force before this label.
-                rgGraphics.ResetTransform();
-                rgGraphics.RestoreState(transform);
-            }
-
-            if (axis != null && axis.ClipLabels || this.Element.LastLabelVisibility == AxisLastLabelVisibility.Clip)
-            {
-                graphics.ResetClip();
-            }
-        }
-
-        /// <summary>
-        /// Sets the label clip.
-        /// </summary>
-        /// <param name="isLastLabel">If set to True, the current label is the last one.</param>
-        protected virtual void SetLabelClip(bool isLastLabel)
-        {
-            Graphics graphics = this.Renderer.Surface as Graphics;
-            // The clip is always reset first, so earlier clips never carry over. A new clip is set
-            // only for the last label, and only when the axis is set to clip it.
-            graphics.ResetClip();
-
-            if (this.Element.LastLabelVisibility == AxisLastLabelVisibility.Clip)
-            {
-                if (isLastLabel)
-                {
-                    RectangleF clipRect = new RectangleF(this.OffsetX, this.OffsetY, (float)this.Element.View.Viewport.Width, (float)this.Element.View.Viewport.Height);
-
-                    CartesianRenderer cartesianRenderer = this.Renderer as CartesianRenderer;
-                    if (cartesianRenderer != null)
-                    {
-                        // The cast assumes a cartesian axis whenever the renderer is cartesian.
-                        clipRect.Offset(cartesianRenderer.GetAxisOffset((CartesianAxis)this.Element).ToPointF());
-                    }
-
-                    graphics.SetClip(clipRect);
-                }
-            }
-        }
-
-        private double NormalizeRotationAngle(double angle)
-        {
-            // C# % keeps the sign of the dividend, so −30 % 360 is −30; the added 360 maps it to
-            // 330.
-            double normalizedAngle = angle % 360;
-
-            if (normalizedAngle < 0)
-            {
-                normalizedAngle += 360;
-            }
-
-            return normalizedAngle;
-        }
-
-        private float GetHorizontalTranslation(RadRect labelLayoutSlot)
-        {
-            float xTranslation = (float)labelLayoutSlot.Center.X + this.ViewportOffsetX;
-
-            if (this.Element.AxisType == AxisType.Second)
-            {
-                bool left = this.Element.Model.HorizontalLocation == AxisHorizontalLocation.Left;
-                // On a second axis the anchor moves to the slot edge nearest the plot: the right
-                // edge for a left axis, the left edge for a right axis.
-                xTranslation += left ? (float)labelLayoutSlot.Width / 2 : -(float)labelLayoutSlot.Width / 2;
-            }
-
-            return xTranslation;
-        }
-
-        private double GetVerticalCorrection(RadRect labelLayoutSlot, double rotationAngle)
-        {
-            double verticalCorrection = 0;
-
-            AxisModel model = this.Element.Model;
-            if (this.Element.AxisType == AxisType.Second)
-            {
-                bool left = model.HorizontalLocation == AxisHorizontalLocation.Left;
-
-                // Only exact 90 and 270 are corrected. These are the only angles at which a second
-                // axis label stands vertically and needs a half-height shift; the sign flips with
-                // the side of the axis.
-                if (rotationAngle == 90)
-                {
-                    verticalCorrection = left ? (float)labelLayoutSlot.Height / 2 : -(float)labelLayoutSlot.Height / 2;
-                }
-
-                if (rotationAngle == 270)
-                {
-                    verticalCorrection = left ? -(float)labelLayoutSlot.Height / 2 : (float)labelLayoutSlot.Height / 2;
-                }
-            }
-
-            return verticalCorrection;
-        }
-
-        private double GetHorizontalCorrection(RadRect labelLayoutSlot, double factor, double rotationAngle)
-        {
-            double correction = labelLayoutSlot.Width / 2;
-            // Second axis labels at non-vertical angles are shifted by a full width instead of
-            // half, because they are anchored at an edge rather than the centre.
-            if (this.Element.AxisType == AxisType.Second && rotationAngle != 90 && rotationAngle != 270)
-            {
-                correction = labelLayoutSlot.Width;
-            }
-
-            return correction * factor;
-        }
-
-        private double GetCorrectionFactor(double rotationAngle)
-        {
-            double correctionFactor = -1;
-
-            // This integer cast drops fractions, so 90.7 is treated as 90.
-            int degreesAngle = (int)rotationAngle % 360;
-            AxisModel model = this.Element.Model;
-
-            if (this.Element.AxisType == AxisType.First)
-            {
-                // First axis: the factor is 0 for 0° and 180°, 1 for angles between 0 and 180, and
-                // stays −1 for angles between 180 and 360.
-                if (degreesAngle % 180 == 0)
-                {
-                    correctionFactor = 0;
-                }
-
-                if (degreesAngle < 180 && degreesAngle > 0)
-                {
-                    correctionFactor = 1;
+                        formattedContent = String.Format(this.LabelFormatProvider, this.LabelFormat, label.Content);                        
+                    }                    
                 }
             }
             else
             {
-                // Second axis: the factor is 0 when the label points mostly right (below 90 or
-                // above 270) and 1 from 90 through 270 inclusive.
-                if (degreesAngle < 90 || degreesAngle > 270)
-                {
-                    correctionFactor = 0;
-                }
-
-                if (degreesAngle >= 90 && degreesAngle <= 270)
-                {
-                    correctionFactor = 1;
-                }
+                formattedContent = String.Format(this.LabelFormatProvider, "{0}", label.Content);                
             }
 
-            // Axes at the top or right mirror the factor, since their labels extend in the
-            // opposite direction.
-            if (model.VerticalLocation == AxisVerticalLocation.Top ||
-                model.HorizontalLocation == AxisHorizontalLocation.Right)
-            {
-                correctionFactor *= -1;
-            }
+            return formattedContent;
+        }  
 
-            return correctionFactor;
+        /// <summary>
+        /// The formatted text doubles as the cache key, so two labels with the same formatted text
+        /// share one element.
+        /// </summary>
+        protected virtual string GetLabelCacheKey(AxisLabelModel label)
+        {
+            return this.GetFormattedLabelContent(label);
         }
+
+        protected virtual RadSize MeasureTitle(object content)
+        {
+            if (!String.IsNullOrEmpty(this.Title))
+            {
+                RadSize result = this.View.Area.Renderer.MeasureText(this.Title, this.Font);
+                if (this.TitleElement != null)
+                {
+                    // The title's top padding is added to the measured height so that the reserved
+                    // space includes it.
+                    result.Height = result.Height + this.TitleElement.Padding.Top;
+                }
+                return result;
+            }
+            return RadSize.Empty;
+        }
+        
+        protected override void OnAttached(UIChartElement parent)
+        {
+            // Axes may only be attached to a ChartArea, and anything else throws.
+            if (!(parent is ChartArea))
+            {
+                throw new ArgumentException("Only ChartArea parent is valid");
+            }
+
+            base.OnAttached(parent);            
+
+            ChartAreaModelWithAxes parentModel = (parent as ChartArea).AreaModel as ChartAreaModelWithAxes;
+            if (parentModel != null)
+            {
+                // The model is registered with the area as a first or second axis according to
+                // AxisType.
+                parentModel.SetAxis(this.model, this.axisType);
+            }
+        }
+
+        protected override void OnDettached()
+        {
+            if (this.Parent != null)
+            {
+                ChartAreaModelWithAxes parentModel = (this.Parent as ChartArea).AreaModel as ChartAreaModelWithAxes;
+                // The model is only removed if the area still holds it in either axis list.
+                if (parentModel != null && (parentModel.FirstAxes.Contains(this.model) || parentModel.SecondAxes.Contains(this.model)))
+                {
+                    parentModel.RemoveAxis(this.model);
+                }
+
+                // A relayout only happens when the control has no Site, which skips
+                // designer-hosted controls.
+                if (this.View != null && this.View.Owner.Control != null && this.View.Owner.Control.Site == null)
+                {
+                    this.View.Layout();
+                }
+            }
+
+            // Cached label elements belong to the old area, so they are dropped on detach.
+            this.hashSet.Clear();
+
+            base.OnDettached();
+        }
+
+        protected override void OnPropertyChanged(RadPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+
+            // The model can be null during base construction, before CreateModel has run.
+            if (this.model == null)
+            {
+                return;
+            }
+
+            if (e.Property == Axis.LabelFitModeProperty)
+            {
+                this.model.LabelFitMode = (AxisLabelFitMode)e.NewValue;
+            }
+            else if (e.Property == Axis.LabelIntervalProperty)
+            {
+                this.model.LabelInterval = (int)e.NewValue;
+            }
+            else if (e.Property == Axis.LabelOffsetProperty)
+            {
+                this.model.LabelOffset = (int)e.NewValue;
+            }
+            else if (e.Property == Axis.LastLabelVisibilityProperty)
+            {
+                this.model.LastLabelVisibility = (AxisLastLabelVisibility)e.NewValue;
+            }
+            else if (e.Property == Axis.BorderWidthProperty)
+            {
+                this.model.LineThickness = (float)e.NewValue;
+            }
+            else if (e.Property == Axis.MajorTickOffsetProperty)
+            {
+                this.model.MajorTickOffset = (int)e.NewValue;
+            }
+            else if (e.Property == Axis.ShowLabelsProperty)
+            {
+                this.model.ShowLabels = (bool)e.NewValue;
+            }
+            else if (e.Property == Axis.TickWidthProperty)
+            {
+                this.model.TickThickness = (float)e.NewValue;
+            }
+            else if (e.Property == Axis.TickLengthProperty)
+            {
+                this.model.MajorTickLength = (double)e.NewValue;
+            }
+            else if (e.Property == Axis.TitleProperty)
+            {
+                this.model.title.Content = (string)e.NewValue;
+            }
+
+            // Every property change triggers a refresh, including properties that are not mirrored
+            // into the model.
+            base.Refresh();
+
+        }
+
+        protected internal override void BuildVisualState()
+        {
+            // The visual state is built as ThemeRole plus orientation plus an optional mouse
+            // state. Mouse-down takes precedence over mouse-over.
+            string state = this.ThemeRole;
+
+            if (this.axisType == AxisType.First)
+            {
+                state += ".Horizontal";
+            }
+            else
+            {
+                state += ".Vertical";
+            }
+
+            if (this.IsMouseDown)
+            {
+                state += ".IsMouseDown";
+            }
+            else if (this.IsMouseOver)
+            {
+                state += ".IsMouseOver";
+            }
+
+            this.VisualState = state;
+        }
+
+        public override string ToString()
+        {
+            if (this.Parent != null)
+            {
+                
+                int index = (this.Parent as ChartArea).Axes.IndexOf(this);
+                if (index >= 0)
+                {
+                    // The name is the type name plus the index among the area's axes, for example
+                    // "LinearAxis0".
+                    return this.GetType().Name + index;
+                }
+            }
+
+            return base.ToString();
+        }
+
+        /// <summary>
+        /// A cached element is returned when one exists for the label's key. Otherwise a new
+        /// element is created and cached under a non-null key.
+        /// </summary>
+        protected internal AxisLabelElement CreateLabelElement(AxisLabelModel label)
+        {
+            var cacheKey = this.GetLabelCacheKey(label);
+            if (cacheKey != null && this.hashSet.Contains(cacheKey))
+            {
+                return (AxisLabelElement)this.hashSet[cacheKey];
+            }
+
+            AxisLabelElement element = new AxisLabelElement(label);
+
+            if (cacheKey != null)
+            {
+                this.hashSet.Add(cacheKey, element);
+            }            
+
+            return element;
+        }        
     }
 }

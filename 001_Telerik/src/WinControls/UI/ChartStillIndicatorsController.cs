@@ -140,8 +140,6 @@ namespace Telerik.WinControls.UI
             vy = v.Value.Value;
             wy = w.Value.Value;
             double min = Math.Min(vy, wy);
-            vy = v.Value.Value;
-            wy = w.Value.Value;
             double max = Math.Max(vy, wy);
             // Linear interpolation across the segment's X span: rv equals max at xI == maxx and
             // min at xI == minx. Example: values 10 and 20, X span 50..100, xI = 75 gives 20 - 10
@@ -151,7 +149,7 @@ namespace Telerik.WinControls.UI
             double aa = max - min;
             double ab = maxx - xI;
             double ac = maxx - minx;
-            double rv = max - aa * ab / ac;
+            double rv = ac == 0 ? max : max - aa * ab / ac;
             return rv;
         }
 
@@ -196,8 +194,6 @@ namespace Telerik.WinControls.UI
             vy = v.Value.Value;
             wy = w.Value.Value;
             double min = Math.Min(vy, wy);
-            vy = v.Value.Value;
-            wy = w.Value.Value;
             double max = Math.Max(vy, wy);
             // Here rv equals min at yI == maxx and max at yI == minx. Example: values 10 and 20, Y
             // span 50..100, yI = 75 gives 10 * 25 / 50 + 10 = 15.
@@ -206,7 +202,7 @@ namespace Telerik.WinControls.UI
             double aa = max - min;
             double ab = maxx - yI;
             double ac = maxx - minx;
-            double rv = aa * ab / ac + min;
+            double rv = ac == 0 ? min : aa * ab / ac + min;
             return rv;
         }
 

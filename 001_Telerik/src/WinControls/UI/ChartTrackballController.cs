@@ -652,7 +652,6 @@ namespace Telerik.WinControls.UI
 			PointF pointLocation = new PointF(x,y);
 			var viewportRect = this.Area.View.Viewport;
 			double centerX = viewportRect.Center.X;
-			viewportRect = this.Area.View.Viewport;
 			double centerY = viewportRect.Center.Y;
 			double sinAngle = Math.Atan2(y - centerY,x - centerX);
 			double angle = sinAngle * RadMath.RadToDeg;
@@ -708,11 +707,12 @@ namespace Telerik.WinControls.UI
 				result = this.GetRadialTrackballElementLocation(location);
 			}
 
-			// Handlers of LocationChanged may replace the location. The info element's Offset is
-			// added only after the event.
+			// Handlers of LocationChanged may replace the location. For non-Cartesian areas the
+			// info element's Offset is added only after the event; the Cartesian location already
+			// includes it.
 			LocationChangedEventArgs e = new LocationChangedEventArgs(result, this.Element, this.trackballPoints);
 			this.OnLocationChanged(e);
-            return PointF.Add(e.Location, this.Element.Offset);
+            return this.Area is CartesianArea ? e.Location : PointF.Add(e.Location, this.Element.Offset);
 		}
 
 		/// <summary>

@@ -116,16 +116,16 @@ namespace FirmwareUpdate
                         if (commandRes.ToLower().IndexOf("serial no:")>-1)
                         {
                             string serlist = commandRes.Substring(commandRes.ToLower().IndexOf("serial no:"));
-                            // A field on the last line with no trailing "\n" makes IndexOf return
-                            // -1, and Substring then throws.
-                            serlist = serlist.Substring(0, serlist.IndexOf("\n"));
+                            // Each field is cut at the first "\n" or at the NUL padding that
+                            // follows the last line.
+                            serlist = serlist.Split('\n', '\0')[0];
                             serialno = serlist.ToLower().Replace("serial no:", "").Replace("\n", "").Replace("\r", "").Trim();
                         }
 
                         if (commandRes.ToLower().IndexOf("span:") > -1)
                         {
                             string spanlist = commandRes.Substring(commandRes.ToLower().IndexOf("span:"));
-                            spanlist = spanlist.Substring(0, spanlist.IndexOf("\n"));
+                            spanlist = spanlist.Split('\n', '\0')[0];
                             span = spanlist.ToLower().Replace("span:", "").Replace("\n", "").Replace("\r", "").Trim();
                         }
                         else
@@ -137,7 +137,7 @@ namespace FirmwareUpdate
                         if (commandRes.ToLower().IndexOf("gas (ppb):") > -1)
                         {
                             string gaslist = commandRes.Substring(commandRes.ToLower().IndexOf("gas (ppb):"));
-                            gaslist = gaslist.Substring(0, gaslist.IndexOf("\n"));
+                            gaslist = gaslist.Split('\n', '\0')[0];
                             gasval = gaslist.ToLower().Replace("gas (ppb):", "").Replace("\n", "").Replace("\r", "").Trim();
                         }
                         else
@@ -882,9 +882,9 @@ namespace FirmwareUpdate
             radGroupBox1.Invoke(new myDelegate(updateNOStatus));
             radGroupBox1.Invoke(new myDelegate(updateStatus));
             if (isNoBreathGD)
-                doit("--usb 0x28E9,0x0380 flash-image \"" + fileconfg + "\" erase");
+                runBlhost("--usb 0x28E9,0x0380 flash-image \"" + fileconfg + "\" erase");
             else
-                doit("--usb 0x15A2,0x0073 flash-image \"" + fileconfg + "\" erase");
+                runBlhost("--usb 0x15A2,0x0073 flash-image \"" + fileconfg + "\" erase");
  
         }
 
@@ -892,7 +892,7 @@ namespace FirmwareUpdate
         /// Starts blhost without waiting for it. Both output streams go to OutputHandler on pool
         /// threads, so completion must be detected from that output.
         /// </summary>
-        private void doit(string paramsin)
+        private void runBlhost(string paramsin)
         {
             Process cmdd = new Process();
             cmdd.StartInfo.FileName = System.IO.Path.Combine(Application.StartupPath, "blhost.exe");
@@ -914,7 +914,7 @@ DataReceivedEventHandler(OutputHandler);
         {
             textBox1.Text = "";
 
-            doit(paramsin);
+            runBlhost(paramsin);
             nobreathsecond = "";
         }
 

@@ -119,9 +119,9 @@ namespace FirmwareUpdate
                 {
 
                 }
-                // The value returned to the caller is whatever saveGiInfo returns. The port object
-                // is passed to it whether or not it opened.
-                bNoError = this.saveGiInfo(false, commSTDPort, false, false, "", "");
+                // The value returned to the caller is true only if the mode was set and saveGiInfo
+                // succeeded. The port object is passed to it whether or not it opened.
+                bNoError = this.saveGiInfo(false, commSTDPort, false, false, "", "") && bNoError;
                 return bNoError;
             }
         }
@@ -157,7 +157,7 @@ namespace FirmwareUpdate
                 List<NoBreathDateInfo> nbInfoList = new List<NoBreathDateInfo>();
 
                    // If the port does not open, nothing is sent and no close is attempted. The
-                   // callback at the end still runs, with an empty result and an empty message.
+                   // callback at the end still runs, with an empty result and an error message.
                    if (comStatus == CdrvLibNet.CommStatus.STATUS_OK)
                 {
                     Console.WriteLine("Date Check: Port Open, sending 1st command");
@@ -637,6 +637,11 @@ namespace FirmwareUpdate
 
                     }
                 }
+                else
+                {
+                    errMsg = "Error opening port";
+                    bNoError = false;
+                }
 
             }
 
@@ -650,14 +655,14 @@ namespace FirmwareUpdate
         /// This records the outcome through saveGiInfo, then restores the controls and restarts
         /// conTimer. The restore happens whatever saveGiInfo returns.
         /// </summary>
-        private void restartTimer(string giresponse, bool error, string additionalerror)
+        private void restartTimer(string giresponse, bool noError, string additionalerror)
         {
-            bool outcome = false;
+            bool datechkError = false;
 
-            // outcome is true exactly when the error argument is false.
-            if (!error)
-                outcome = true;
-            if (this.saveGiInfo(false, null, true, outcome, additionalerror, giresponse))
+            // datechkError is true exactly when the noError argument is false.
+            if (!noError)
+                datechkError = true;
+            if (this.saveGiInfo(false, null, true, datechkError, additionalerror, giresponse))
             {
 
             }
