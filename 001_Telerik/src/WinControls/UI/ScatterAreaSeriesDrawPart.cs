@@ -4,7 +4,6 @@ namespace Telerik.WinControls.UI
     using System.Collections.Generic;
     using System.Drawing;
     using System.Drawing.Drawing2D;
-    using System.Linq;
     using System.Windows.Forms;
     using Telerik.WinControls.Paint;
     using Telerik.WinControls.Primitives;
@@ -41,7 +40,7 @@ namespace Telerik.WinControls.UI
             PointF topRight = new PointF(clip.Right - 1, clip.Bottom - 1);
             PointF topLeft = new PointF(clip.X, clip.Bottom - 1);
 
-            PointF[] points = this.GetPointsPositionsArray().Where((point, i) => this.Element.Children[i].IsVisible).ToArray();
+            PointF[] points = this.GetVisiblePointsPositionsArray();
             // The points must be sorted along the axis before the path is built, or the closing
             // edges would cross the line.
             Array.Sort(points, new PointFComparer(renderer.Area.Orientation == Orientation.Vertical));

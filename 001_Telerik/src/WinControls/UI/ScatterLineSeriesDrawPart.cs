@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
@@ -29,25 +28,17 @@ namespace Telerik.WinControls.UI
         }
 
         /// <summary>
-        /// Points are kept in data order without sorting, so a scatter line may double back.
-        /// Hidden children keep their entry, so the markers line up with Children; the line
-        /// skips them.
+        /// The positions of the visible points, in data order without sorting, so a scatter line
+        /// may double back. The markers take the full array, which keeps an entry for each child.
         /// </summary>
-        protected override PointF[] GetPointsPositionsArray()
+        protected PointF[] GetVisiblePointsPositionsArray()
         {
-            List<PointF> positions = new List<PointF>();
-            for (int i = 0; i < this.Element.Children.Count; i++)
-            {
-                positions.Add(new PointF(OffsetX + (float)this.Element.DataPoints[i].layoutSlot.X, OffsetY + (float)this.Element.DataPoints[i].layoutSlot.Y));
-            }
-
-            return positions.ToArray();
+            return this.GetPointsPositionsArray().Where((point, i) => this.Element.Children[i].IsVisible).ToArray();
         }
 
         protected override GraphicsPath GetLinePath()
         {
-            PointF[] points = this.GetPointsPositionsArray();
-            return this.GetLinePaths(points.Where((point, i) => this.Element.Children[i].IsVisible).ToArray());
+            return this.GetLinePaths(this.GetVisiblePointsPositionsArray());
         }
 
         /// <summary>
