@@ -241,7 +241,7 @@ namespace FirmwareUpdate
 
                 System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient("secure.emailsrvr.com");
                 smtp.EnableSsl = true;
-                smtp.Credentials = new System.Net.NetworkCredential("updates@sender.example", "YOUR_SMTP_PASSWORD");
+                smtp.Credentials = new System.Net.NetworkCredential(System.Configuration.ConfigurationManager.AppSettings["smtpUser"], System.Configuration.ConfigurationManager.AppSettings["smtpPassword"]);
                 System.Net.Mail.MailMessage m = new System.Net.Mail.MailMessage("updates@sender.example", Program.emailGiCommand);
 
                 m.Subject = subject;
@@ -286,7 +286,7 @@ namespace FirmwareUpdate
                     subject = subject + " - " + additionalError;
                 System.Net.Mail.SmtpClient smtp = new System.Net.Mail.SmtpClient("secure.emailsrvr.com");
                 smtp.EnableSsl = true;
-                smtp.Credentials = new System.Net.NetworkCredential("updates@sender.example", "YOUR_SMTP_PASSWORD");
+                smtp.Credentials = new System.Net.NetworkCredential(System.Configuration.ConfigurationManager.AppSettings["smtpUser"], System.Configuration.ConfigurationManager.AppSettings["smtpPassword"]);
                 System.Net.Mail.MailMessage m = new System.Net.Mail.MailMessage("updates@sender.example", Program.emailGiCommand);
 
                 m.Subject = subject;
