@@ -240,10 +240,9 @@ namespace FirmwareUpdate
                             nbinfo.prevalue = robotStatusString;
                             nbInfoList.Add(nbinfo);
 
-                            // The reply is tested only for the substrings "2022" or "2023". If
-                            // either one appears anywhere, the cmd date is taken as current, and
-                            // smd is neither read nor copied.
-                            if (robotStatusString.Contains("2022") == false && robotStatusString.Contains("2023")==false)
+                            // If the reply holds a year from 2022 to this year anywhere, the cmd
+                            // date is taken as current, and smd is neither read nor copied.
+                            if (!hasCurrentYear(robotStatusString))
                             {
                                 // flush the transmit and receive buffers and abort any pending characters
                                 comPort.FlushTransmitBuffer();
@@ -267,7 +266,7 @@ namespace FirmwareUpdate
                                     // The smd date must also contain one of these years before it
                                     // can be copied into cmd. Otherwise the run goes straight to
                                     // the save step.
-                                    if (robotStatusString.Contains("2022") == false && robotStatusString.Contains("2023") == false)
+                                    if (!hasCurrentYear(robotStatusString))
                                     {
                                         errMsg = "smd date invalid";
                                         bNoError = false;
@@ -649,6 +648,19 @@ namespace FirmwareUpdate
             // changes are touched from that thread.
             radGroupBox1.Invoke(
             new myDelegate5(this.restartTimer), result, bNoError, errMsg);
+        }
+
+        /// <summary>
+        /// Whether a date reply holds a year from 2022 up to this year.
+        /// </summary>
+        private static bool hasCurrentYear(string reply)
+        {
+            for (int year = 2022; year <= DateTime.Now.Year; year++)
+            {
+                if (reply.Contains(year.ToString()))
+                    return true;
+            }
+            return false;
         }
 
         /// <summary>

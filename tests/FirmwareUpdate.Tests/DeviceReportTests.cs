@@ -16,16 +16,17 @@ namespace FirmwareUpdate.Tests
         public void DateCheckOfFourOhOneSetsTheDatesFromTheSmdDateAndStoresTheReport()
         {
             // The new due date is the smd date plus 60 months, or 66 when the old due date is over 13 months after manufacture.
-            foreach (string[] device in new[] { new[] { "2022/11/01", "2028/05/17" }, new[] { "2022/01/10", "2028/11/17" } })
+            // An smd date of a later year than 2023 is as good.
+            foreach (string[] device in new[] { new[] { "2022/11/01", "2023/05/17 10:30", "2028/05/17" }, new[] { "2022/01/10", "2023/05/17 10:30", "2028/11/17" }, new[] { "2022/11/01", "2024/03/15 10:30", "2029/03/15" } })
             {
                 using (firmwareUpdate form = ToolHost.Start())
                 {
-                    using (Emulator nobreath = new Emulator("COM7", "NObreath", "fw=V4.01", "rg=F0074", "scc=" + device[0]))
+                    using (Emulator nobreath = new Emulator("COM7", "NObreath", "fw=V4.01", "rg=F0074", "scc=" + device[0], "\"smd=" + device[1] + "\""))
                     {
-                        Assert.True(ToolHost.PumpUntil(() => nobreath["cmv"].StartsWith(device[1]) && ToolHost.Get<RadGroupBox>(form, "radGroupBox3").Enabled, 40000), "due date: " + nobreath["cmv"]);
-                        Assert.True(ToolHost.PumpUntil(() => ToolHost.Query("SELECT * FROM NoBreathLogs").Rows.Count > 0 && LastReport().Contains("After: " + device[1]), 10000));
-                        Assert.Contains("Command: cmd\nBefore: 2021/02/03 10:00\nAfter: 2023/05/17 10:30\n", LastReport());
-                        Assert.Equal(new[] { "2023/05/17 10:30", "29" }, new[] { nobreath["cmd"], nobreath["rg"] });
+                        Assert.True(ToolHost.PumpUntil(() => nobreath["cmv"].StartsWith(device[2]) && ToolHost.Get<RadGroupBox>(form, "radGroupBox3").Enabled, 40000), "due date: " + nobreath["cmv"]);
+                        Assert.True(ToolHost.PumpUntil(() => ToolHost.Query("SELECT * FROM NoBreathLogs").Rows.Count > 0 && LastReport().Contains("After: " + device[2]), 10000));
+                        Assert.Contains("Command: cmd\nBefore: 2021/02/03 10:00\nAfter: " + device[1] + "\n", LastReport());
+                        Assert.Equal(new[] { device[1], "29" }, new[] { nobreath["cmd"], nobreath["rg"] });
                     }
 
                     // After the check, detection goes on: unplugging clears the row.
