@@ -47,6 +47,11 @@ namespace Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.Decoder {
         /// </summary>
         public int LastDCCoefitient { get; private set; }
 
+        /// <summary>
+        /// Whether the component was decoded in a scan of its own, which holds its blocks row by row.
+        /// </summary>
+        public bool NonInterleaved { get; set; }
+
         public void AddBlock(Block block) {
             this.blocks.Add(block);
             this.LastDCCoefitient = block[0];
@@ -107,24 +112,29 @@ namespace Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.Decoder {
                 vMax = Math.Max(vMax, component.VSampleFactor);
             }
 
-            return this.Rasterize(width, height, hMax, vMax, this.HSampleFactor, this.VSampleFactor, (width + 8 * hMax - 1) / (8 * hMax));
+            if (this.NonInterleaved) {
+                return this.Rasterize(width, height, hMax, vMax, this.HSampleFactor, this.VSampleFactor, 1, 1, (width * this.HSampleFactor + 8 * hMax - 1) / (8 * hMax));
+            }
+
+            return this.Rasterize(width, height, hMax, vMax, this.HSampleFactor, this.VSampleFactor, this.HSampleFactor, this.VSampleFactor, (width + 8 * hMax - 1) / (8 * hMax));
         }
 
         public int[,] RasterizeNonInterleaved(JpegScan scan, int width, int height) {
-            return this.Rasterize(width, height, 1, 1, 1, 1, (width + 7) / 8);
+            return this.Rasterize(width, height, 1, 1, 1, 1, 1, 1, (width + 7) / 8);
         }
 
         /// <summary>
-        /// Fills a full-size plane [row, column], repeating each sample over the pixels it covers.
+        /// Fills a full-size plane [row, column], repeating each sample over the pixels it covers. The blocks
+        /// come in units of mcuH by mcuV blocks, mcusPerLine units to a line.
         /// </summary>
-        int[,] Rasterize(int width, int height, int hMax, int vMax, int h, int v, int mcusPerLine) {
+        int[,] Rasterize(int width, int height, int hMax, int vMax, int h, int v, int mcuH, int mcuV, int mcusPerLine) {
             var plane = new int[height, width];
             for (int py = 0; py < height; py++) {
                 int cy = py * v / vMax;
                 for (int px = 0; px < width; px++) {
                     int cx = px * h / hMax;
                     int blockColumn = cx / 8, blockRow = cy / 8;
-                    int index = ((blockRow / v) * mcusPerLine + blockColumn / h) * h * v + (blockRow % v) * h + blockColumn % h;
+                    int index = ((blockRow / mcuV) * mcusPerLine + blockColumn / mcuH) * mcuH * mcuV + (blockRow % mcuV) * mcuH + blockColumn % mcuH;
                     plane[py, px] = this.blocks[index][(cy % 8) * 8 + cx % 8];
                 }
             }

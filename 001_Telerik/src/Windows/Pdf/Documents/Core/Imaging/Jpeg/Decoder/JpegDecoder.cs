@@ -93,7 +93,7 @@ namespace Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.Decoder {
             JpegMarker marker;
             while ((marker = this.reader.ReadNextJpegMarker()).MarkerType != JpegMarkerType.EOI) {
                 if (marker.MarkerType == JpegMarkerType.SOS) {
-                    frame.Scan = this.DecodeScan((StartOfScanMarker)marker);
+                    frame.AddScan(this.DecodeScan((StartOfScanMarker)marker), this.FrameHeader);
                 } else {
                     marker.InterpretMarker(this);
                 }
@@ -105,8 +105,8 @@ namespace Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.Decoder {
         JpegScan DecodeScan(StartOfScanMarker startOfScan) {
             startOfScan.InterpretMarker(this);
 
-            var scanComponents = new JpegComponent[this.FrameHeader.ImageComponents];
-            for (int i = 0; i < this.FrameHeader.ImageComponents; i++) {
+            var scanComponents = new JpegComponent[this.ScanHeader.Components.Length];
+            for (int i = 0; i < scanComponents.Length; i++) {
                 scanComponents[i] = this.GetJpegComponent(this.ScanHeader.Components[i]);
             }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.ColorSpaces;
 
 namespace Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.Decoder {
@@ -17,6 +18,19 @@ namespace Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.Decoder {
         public int Width { get; private set; }
         public int Height { get; private set; }
         public JpegScan Scan { get; set; }
+
+        /// <summary>
+        /// Joins a scan's components to those of the scans before it, in the frame header's order. A component
+        /// that has a scan of its own holds its blocks row by row, not in MCUs.
+        /// </summary>
+        public void AddScan(JpegScan scan, FrameHeader header) {
+            if (scan.Components.Length == 1) {
+                scan.Components[0].NonInterleaved = true;
+            }
+
+            var components = (this.Scan == null ? new JpegComponent[0] : this.Scan.Components).Concat(scan.Components);
+            this.Scan = new JpegScan(components.OrderBy(c => header.Components.FindIndex(f => f.ComponentId == c.ComponentId)).ToArray());
+        }
     }
 
     class JpegScan {

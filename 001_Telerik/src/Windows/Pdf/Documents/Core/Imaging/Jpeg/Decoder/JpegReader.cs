@@ -3,7 +3,7 @@ using Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.Markers;
 namespace Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.Decoder {
     /// <summary>
     /// Reads the bytes of a JPEG stream and the entropy-coded bits between its markers.
-    /// Reading a whole byte drops the bits left over from the last partly read byte.
+    /// A byte stays next until its last bit is read, so a scan goes on while bits of it are left.
     /// </summary>
     class JpegReader {
         readonly byte[] data;
@@ -50,12 +50,14 @@ namespace Telerik.Windows.Pdf.Documents.Core.Imaging.Jpeg.Decoder {
                     }
 
                     this.bitBuffer = this.data[this.position];
-                    this.position += this.bitBuffer == 0xFF ? 2 : 1;
                     this.bitCount = 8;
                 }
 
                 this.bitCount--;
                 value = (value << 1) | ((this.bitBuffer >> this.bitCount) & 1);
+                if (this.bitCount == 0) {
+                    this.position += this.bitBuffer == 0xFF ? 2 : 1;
+                }
             }
 
             return true;
